@@ -1,0 +1,6 @@
+namespace BestHTTP.WebSocket.Frames {
+	public interface IWebSocketFrameWriter {
+		WebSocketFrameTypes Type { get; }
+		byte[] Get();
+	}
+}

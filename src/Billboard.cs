@@ -1,0 +1,29 @@
+/*
+ * Turns this object every frame to face the player's transform, and does nothing while no player
+ * transform is found.
+ */
+using UnityEngine;
+
+public class Billboard : MonoBehaviour {
+
+	public bool RotateJustY;
+
+	void Update () {
+		Transform trans = CharHelper.GetPlayerTransform ();
+		if(trans != null)
+		{
+			if( RotateJustY )
+			{
+				// Only the vertical camera offset is kept, so the look target is the player's
+				// position lowered by how far the camera sits above this object.
+				Vector3 tep = Camera.main.transform.position - transform.position;
+				tep.x = tep.z = 0;
+				transform.LookAt(trans.position - tep);
+			}
+			else
+			{
+				transform.LookAt(trans.position);
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+public class GameEventLogEntry
+{
+	public DateTime timestamp;
+	
+	public object sender;
+	
+	public GameEvent triggeredEvent;
+}

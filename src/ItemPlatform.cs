@@ -1,0 +1,23 @@
+/*
+ * Platform item on layer 12; the empty layer override leaves the objects' own layers in place.
+ */
+using UnityEngine;
+
+public class ItemPlatform : Item
+{
+	//---------------------------------------------
+    public override ItemType ItemType
+	{
+            get { return ItemType.PLATFORM; }
+	}
+
+    //---------------------------------------------
+    public override int ItemLayer
+    {
+        get { return 12; }
+    }
+
+	protected override void SetItemLayerRecursively()
+	{
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LblState : MonoBehaviour 
+{
+	static LblState instance;
+	private Text label;
+    
+	// Use this for initialization
+	void Awake () 
+	{
+		instance = this;
+		label = this.GetComponent<Text>();
+	}
+	
+	public static void SetValue(string txt)
+	{
+		if(instance != null)
+		{
+			if(instance.label != null)
+				instance.label.text = txt;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SocialButtonsEnabler : MonoBehaviour {
+
+	void Awake ()
+	{
+	}
+}

@@ -1,0 +1,15 @@
+/*
+ * Provides a static entry point that takes a StatsVars value to track.
+ */
+using UnityEngine;
+
+public class StatsTracker {
+
+    /// <summary>
+    /// Tracks the specified web event.
+    /// </summary>
+    /// <param name="var">The stats variable.</param>
+    public static void Track(StatsVars var)
+    {
+    }
+}

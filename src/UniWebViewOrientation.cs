@@ -1,0 +1,4 @@
+public enum UniWebViewOrientation {
+	Portrait = 0,
+	LandScape = 1
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace torvaDor.GUI
+{
+    public class UnityEditorInterfacePanel : MonoBehaviour
+    {
+        public UnityEditorInterfacePanel()
+        {
+        }
+    }
+}

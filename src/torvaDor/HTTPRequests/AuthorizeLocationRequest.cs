@@ -1,0 +1,6 @@
+namespace torvaDor.HTTPRequests
+{
+    public class AuthorizeLocationRequest : TorvaDorHTTPRequest
+    {
+    }
+}

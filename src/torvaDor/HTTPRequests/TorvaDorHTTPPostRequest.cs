@@ -1,0 +1,6 @@
+namespace torvaDor.HTTPRequests
+{
+    public abstract class TorvaDorHTTPPostRequest : TorvaDorHTTPRequest
+    {
+    }
+}

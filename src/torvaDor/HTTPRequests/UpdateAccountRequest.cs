@@ -1,0 +1,7 @@
+namespace torvaDor.HTTPRequests
+{
+    public class UpdateAccountRequest : TorvaDorHTTPRequest
+    {
+
+    }
+}
