@@ -50,7 +50,7 @@ public class ActDoubleJumpSide : IAction
         
         sm.ConsecutiveJumpCounter++;
 
-        SoundManager.PlaySound((int)SndId.SND_JUMP2);
+        SoundManager.PlaySound((int)SndId.SND_DOUBLE_JUMP);
 
         // Drops only the vertical component, so x and z carry into the jump.
         sm.MoveDirection = new Vector3(sm.MoveDirection.x, 0.0f, sm.MoveDirection.z);

@@ -26,7 +26,7 @@ public class ActDoubleJumping : IAction
         accumTimeJump = 0.0f;
         CharAnimManager.DoubleJump();
 
-        SoundManager.PlaySound((int)SndId.SND_JUMP2);
+        SoundManager.PlaySound((int)SndId.SND_DOUBLE_JUMP);
 
         sm.MoveDirection = new Vector3(sm.MoveDirection.x, 0.0f, sm.MoveDirection.z);
 

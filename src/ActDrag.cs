@@ -34,7 +34,7 @@ public class ActDrag : IAction
 
         CharHelper.GetEffects().EnableSmoke();
 
-        sndDragId = SoundManager.PlaySound((int)SndId.SND_SWEEP);
+        sndDragId = SoundManager.PlaySound((int)SndId.SND_DRAG);
     }
 
     public override void GetOut()

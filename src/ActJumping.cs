@@ -26,7 +26,7 @@ public class ActJumping : IAction
         accumTimeJump = 0.0f;
         CharAnimManager.Jump();
 
-        SoundManager.PlaySound((int)SndId.SND_JUMP2);
+        SoundManager.PlaySound((int)SndId.SND_DOUBLE_JUMP);
 
         sm.ConsecutiveJumpCounter++;
 

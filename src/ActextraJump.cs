@@ -35,7 +35,7 @@ public class ActExtraJump : IAction
         {
             CharAnimManager.ChickenFlap();
 
-            SoundManager.PlaySound((int)SndId.SND_JUMP2);
+            SoundManager.PlaySound((int)SndId.SND_DOUBLE_JUMP);
 
             sm.MoveDirection = new Vector3(sm.MoveDirection.x, 0.0f, sm.MoveDirection.z);
         }

@@ -36,7 +36,7 @@ public class BombSphere : TrapExplosive
                         this.GetComponent<Animator>().SetTrigger("activate");
 
                         // Play noise
-                        SoundManager.PlaySound(this.transform.position, (int) SndId.SND_BALL_ACTIVATE);
+                        SoundManager.PlaySound(this.transform.position, (int) SndId.SND_BOMB_ACTIVATION);
 
                         this.state = State.ACTIVATING;
                     }

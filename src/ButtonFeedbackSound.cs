@@ -16,7 +16,7 @@ public class ButtonFeedbackSound : MonoBehaviour {
 	}
 	
 	void OnClick() {
-		SoundManager.PlaySound(SoundName.FxButtonClick);
+		SoundManager.PlaySound(SndId.SND_CLICK);
 	}
 
 }

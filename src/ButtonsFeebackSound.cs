@@ -20,6 +20,6 @@ public class ButtonsFeebackSound : MonoBehaviour
 
     void OnClick()
     {
-        SoundManager.PlaySound(SoundName.FxButtonClick);
+        SoundManager.PlaySound(SndId.SND_CLICK);
     }
 }

@@ -39,7 +39,7 @@ public class CharacterSelectItem : ScrollListItem<ShopItem>
 
     public void UIOnClickItem() 
 	{	
-        SoundManager.PlaySound(SoundName.FxButtonClick);
+        SoundManager.PlaySound(SndId.SND_CLICK);
 
 		if(Shop.Instance.HasBoughtItem( data )){
 			UIOnSelectCharacter();

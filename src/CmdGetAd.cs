@@ -8,7 +8,6 @@
 #define GARVARO
 #define USE_EXTRA_WEB_SERVER
 using System;
-using TorlarelCore;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 

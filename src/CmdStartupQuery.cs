@@ -9,7 +9,6 @@
 #define USE_EXTRA_WEB_SERVER
 using System;
 using System.Collections;
-using TorlarelCore;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 

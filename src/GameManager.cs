@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using torvaDor.Data;
-using torvaDorTokenController;
+using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -157,6 +157,8 @@ public class GameManager : MonoBehaviour
 
         // First revive should always available
         FirstRevive = true;
+        // In Awake, so the event that IntroManager dispatches in its Start is heard whichever Start runs first.
+        GameEventDispatcher.AddListener("OnActionGameFinshedToInitialize", onActionGameFinshedToInitialize);
     }
 
     private void Start()
@@ -654,7 +656,6 @@ public class GameManager : MonoBehaviour
         GameEventDispatcher.AddListener("OnNotEnoughMoney", onNotEnoughMoney);
         GameEventDispatcher.AddListener("OnNotEnoughResurrects", onNotEnoughResurrects);
         GameEventDispatcher.AddListener("OnNotEnoughTorvaDorMoney", onNotEnoughTorvaDorMoney);
-        GameEventDispatcher.AddListener("OnActionGameFinshedToInitialize", onActionGameFinshedToInitialize);
         GameEventDispatcher.AddListener("OnActionGameTrigger", onActionGameTrigger);
         GameEventDispatcher.AddListener("OnActionGameTutorialStepComplete", onActionGameTutorialStepComplete);
         GameEventDispatcher.AddListener("OnGameActionUnlockNextLevel", onGameActionUnlockNextLevel);

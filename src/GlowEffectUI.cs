@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameEvents;
 
 public class GlowEffectUI : MonoBehaviour 
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameEvents;
-using Frictionless;
 
 public class PopUpNotEnoughMoney : MonoBehaviour
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using UniRx;
-using Frictionless;
 
 public class PopUpRevivePlay : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UniRx;
-using Frictionless;
 
 public class PopupTorvadorError : MonoBehaviour 
 {

@@ -9,7 +9,7 @@ using UnityEngine;
 public class SoundListGlobal : SoundList
 {
 	/// <summary>
-	/// Each id here equals its array position, 0 to 41. GetByName returns the stored id field
+	/// Each id here equals its array position, 0 to 42. GetByName returns the stored id field
 	/// rather than the position, so callers get whatever id an entry declares.
 	/// </summary>
 	private SoundProp[] sounds = new SoundProp[]
@@ -64,6 +64,9 @@ public class SoundListGlobal : SoundList
 		new SoundProp(39, "Fireworks - Pow002", 1, 70),
 		new SoundProp(40, "Fireworks - Swoosh003", 1, 60),
 		new SoundProp(41, "Fireworks - Swoosh006", 1, 60),
+
+		// coins deposited (Tapjoy earnings) use the purchase clip
+		new SoundProp(42, "UI_Purchase", 1, 100),
     };
 
     /// <summary>

@@ -41,7 +41,8 @@ public enum SndId {
 	SND_EXPLOSION_1 = 38,
 	SND_EXPLOSION_2 = 39,
 	SND_SHOOT_1 = 40,
-	SND_SHOOT_2 = 41
+	SND_SHOOT_2 = 41,
+	SND_DEPOSIT_COINS = 42
 }
 
 public enum SndIdJack {

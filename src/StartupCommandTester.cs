@@ -3,7 +3,6 @@
  * ExecuteInEditMode makes the panel draw in the editor as well.
  */
 using UnityEngine;
-using TorlarelCore;
 
 [ExecuteInEditMode()]
 public class StartupCommandTester : MonoBehaviour {

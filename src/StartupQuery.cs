@@ -11,7 +11,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using TorlarelCore;
 
 public class StartupInfo {
 	public class ShopItem {

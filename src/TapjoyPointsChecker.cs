@@ -1,5 +1,4 @@
 using UnityEngine;
-using CyviVel;
 
 public class TapjoyPointsChecker : MonoBehaviorSingleton<TapjoyPointsChecker> {
 	

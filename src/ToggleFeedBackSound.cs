@@ -20,7 +20,7 @@ public class ToggleFeedBackSound : MonoBehaviour, IPointerClickHandler
     {
         if (toggle != null && toggle.IsInteractable())
         {
-            SoundManager.PlaySound(SoundName.FxButtonClick);
+            SoundManager.PlaySound(SndId.SND_CLICK);
         }
     }
 

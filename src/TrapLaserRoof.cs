@@ -25,7 +25,7 @@ public class TrapLaserRoof : ItemTrap
     {
         // Set start position
         float zLower;
-        if (this.lowerStartPos == LaserStartPos.Start)
+        if (this.lowerStartPos == LaserStartPos.Begin)
         {
             zLower = minZMovement;   
         }
@@ -50,7 +50,7 @@ public class TrapLaserRoof : ItemTrap
 
         // Move upper lasers
         float zUpper;
-        if (this.upperStartPos == LaserStartPos.Start)
+        if (this.upperStartPos == LaserStartPos.Begin)
         {
             zUpper = minZMovement;
         }

@@ -31,7 +31,7 @@ namespace UnityEngine
 		
 		void onInGameMusicFinish()
 		{
-			SoundManager.PlayMusic(ESoundIds.PauseMusic);
+			SoundManager.PlayMusic((int)SndIdJack.SND_MUSIC_PAUSE);
 		}
 		
 		#region UI Actions
@@ -64,7 +64,7 @@ namespace UnityEngine
 		void onPauseMusicFinish()
 		{
 			Debug.Log("Play Music InGame");
-			SoundManager.FadeInMusic(ESoundIds.InGameMusic, 1f);
+			SoundManager.FadeInMusic((int)SndIdJack.SND_MUSIC_IN_GAME, 1f);
 		}
 	}
 }

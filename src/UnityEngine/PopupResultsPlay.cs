@@ -63,7 +63,7 @@ namespace UnityEngine
 
 		void onReviveFinish()
 		{
-			SoundManager.PlayMusic(ESoundIds.MainMenuMusic);
+			SoundManager.PlayMusic((int)SndIdJack.SND_MUSIC_INTRO);
 		}
 
 		void Update()
@@ -110,7 +110,7 @@ namespace UnityEngine
 
 		void onReviveMusicFinish()
 		{
-			SoundManager.FadeInMusic(ESoundIds.InGameMusic, 1f);
+			SoundManager.FadeInMusic((int)SndIdJack.SND_MUSIC_IN_GAME, 1f);
 		}
 
 		public void Close()

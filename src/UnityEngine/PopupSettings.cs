@@ -138,7 +138,7 @@ namespace UnityEngine
 		
 		public void UIBSpotLogout()
 		{
-			TorvaDorManager.Instance.Logout();
+			torvaDor.TorvaDorManager.Instance.Logout();
 			if (ButtonSpotLogout)
 			{
 				ButtonSpotLogout.interactable = false;

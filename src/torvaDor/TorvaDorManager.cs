@@ -120,6 +120,13 @@ namespace torvaDor {
 		protected override void Awake() {		
 			base.Awake();
 
+			currentConfiguration = Application.platform == RuntimePlatform.IPhonePlayer ?
+				(useSandboxConfiguration ? configurations.iOSSandbox : configurations.iOS) :
+				(useSandboxConfiguration ? configurations.androidSandbox : configurations.android);
+			tokenCache = new TokenCache();
+			account = ScriptableObject.CreateInstance<Account>();
+			account.Initialize();
+
 			if (autoCreatedInstance) {
 				GameObject uniWebViewPrefab = Resources.Load("UniWebViewNativeListener") as GameObject;
 				if (uniWebViewPrefab != null) {
@@ -130,6 +137,7 @@ namespace torvaDor {
 		}
 
 		private void Start() {
+			platformInterface.InitializeOnStart();
 		}
 
 		#region unity life-cycle
@@ -145,18 +153,18 @@ namespace torvaDor {
 			UniWebViewNativeListener.OnWebViewDisplayed += OnWebViewDisplayed;
 			UniWebViewNativeListener.OnWebViewLoading += OnWebViewLoading;
 
-			platformInterface = new TorvaDorPlatformSpecificInterface<MobileLocationServicesInterface>(
-				null,
-				OnLoginStatusChanged,
-				null,
-				OnAccountInformationUpdated,
-				OnPlayTokenRequestCompleted,
-				OnRevealTokenRequestCompleted,
-				OnRevealTokensRequestCompleted,
-				OnCancelTokensRequestCompleted,
-				OnGetCurrentTokenListRequestCompleted,
-				OnAuthorizeLocationCompleted
-			);
+			platformInterface = Application.platform == RuntimePlatform.IPhonePlayer ?
+				(TorvaDorPlatformSpecificInterface<MobileLocationServicesInterface>)gameObject.AddComponent<IOSBrowserBasedInterface>() :
+				gameObject.AddComponent<MobileBrowserBasedInterface>();
+			platformInterface.LoginStatusChanged += OnLoginStatusChanged;
+			platformInterface.UpdateAccountRequestFinished += OnAccountInformationUpdated;
+			platformInterface.PlayTokenRequestFinished += OnPlayTokenRequestCompleted;
+			platformInterface.RevealTokenRequestFinished += OnRevealTokenRequestCompleted;
+			platformInterface.RevealTokensRequestFinished += OnRevealTokensRequestCompleted;
+			platformInterface.CancelTokensRequestFinished += OnCancelTokensRequestCompleted;
+			platformInterface.CurrentTokenListRequestFinished += OnGetCurrentTokenListRequestCompleted;
+			platformInterface.AuthorizeLocationFinished += OnAuthorizeLocationCompleted;
+			platformInterface.InitializeOnAwake(currentConfiguration);
 			
 			accountRequestCorrelationCache = new RequestCorrelationCache<Account>();
 			tokensRequestCorrelationCache = new RequestCorrelationCache<Token[]>();

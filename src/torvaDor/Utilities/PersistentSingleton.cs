@@ -7,6 +7,8 @@ namespace torvaDor.Utilities {
 		private static bool _applicationIsQuitting;
 		protected static T _instance;
 		private static object _lock = new object();
+		// set when Instance creates the object itself, before the object's Awake runs
+		protected static bool autoCreatedInstance;
 
 		protected static bool applicationIsQuitting {
 			get {
@@ -25,6 +27,7 @@ namespace torvaDor.Utilities {
 							if (applicationIsQuitting) {
 								DebugManager.LogWarning("Singleton<" + typeName + ">::instance{get} - Instance was already destroyed on application quit. Won't create again - returning null.");
 							} else {
+								autoCreatedInstance = true;
 								GameObject singletonObject = null;
 								SingletonPrefabAttribute prefabAttribute = GetSingletonPrefabAttribute(type);
 								if (prefabAttribute != null) {

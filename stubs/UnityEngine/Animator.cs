@@ -1,0 +1,79 @@
+// Stand-in for the Unity engine: Animator as a parameter store. Clip events registered with the stand-in hook
+// Animator.AddClipEvent(trigger, delay, message) send message to the GameObject delay seconds (scaled time,
+// times speed) after SetTrigger(trigger).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		class ClipEvent
+		{
+			public string trigger;
+			public float delay;
+			public string message;
+		}
+
+		class PendingEvent
+		{
+			public float remaining;
+			public string message;
+		}
+
+		static readonly List<ClipEvent> clipEvents = new List<ClipEvent>();
+
+		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		readonly List<PendingEvent> pending = new List<PendingEvent>();
+
+		public float speed = 1f;
+		public bool applyRootMotion;
+
+		// Stand-in getter for tests: the last trigger set.
+		public string LastTrigger;
+
+		public static void AddClipEvent(string trigger, float delay, string message)
+		{
+			clipEvents.Add(new ClipEvent { trigger = trigger, delay = delay, message = message });
+		}
+
+		public static void ClearClipEvents() { clipEvents.Clear(); }
+
+		public void SetTrigger(string name)
+		{
+			parameters[name] = true;
+			LastTrigger = name;
+			foreach (ClipEvent e in clipEvents)
+				if (e.trigger == name) pending.Add(new PendingEvent { remaining = e.delay, message = e.message });
+		}
+
+		public void ResetTrigger(string name) { parameters.Remove(name); }
+
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public bool GetBool(string name) { return Get(name, false); }
+
+		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public float GetFloat(string name) { return Get(name, 0f); }
+
+		T Get<T>(string name, T defaultValue)
+		{
+			object value;
+			if (parameters.TryGetValue(name, out value) && value is T) return (T)value;
+			return defaultValue;
+		}
+
+		void Update()
+		{
+			if (pending.Count == 0) return;
+			float dt = Time.deltaTime * speed;
+			foreach (PendingEvent e in pending.ToArray())
+			{
+				e.remaining -= dt;
+				if (e.remaining <= 0f)
+				{
+					pending.Remove(e);
+					Engine.SendMessage(gameObject, e.message, null);
+				}
+			}
+		}
+	}
+}

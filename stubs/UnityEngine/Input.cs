@@ -1,0 +1,108 @@
+// Stand-in for the Unity engine: Input (scripted by the host and tests through the stand-in hooks) and Touch.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct Touch
+	{
+		public Vector2 position { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public static class Input
+	{
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+		static readonly List<KeyCode> releaseNextFrame = new List<KeyCode>();
+		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static Touch[] currentTouches = new Touch[0];
+		static LocationService locationService;
+
+		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+
+		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+
+		// A value set with SetAxis wins; otherwise the arrow keys and WASD, as in Unity's default axes.
+		public static float GetAxis(string axisName)
+		{
+			float value;
+			if (axes.TryGetValue(axisName, out value) && value != 0f) return value;
+			if (axisName == "Horizontal")
+				return KeyAxis(KeyCode.RightArrow, KeyCode.D) - KeyAxis(KeyCode.LeftArrow, KeyCode.A);
+			if (axisName == "Vertical")
+				return KeyAxis(KeyCode.UpArrow, KeyCode.W) - KeyAxis(KeyCode.DownArrow, KeyCode.S);
+			return 0f;
+		}
+
+		static float KeyAxis(KeyCode a, KeyCode b) { return GetKey(a) || GetKey(b) ? 1f : 0f; }
+
+		public static int touchCount { get { return currentTouches.Length; } }
+		public static Touch[] touches { get { return (Touch[])currentTouches.Clone(); } }
+		public static Touch GetTouch(int index) { return currentTouches[index]; }
+
+		public static LocationService location
+		{
+			get
+			{
+				if (locationService == null) locationService = new LocationService();
+				return locationService;
+			}
+		}
+
+		// Stand-in hook: holds (true) or releases (false) a key; the change shows in GetKeyDown/GetKeyUp this frame.
+		public static void SetKey(KeyCode key, bool pressed)
+		{
+			if (pressed)
+			{
+				if (held.Add(key)) down.Add(key);
+			}
+			else
+			{
+				if (held.Remove(key)) up.Add(key);
+			}
+		}
+
+		// Stand-in hook: key down this frame, up the next frame.
+		public static void Press(KeyCode key)
+		{
+			SetKey(key, true);
+			releaseNextFrame.Add(key);
+		}
+
+		// Stand-in hook: mouse button 0, 1, 2 held or released.
+		public static void SetMouseButton(int button, bool pressed) { SetKey(KeyCode.Mouse0 + button, pressed); }
+
+		// Stand-in hook: the touches reported from now on (until set again).
+		public static void SetTouches(params Touch[] touches) { currentTouches = (Touch[])touches.Clone(); }
+
+		// Stand-in hook: overrides an axis value (0 gives the keys back).
+		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+
+		// Called by the player loop at the end of each frame.
+		internal static void EndFrame()
+		{
+			down.Clear();
+			up.Clear();
+			KeyCode[] release = releaseNextFrame.ToArray();
+			releaseNextFrame.Clear();
+			foreach (KeyCode key in release) SetKey(key, false);
+		}
+
+		// Called by Engine.Reset.
+		internal static void Reset()
+		{
+			held.Clear();
+			down.Clear();
+			up.Clear();
+			releaseNextFrame.Clear();
+			axes.Clear();
+			currentTouches = new Touch[0];
+			locationService = null;
+		}
+	}
+}

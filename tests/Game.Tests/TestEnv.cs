@@ -1,0 +1,27 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+// Puts the engine stand-in and the game's static state back to a new start, with an empty profile.
+public static class TestEnv
+{
+	public static void Reset()
+	{
+		Engine.Reset();
+		string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(prefs);
+		Engine.Settings["UNITY_PREFS_DIR"] = prefs;
+		PlayerPrefs.Reload();
+		BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
+		((IDictionary)typeof(GameEventDispatcher).GetField("listeners", flags).GetValue(null)).Clear();
+		// Plain (non-engine) singletons of the game keep their object in a static field "instance".
+		foreach (Type t in typeof(PlayerAccount).Assembly.GetTypes())
+		{
+			FieldInfo f = t.IsGenericTypeDefinition ? null : t.GetField("instance", flags);
+			if (f != null && f.FieldType == t && !typeof(UnityEngine.Object).IsAssignableFrom(t))
+				f.SetValue(null, null);
+		}
+	}
+}
