@@ -271,7 +271,7 @@ namespace UnityEngine
 				else
 				{
 					// what Unity serializes: public or [SerializeField], not [NonSerialized], of a serializable type
-					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !IsSerializableType(f.FieldType, false))
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !IsSerializableType(f.FieldType, false))
 						continue;
 				}
 				f.SetValue(to, CopyValue(f.GetValue(from), map));
@@ -303,7 +303,7 @@ namespace UnityEngine
 		// [Serializable]
 		static bool HasSerializable(Type t)
 		{
-			return (t.Attributes & TypeAttributes.Serializable) != 0;
+			return t.IsDefined(typeof(SerializableAttribute), false);
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map)

@@ -6,8 +6,8 @@ namespace UnityEngine
 	{
 		internal static double s_Time;
 		internal static double s_UnscaledTime;
-		internal static float s_DeltaTime;
-		internal static float s_UnscaledDeltaTime;
+		internal static float s_DeltaTime = 1f / 30f;
+		internal static float s_UnscaledDeltaTime = 1f / 30f;
 		internal static int s_FrameCount;
 		static float s_TimeScale = 1f;
 

@@ -1,0 +1,57 @@
+using UnityEngine;
+using Xunit;
+
+public class PluginTests
+{
+	// The game manager the Tapjoy and shop code reach for, without its Start (so no start-up chain runs), and its shop screen.
+	static GameManager MakeGameManager()
+	{
+		GameManager gm = null;
+		Engine.Build(() =>
+		{
+			gm = new GameObject("GameManager").AddComponent<GameManager>();
+			GameObject shop = new GameObject("ShopScreen");
+			gm.ShopScreen = shop.AddComponent<ShopScreen>();
+			gm.ShopScreen.transition = shop.AddComponent<GUI3DPopFrontTransition>();
+		});
+		gm.enabled = false;
+		return gm;
+	}
+
+	[Fact]
+	public void AwardedTapPointsAreSpentIntoCoins()
+	{
+		TestEnv.Reset();
+		MakeGameManager();
+		int coins = PlayerAccount.Instance.SoftCurrency;
+		SolnoLioTapJoy.Instance.AwardTapPoints(120);
+		Engine.Frames(2);
+
+		int credited = -1;
+		TapjoyPointsChecker.Instance.CheckTapjoyPoints(points => credited = points);
+		Assert.Equal(1, PlayerPrefs.GetInt("CheckTapjoy", 0));
+		Engine.Frames(3);
+
+		Assert.Equal(120, credited);
+		Assert.Equal(coins + 120, PlayerAccount.Instance.SoftCurrency);
+		Assert.Equal(0, SolnoLioTapJoy.Instance.QueryTapPoints());
+		Assert.Equal(0, PlayerPrefs.GetInt("CheckTapjoy", 1));
+	}
+
+	[Fact]
+	public void CoinPackPurchaseEndsUnpaidByDefault()
+	{
+		TestEnv.Reset();
+		MakeGameManager();
+		int coins = PlayerAccount.Instance.SoftCurrency;
+		PurchaseResult result = PurchaseResult.Ok;
+		bool answered = false;
+
+		ShopInAppsBilling.Instance.Purchase("COIN_PACK_1", (id, res, error) => { result = res; answered = true; });
+		Engine.Frames(2);
+
+		Assert.True(answered);
+		Assert.Equal(PurchaseResult.Cancel, result);
+		Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
+	}
+}

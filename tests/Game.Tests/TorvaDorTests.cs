@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using torvaDor;
+using torvaDor.Data;
+using torvaDor.HTTPRequests;
+using torvaDor.Utilities;
+using torvaDor.Utilities.CustomUrlScheme;
+using UnityEngine;
+using Xunit;
+using Sdk = torvaDor.TorvaDorManager;
+using Wrapper = TorvaDorManager;
+
+public class TorvaDorTests
+{
+	[Fact]
+	public void JsonObjectReadsAndPrintsTheShapesTheSdkUses()
+	{
+		TestEnv.Reset();
+		string tokenList = "{\"tokens\":[{\"id\":\"101\",\"tokenType\":\"TOKENA\",\"status\":\"inPlay\",\"expiration\":\"2016-01-02\",\"denomination\":\"0.25\",\"value\":\"1.5\",\"group\":\"g\"}]}";
+		JSONObject parsed = new JSONObject(tokenList);
+		Assert.Equal(tokenList, parsed.ToString());
+		Assert.Equal(tokenList, new JSONObject(parsed.ToString()).ToString());
+
+		TokenCache cache = new TokenCache();
+		Token[] tokens = cache.AddTokens(parsed);
+		Assert.Equal("101", tokens[0].id);
+		Assert.Equal(1.5f, tokens[0].value);
+		Assert.Equal(0.25f, cache.totalDenomination);
+
+		// a reveal reply names the token by a number; the SDK turns it into {"tokens":[{"id":"101"}]}
+		TokensRevealRequest reveal = new TokensRevealRequest();
+		reveal.ProcessServerResponseText("cc", new JSONObject("{\"gameplay\":[{\"tokenId\":101,\"action\":\"reveal\"}]}"));
+		Assert.Null(reveal.error);
+		Assert.Equal("{\"tokens\":[{\"id\":\"101\"}]}", reveal.tokenIds.ToString());
+		Assert.Equal(new[] { "101" }, cache.RemoveTokens(reveal.tokenIds));
+
+		TorvaDorError error = new TorvaDorError("{\"statusCode\":401,\"errorCode\":\"InvalidSessionId\",\"message\":\"expired\"}");
+		Assert.Equal(401, error.statusCode);
+		Assert.Equal(TorvaDorError.ErrorType.InvalidSessionId, error.errorType);
+	}
+
+	[Fact]
+	public void LoginThroughTheWrapperEndsInTheNotConfiguredAnswer()
+	{
+		TestEnv.Reset();
+		Engine.Settings["UNITY_LOCATION"] = "34.05,-118.25";
+		GameObject prefab = Engine.NewPrefab("b Spot Manager");
+		Sdk sdk = prefab.AddComponent<Sdk>();
+		sdk.configurations = new Configurations();
+		sdk.configurations.androidSandbox = new SandboxConfiguration();
+		sdk.configurations.androidSandbox.locationCheck = new LocationCheckConfiguration();
+		sdk.autoUpdateAccountConfiguration = new AutoUpdateAccountConfiguration();
+		sdk.guiConfiguration = new TorvaDorGUIConfiguration();
+		Resources.Register("b Spot Manager", prefab);
+		Wrapper wrapper = new GameObject("TorvaDor").AddComponent<Wrapper>();
+		Engine.Frame();
+
+		List<Sdk.LoginStatus> statuses = new List<Sdk.LoginStatus>();
+		List<string> errors = new List<string>();
+		wrapper.Login(delegate(Sdk.LoginStatus s) { statuses.Add(s); }, delegate(string e) { errors.Add(e); });
+		Engine.Wait(2f);
+
+		Assert.Equal(new[] { Sdk.LoginStatus.LoggingIn, Sdk.LoginStatus.FailedOnLocationAuthorization, Sdk.LoginStatus.FailedOnConnection }, statuses);
+		Assert.Single(errors);
+		Assert.Contains("BestHTTP Plugin is not configured", errors[0]);
+		Assert.Equal(Sdk.LocationStatus.NetworkError, Sdk.Instance.locationStatus);
+		Assert.False(wrapper.IsLoggedIn);
+	}
+
+	[Fact]
+	public void UrlQueryGivesTheUnescapedValues()
+	{
+		TestEnv.Reset();
+		URL url = new URL("bspot://login?ticket=ST-12%2Dab&next=a+b&flag#top");
+		Assert.Equal("ST-12-ab", url.query["ticket"]);
+		Assert.Equal("a b", url.query["next"]);
+		Assert.Equal("", url.query["flag"]);
+		Assert.Equal(3, url.query.Count);
+	}
+}
