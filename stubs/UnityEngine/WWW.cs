@@ -14,7 +14,8 @@ namespace UnityEngine
 	// The request runs in the background from the constructor; isDone polls it and never blocks the frame.
 	public class WWW : IDisposable
 	{
-		static readonly HttpClient client = new HttpClient();
+		// No proxy: a request goes straight to the mapped address.
+		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false });
 
 		readonly Task m_Task;
 		readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
