@@ -95,6 +95,7 @@ public class ShopInAppsBilling : MonoBehaviorSingleton<ShopInAppsBilling>
     {
         lastProductId = productId;
         lastReceipt = receipt;
+        receiptValidateTryNumber = 0;
 
         if (Application.isEditor)
             this.onValidateReceiptPurchaseRes(true, true);
@@ -136,6 +137,11 @@ public class ShopInAppsBilling : MonoBehaviorSingleton<ShopInAppsBilling>
                 ActionCallOnPurchase(lastProductId, PurchaseResult.Error, "Purchase validation failed...");
             }
         }
+    }
+
+    void PurchaseRetry()
+    {
+        ReceiptValidator.Instance.ValidateReceipt(lastReceipt, true, onValidateReceiptPurchaseRes);
     }
 
     void PurchaseError(string error)

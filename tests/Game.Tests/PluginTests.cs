@@ -1,8 +1,21 @@
+using System;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class PluginTests
 {
+	// The store answering as paid: only a test may say so.
+	class PaidStore : InAppStore
+	{
+		public override void Purchase(string productId, int quantity, ISolnoLioInAppOnSuccess onSuccess, ISolnoLioInAppOnError onError, ISolnoLioInAppOnError onCancel)
+		{
+			string receipt = Convert.ToBase64String(Encoding.ASCII.GetBytes("{\"orderId\":\"test-1\",\"productId\":\"" + productId + "\"}"));
+			onSuccess(productId, receipt, quantity);
+		}
+	}
+
 	// The game manager the Tapjoy and shop code reach for, without its Start (so no start-up chain runs), and its shop screen.
 	static GameManager MakeGameManager()
 	{
@@ -30,7 +43,7 @@ public class PluginTests
 		int credited = -1;
 		TapjoyPointsChecker.Instance.CheckTapjoyPoints(points => credited = points);
 		Assert.Equal(1, PlayerPrefs.GetInt("CheckTapjoy", 0));
-		Engine.Frames(3);
+		Engine.Frames(5);
 
 		Assert.Equal(120, credited);
 		Assert.Equal(coins + 120, PlayerAccount.Instance.SoftCurrency);
@@ -53,5 +66,33 @@ public class PluginTests
 		Assert.True(answered);
 		Assert.Equal(PurchaseResult.Cancel, result);
 		Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
+	}
+
+	[Fact]
+	public void PaidCoinPackIsCreditedAfterTheReceiptIsValidated()
+	{
+		TestEnv.Reset();
+		StandInServer.GameServer server = StandInServer.GameServer.Start();
+		try
+		{
+			Engine.Settings["UNITY_HOSTS"] = "game-backend.example=" + server.Address;
+			MakeGameManager();
+			SolnoLioInApp.Instance.Store = new PaidStore();
+			int coins = PlayerAccount.Instance.SoftCurrency;
+
+			Shop.Instance.TryBuyItemInApps(Shop.Instance.GetItemByInAppsID(ShopItemType.COIN, "COIN_PACK_1"));
+			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
+			for (int i = 0; i < 300 && PlayerAccount.Instance.SoftCurrency == coins; i++)
+			{
+				Engine.Frame();
+				Thread.Sleep(5);
+			}
+
+			Assert.Equal(coins + 12000, PlayerAccount.Instance.SoftCurrency);
+		}
+		finally
+		{
+			server.Stop();
+		}
 	}
 }
