@@ -1,12 +1,19 @@
 /*
- * Keeps the downloaded house-ad images by URL for the rest of the session. LoadImageFromWeb
- * downloads an image with WWW, polled in Update, stores its texture and reports it to the
+ * Keeps the house-ad images on disk, one file per image URL under the app's persistent data
+ * folder, so an image downloaded on one launch can be shown on a later one. LoadImageFromWeb
+ * downloads an image with WWW, polled in Update, stores it and reports the texture to the
  * callback.
  */
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 
 public class AdImageCacheManager : MonoBehaviour {
+
+	private const string CACHE_FOLDER = "AdImages";
 
 	private class Download {
 		public string url;
@@ -15,8 +22,6 @@ public class AdImageCacheManager : MonoBehaviour {
 	}
 
 	public static AdImageCacheManager Instance;
-
-	private static Dictionary<string, Texture2D> cache = new Dictionary<string, Texture2D>();
 
 	private List<Download> downloads = new List<Download>();
 
@@ -30,9 +35,10 @@ public class AdImageCacheManager : MonoBehaviour {
 			if(download.www.isDone){
 				downloads.RemoveAt(i);
 				if(download.www.error == null){
-					cache[download.url] = download.www.texture;
+					Directory.CreateDirectory(Path.GetDirectoryName(GetCachePath(download.url)));
+					File.WriteAllBytes(GetCachePath(download.url), download.www.bytes);
 					if(download.callback != null){
-						download.callback(true, download.url, cache[download.url]);
+						download.callback(true, download.url, download.www.texture);
 					}
 				}else{
 					if(download.callback != null){
@@ -45,11 +51,13 @@ public class AdImageCacheManager : MonoBehaviour {
 	}
 
 	public bool IsImageInCache(string url){
-		return cache.ContainsKey(url);
+		return File.Exists(GetCachePath(url));
 	}
 
 	public Texture2D LoadImageFromCache(string url){
-		return cache[url];
+		Texture2D tex = new Texture2D(2, 2);
+		tex.LoadImage(File.ReadAllBytes(GetCachePath(url)));
+		return tex;
 	}
 
 	public void LoadImageFromWeb(string url, OnImageLoadedRes cbfn){
@@ -58,5 +66,13 @@ public class AdImageCacheManager : MonoBehaviour {
 		download.callback = cbfn;
 		download.www = new WWW(url);
 		downloads.Add(download);
+	}
+
+	/// <summary>
+	/// The file is named by the MD5 of the URL, so any URL gives a valid file name.
+	/// </summary>
+	private static string GetCachePath(string url){
+		byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(url));
+		return Path.Combine(Path.Combine(Application.persistentDataPath, CACHE_FOLDER), BitConverter.ToString(hash).Replace("-", string.Empty));
 	}
 }

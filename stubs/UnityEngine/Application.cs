@@ -13,6 +13,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
+		public static string persistentDataPath { get { return PlayerPrefs.Folder; } }
 
 		public static NetworkReachability internetReachability
 		{

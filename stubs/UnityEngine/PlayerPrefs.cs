@@ -14,15 +14,17 @@ namespace UnityEngine
 		// Values are int, float or string, as Unity keeps one type per key.
 		static Dictionary<string, object> values;
 
-		static string FilePath
+		// The profile's folder: the prefs file, and Application.persistentDataPath.
+		internal static string Folder
 		{
 			get
 			{
 				string dir = Engine.Setting("UNITY_PREFS_DIR");
-				if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Directory.GetCurrentDirectory(), "prefs");
-				return Path.Combine(dir, FileName);
+				return string.IsNullOrEmpty(dir) ? Path.Combine(Directory.GetCurrentDirectory(), "prefs") : dir;
 			}
 		}
+
+		static string FilePath { get { return Path.Combine(Folder, FileName); } }
 
 		static Dictionary<string, object> Values
 		{

@@ -187,7 +187,7 @@ namespace UnityEngine
 		}
 
 		// Reads the size from a PNG header; other data gives Unity's 8x8 placeholder size.
-		internal bool LoadImage(byte[] data)
+		public bool LoadImage(byte[] data)
 		{
 			bool png = data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == 0x50 && data[2] == 0x4E && data[3] == 0x47;
 			m_Width = png ? (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19] : 8;
