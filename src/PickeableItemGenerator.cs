@@ -227,8 +227,6 @@ public class PickeableItemGenerator : MonoBehaviour
 		{
 			this.pgo.transform.localRotation = Quaternion.identity;
 		}
-		// Only the coin path hides this spawner object after creating the pickup.
-		base.gameObject.SetActive(false);
 	}
 
 	private void generateGem()

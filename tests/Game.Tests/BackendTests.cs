@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using StandInServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,22 +29,6 @@ public class BackendTests
 	}
 
 	// Starts the backend stand-in and points the game's backend host at it.
-	static GameServer StartServer()
-	{
-		GameServer server = GameServer.Start();
-		Engine.Settings["UNITY_HOSTS"] = "game-backend.example=" + server.Address;
-		return server;
-	}
-
-	// Runs frames until done() holds, giving the requests time to come back.
-	static void RunUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 400 && !done(); i++)
-		{
-			Engine.Frame();
-			Thread.Sleep(5);
-		}
-	}
 
 	static GameManager MakeGameManager()
 	{
@@ -65,7 +48,7 @@ public class BackendTests
 	public void FirstStartSavesTheStartupInfoAndItsShopPrices()
 	{
 		TestEnv.Reset();
-		GameServer server = StartServer();
+		GameServer server = Program.StartServer();
 		try
 		{
 			bool mainScene = false;
@@ -76,7 +59,7 @@ public class BackendTests
 				loader.AddComponent<StartupQuery>();
 				loader.AddComponent<TorvaDorLocalizationChecker>();
 			});
-			RunUntil(() => mainScene);
+			TestEnv.RunUntil(() => mainScene);
 
 			Assert.True(mainScene);
 			StartupInfo info = PlayerAccount.Instance.StartupInfo;
@@ -96,7 +79,7 @@ public class BackendTests
 	public void CheatCodeAddsItsCoinsAndAWrongCodeIsInvalid()
 	{
 		TestEnv.Reset();
-		GameServer server = StartServer();
+		GameServer server = Program.StartServer();
 		try
 		{
 			GameManager gm = MakeGameManager();
@@ -113,13 +96,13 @@ public class BackendTests
 			int coins = PlayerAccount.Instance.SoftCurrency;
 
 			CheatConsoleServerManager.Instance.SendCode("111111");
-			RunUntil(() => shown.activeSelf);
+			TestEnv.RunUntil(() => shown.activeSelf);
 			Assert.Equal("INVALID CODE", text.text);
 			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
 
 			shown.SetActive(false);
 			CheatConsoleServerManager.Instance.SendCode("123456");
-			RunUntil(() => shown.activeSelf);
+			TestEnv.RunUntil(() => shown.activeSelf);
 			Assert.Equal("YOU HAVE RECEIVED 1000 COINS", text.text);
 			Assert.Equal(coins + 1000, PlayerAccount.Instance.SoftCurrency);
 		}
@@ -133,7 +116,7 @@ public class BackendTests
 	public void ReceiptRejectedThreeTimesFailsThePurchase()
 	{
 		TestEnv.Reset();
-		GameServer server = StartServer();
+		GameServer server = Program.StartServer();
 		try
 		{
 			MakeGameManager();
@@ -142,7 +125,7 @@ public class BackendTests
 			List<string> answers = new List<string>();
 
 			ShopInAppsBilling.Instance.Purchase("COIN_PACK_1", (id, res, error) => answers.Add(res + " " + error));
-			RunUntil(() => answers.Count > 0);
+			TestEnv.RunUntil(() => answers.Count > 0);
 
 			Assert.Equal(new[] { "Error Receipt verification failed" }, answers);
 			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
@@ -157,7 +140,7 @@ public class BackendTests
 	public void AdScheduleIsKeptForTheNextLaunchAndItsImageCached()
 	{
 		TestEnv.Reset();
-		GameServer server = StartServer();
+		GameServer server = Program.StartServer();
 		try
 		{
 			GameObject managers = null;
@@ -171,12 +154,12 @@ public class BackendTests
 			bool received = false;
 
 			AdManager.Instance.GetAdScheduleFromWeb((res, str, schedule) => received = res);
-			RunUntil(() => received);
+			TestEnv.RunUntil(() => received);
 			AdInfo ad = AdManager.Instance.GetAdFromSchedule();
 			Assert.Equal("http://game-backend.example/ads/1.png", ad.ImageURL);
 			Texture2D loaded = null;
 			AdImageCacheManager.Instance.LoadImageFromWeb(ad.ImageURL, (res, str, tex) => loaded = tex);
-			RunUntil(() => loaded != null);
+			TestEnv.RunUntil(() => loaded != null);
 			Assert.True(AdImageCacheManager.Instance.IsImageInCache(ad.ImageURL));
 			Assert.Equal(1, AdImageCacheManager.Instance.LoadImageFromCache(ad.ImageURL).width);
 

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -72,21 +71,16 @@ public class PluginTests
 	public void PaidCoinPackIsCreditedAfterTheReceiptIsValidated()
 	{
 		TestEnv.Reset();
-		StandInServer.GameServer server = StandInServer.GameServer.Start();
+		StandInServer.GameServer server = Program.StartServer();
 		try
 		{
-			Engine.Settings["UNITY_HOSTS"] = "game-backend.example=" + server.Address;
 			MakeGameManager();
 			SolnoLioInApp.Instance.Store = new PaidStore();
 			int coins = PlayerAccount.Instance.SoftCurrency;
 
 			Shop.Instance.TryBuyItemInApps(Shop.Instance.GetItemByInAppsID(ShopItemType.COIN, "COIN_PACK_1"));
 			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
-			for (int i = 0; i < 300 && PlayerAccount.Instance.SoftCurrency == coins; i++)
-			{
-				Engine.Frame();
-				Thread.Sleep(5);
-			}
+			TestEnv.RunUntil(() => PlayerAccount.Instance.SoftCurrency != coins);
 
 			Assert.Equal(coins + 12000, PlayerAccount.Instance.SoftCurrency);
 		}

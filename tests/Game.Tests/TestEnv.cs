@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 
 // Puts the engine stand-in and the game's static state back to a new start, with an empty profile.
@@ -22,6 +23,17 @@ public static class TestEnv
 			FieldInfo f = t.IsGenericTypeDefinition ? null : t.GetField("instance", flags);
 			if (f != null && f.FieldType == t && !typeof(UnityEngine.Object).IsAssignableFrom(t))
 				f.SetValue(null, null);
+		}
+	}
+
+	// Runs frames at the wall clock's pace (as on a device, so the game's web timeouts leave the server time to answer)
+	// until done() holds, for at most 20 seconds.
+	public static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 600 && !done(); i++)
+		{
+			Engine.Frame();
+			Thread.Sleep((int)(Engine.FrameTime * 1000));
 		}
 	}
 }

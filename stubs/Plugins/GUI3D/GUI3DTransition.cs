@@ -38,6 +38,10 @@ public class GUI3DTransition : MonoBehaviour
 
 	public void StartOutroTransition()
 	{
+		if (outro)
+		{
+			return;
+		}
 		outro = true;
 		Begin();
 	}

@@ -1,0 +1,122 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The jobs the start makes work, driven by typed command lines through the host's own scenes (host/Scenes.cs) and
+// command runner (host/Commands.cs). The network is off, so the boot goes straight on to the main scene.
+public class HostTests
+{
+	static void Boot()
+	{
+		Engine.Settings["UNITY_INTERNET"] = "none";
+		Scenes.Register();
+		Engine.LoadScene(Scenes.Boot);
+	}
+
+	static string Run(params string[] lines)
+	{
+		StringWriter output = new StringWriter();
+		foreach (string line in lines)
+			Commands.Run(line, output);
+		return output.ToString();
+	}
+
+	// A profile that has played before: the boot ends on the main menu.
+	static void BootReturningPlayer()
+	{
+		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
+		Boot();
+		Run("wait 2");
+	}
+
+	static void StartRun()
+	{
+		BootReturningPlayer();
+		Run("call GameManager.PlayForFree", "wait 4");
+	}
+
+	[Fact]
+	public void FirstStartRunsTheTutorialRunAndShowsIt()
+	{
+		TestEnv.Reset();
+		Boot();
+
+		string screen = Run("wait 5", "show");
+
+		Assert.StartsWith("state ACTION_GAME PLAY_FOR_FREE", screen);
+		Assert.Contains("\n  actionGameUI", screen);
+		Assert.DoesNotContain("MainMenuUI", screen);
+	}
+
+	[Fact]
+	public void SecondStartContinuesTheProfileOnTheMainMenu()
+	{
+		TestEnv.Reset();
+		Boot();
+		Run("wait 3");
+		string prefs = Engine.Setting("UNITY_PREFS_DIR");
+
+		TestEnv.Reset();
+		Engine.Settings["UNITY_PREFS_DIR"] = prefs;
+		PlayerPrefs.Reload();
+		Boot();
+		string screen = Run("wait 2", "show");
+
+		Assert.StartsWith("state MAIN_MENU NONE", screen);
+		Assert.Contains("\n  MainMenuUI", screen);
+	}
+
+	[Fact]
+	public void PlayForFreeStartsARunAfterTheIntro()
+	{
+		TestEnv.Reset();
+		BootReturningPlayer();
+
+		Run("call GameManager.PlayForFree", "wait 1");
+		Assert.Equal(GameState.INTRO_ACTION_GAME, GameManager.Instance.CurrentGameState);
+		Run("wait 3");
+
+		Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
+		float z = CharHelper.GetPlayer().transform.position.z;
+		Run("wait 1");
+		Assert.True(CharHelper.GetPlayer().transform.position.z > z + 5f);
+	}
+
+	[Fact]
+	public void KeysJumpAndSteer()
+	{
+		TestEnv.Reset();
+		StartRun();
+
+		Run("key Space", "frames 4");
+		Assert.True(CharHelper.GetPlayer().transform.position.y > 0.3f);
+		Run("wait 2", "key LeftArrow", "wait 1");
+		Assert.True(CharHelper.GetPlayer().transform.position.x < 0f);
+	}
+
+	[Fact]
+	public void TouchingACoinAddsACoin()
+	{
+		TestEnv.Reset();
+		StartRun();
+		Run("wait 2");
+		int coins = ScoreManager.Instance.SoftCashWonSession;
+
+		Run("touch Coin", "frames 1");
+
+		Assert.Equal(coins + 1, ScoreManager.Instance.SoftCashWonSession);
+	}
+
+	[Fact]
+	public void ATrapEndsTheRunAndShowsTheRevivePopup()
+	{
+		TestEnv.Reset();
+		StartRun();
+		Run("wait 2");
+
+		string screen = Run("touch KillingSurface", "wait 4", "show");
+
+		Assert.StartsWith("state REVIVE_PLAY_FOR_FREE", screen);
+		Assert.Contains("\n  RevivePlayForFree", screen);
+	}
+}
