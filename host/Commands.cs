@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-	public const string Help = "commands: wait SECONDS | frames N | key NAME | call Component.Method [args] | touch NAME | click LABEL | show | quit";
+	public const string Help = "commands: wait SECONDS | frames N | key NAME | call Component.Method [args] | touch NAME | click LABEL-OR-BUTTON | show | quit";
 
 	// Runs one command line; false when the program is to end.
 	public static bool Run(string line, TextWriter output)
@@ -39,7 +39,8 @@ public static class Commands
 				Touch(rest, output);
 				break;
 			case "click":
-				GUI.Click(rest);
+				if (!ClickButton(rest))
+					GUI.Click(rest);
 				Frames(1);
 				break;
 			case "show":
@@ -115,6 +116,20 @@ public static class Commands
 			return;
 		}
 		output.WriteLine("no method " + methodName + " with " + (parts.Length - 1) + " arguments on " + typeName);
+	}
+
+	// Taps the active UI button on the object of that name; false when there is none.
+	static bool ClickButton(string name)
+	{
+		foreach (Button button in UnityEngine.Object.FindObjectsOfType(typeof(Button)))
+		{
+			if (button.name == name)
+			{
+				button.OnPointerClick(null);
+				return true;
+			}
+		}
+		return false;
 	}
 
 	// Sends the trigger message from the player's collider to the named active object nearest the player, in place of

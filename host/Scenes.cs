@@ -118,6 +118,21 @@ public static class Scenes
 		gm.ResultsPlayForMoney = Ui(canvas, "ResultsPlayForMoney", typeof(PopupResultsPlay));
 		gm.Processing = Ui(canvas, "Processing", typeof(ProcessingScreen));
 		gm.TorvaDorLoggedIn = Ui(canvas, "TorvaDorLoggedIn", typeof(PopupTorvaDorLoggedIn));
+		// The shop's skills page: a scroll list filled from the skill items' pool.
+		gm.ShopScreen = Ui(canvas, "ShopScreen", typeof(ShopScreen)).GetComponent<ShopScreen>();
+		gm.ShopScreen.Skills = Child(gm.ShopScreen.gameObject, "Skills");
+		Add(gm.ShopScreen.Skills, typeof(SkillShopScrollList));
+		// Popups that find their transition on themselves: the launch ad and the incentives after a run, whose
+		// evaluators are asked in this order.
+		gm.adPopup = (PopupAd)Add(Ui(canvas, "adPopup", typeof(GUI3DTransition)), typeof(PopupAd));
+		IncentivesManager incentives = new GameObject("IncentivesManager").AddComponent<IncentivesManager>();
+		Type[] evaluators = { typeof(RaiseDiffEval), typeof(LowDiffEval), typeof(DoubleJumpEval), typeof(BuySomethingEval) };
+		incentives.Evaluators = new PriorityEvaluatorBase[evaluators.Length];
+		for (int i = 0; i < evaluators.Length; i++)
+		{
+			incentives.Evaluators[i] = (PriorityEvaluatorBase)Add(incentives.gameObject, evaluators[i]);
+			incentives.Evaluators[i].Popup = (IncentivePopup)Add(Ui(canvas, evaluators[i].Name + "Popup", typeof(GUI3DTransition)), typeof(IncentivePopup));
+		}
 		gm.CameraMovement = fred;
 		Wire(gm, canvas.transform, true, 0);
 
@@ -227,6 +242,7 @@ public static class Scenes
 		pools.Add(NewPool("PickupEMP", Pickup("EMP", PickeableItemType.POWERUP_EMP, 0)));
 		pools.Add(NewPool("PickupResurrect", Pickup("Resurrect", PickeableItemType.POWERUP_RESURRECT, 0)));
 		pools.Add(NewPool("PickupMysteryBox", Pickup("MysteryBox", PickeableItemType.POWERUP_EMP, 0)));
+		pools.Add(NewPool("SkillShopItemPool", Prefab("SkillShopItem", typeof(RectTransform), typeof(SkillShopItem))));
 		go.GetComponent<PoolManager>().pools = pools.ToArray();
 		return go;
 	}

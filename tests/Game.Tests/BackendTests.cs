@@ -45,74 +45,6 @@ public class BackendTests
 	}
 
 	[Fact]
-	public void FirstStartSavesTheStartupInfoAndItsShopPrices()
-	{
-		TestEnv.Reset();
-		GameServer server = Program.StartServer();
-		try
-		{
-			bool mainScene = false;
-			Engine.RegisterScene("MainScene", () => mainScene = true);
-			Engine.Build(() =>
-			{
-				GameObject loader = new GameObject("Loader");
-				loader.AddComponent<StartupQuery>();
-				loader.AddComponent<TorvaDorLocalizationChecker>();
-			});
-			TestEnv.RunUntil(() => mainScene);
-
-			Assert.True(mainScene);
-			StartupInfo info = PlayerAccount.Instance.StartupInfo;
-			Assert.True(info.showAppLaunchAd);
-			Assert.Equal("DoubleJump", info.shopItems[0].id);
-			Assert.Equal(new[] { 40 }, info.shopItems[0].prices);
-			Assert.Equal(DateTime.Now.Date, PlayerAccount.Instance.LastStartupInfoCheckDate.Date);
-			Assert.NotEqual(string.Empty, PlayerPrefs.GetString(PlayerAccount.StartupInfoKey, string.Empty));
-		}
-		finally
-		{
-			server.Stop();
-		}
-	}
-
-	[Fact]
-	public void CheatCodeAddsItsCoinsAndAWrongCodeIsInvalid()
-	{
-		TestEnv.Reset();
-		GameServer server = Program.StartServer();
-		try
-		{
-			GameManager gm = MakeGameManager();
-			Text text = null;
-			Engine.Build(() =>
-			{
-				GameObject popup = new GameObject("PopupCheatConsoleResult");
-				gm.popupCheatConsoleResult = popup.AddComponent<PopupCheatConsoleResult>();
-				text = popup.AddComponent<Text>();
-				gm.popupCheatConsoleResult.decription = text;
-				popup.SetActive(false);
-			});
-			GameObject shown = gm.popupCheatConsoleResult.gameObject;
-			int coins = PlayerAccount.Instance.SoftCurrency;
-
-			CheatConsoleServerManager.Instance.SendCode("111111");
-			TestEnv.RunUntil(() => shown.activeSelf);
-			Assert.Equal("INVALID CODE", text.text);
-			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
-
-			shown.SetActive(false);
-			CheatConsoleServerManager.Instance.SendCode("123456");
-			TestEnv.RunUntil(() => shown.activeSelf);
-			Assert.Equal("YOU HAVE RECEIVED 1000 COINS", text.text);
-			Assert.Equal(coins + 1000, PlayerAccount.Instance.SoftCurrency);
-		}
-		finally
-		{
-			server.Stop();
-		}
-	}
-
-	[Fact]
 	public void ReceiptRejectedThreeTimesFailsThePurchase()
 	{
 		TestEnv.Reset();
@@ -129,45 +61,6 @@ public class BackendTests
 
 			Assert.Equal(new[] { "Error Receipt verification failed" }, answers);
 			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
-		}
-		finally
-		{
-			server.Stop();
-		}
-	}
-
-	[Fact]
-	public void AdScheduleIsKeptForTheNextLaunchAndItsImageCached()
-	{
-		TestEnv.Reset();
-		GameServer server = Program.StartServer();
-		try
-		{
-			GameObject managers = null;
-			Engine.Build(() =>
-			{
-				managers = new GameObject("Managers");
-				managers.AddComponent<AdManager>();
-				managers.AddComponent<AdImageCacheManager>();
-			});
-			Assert.False(AdManager.Instance.IsScheduleCached());
-			bool received = false;
-
-			AdManager.Instance.GetAdScheduleFromWeb((res, str, schedule) => received = res);
-			TestEnv.RunUntil(() => received);
-			AdInfo ad = AdManager.Instance.GetAdFromSchedule();
-			Assert.Equal("http://game-backend.example/ads/1.png", ad.ImageURL);
-			Texture2D loaded = null;
-			AdImageCacheManager.Instance.LoadImageFromWeb(ad.ImageURL, (res, str, tex) => loaded = tex);
-			TestEnv.RunUntil(() => loaded != null);
-			Assert.True(AdImageCacheManager.Instance.IsImageInCache(ad.ImageURL));
-			Assert.Equal(1, AdImageCacheManager.Instance.LoadImageFromCache(ad.ImageURL).width);
-
-			UnityEngine.Object.Destroy(managers);
-			Engine.Frame();
-			Engine.Build(() => new GameObject("Managers").AddComponent<AdManager>());
-			Assert.True(AdManager.Instance.IsScheduleCached());
-			Assert.Equal(ad.LinkURL, AdManager.Instance.GetCurrentAd().LinkURL);
 		}
 		finally
 		{

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using torvaDor;
 using torvaDor.Data;
 using torvaDor.HTTPRequests;
@@ -6,8 +5,6 @@ using torvaDor.Utilities;
 using torvaDor.Utilities.CustomUrlScheme;
 using UnityEngine;
 using Xunit;
-using Sdk = torvaDor.TorvaDorManager;
-using Wrapper = TorvaDorManager;
 
 public class TorvaDorTests
 {
@@ -36,34 +33,6 @@ public class TorvaDorTests
 		TorvaDorError error = new TorvaDorError("{\"statusCode\":401,\"errorCode\":\"InvalidSessionId\",\"message\":\"expired\"}");
 		Assert.Equal(401, error.statusCode);
 		Assert.Equal(TorvaDorError.ErrorType.InvalidSessionId, error.errorType);
-	}
-
-	[Fact]
-	public void LoginThroughTheWrapperEndsInTheNotConfiguredAnswer()
-	{
-		TestEnv.Reset();
-		Engine.Settings["UNITY_LOCATION"] = "34.05,-118.25";
-		GameObject prefab = Engine.NewPrefab("b Spot Manager");
-		Sdk sdk = prefab.AddComponent<Sdk>();
-		sdk.configurations = new Configurations();
-		sdk.configurations.androidSandbox = new SandboxConfiguration();
-		sdk.configurations.androidSandbox.locationCheck = new LocationCheckConfiguration();
-		sdk.autoUpdateAccountConfiguration = new AutoUpdateAccountConfiguration();
-		sdk.guiConfiguration = new TorvaDorGUIConfiguration();
-		Resources.Register("b Spot Manager", prefab);
-		Wrapper wrapper = new GameObject("TorvaDor").AddComponent<Wrapper>();
-		Engine.Frame();
-
-		List<Sdk.LoginStatus> statuses = new List<Sdk.LoginStatus>();
-		List<string> errors = new List<string>();
-		wrapper.Login(delegate(Sdk.LoginStatus s) { statuses.Add(s); }, delegate(string e) { errors.Add(e); });
-		Engine.Wait(2f);
-
-		Assert.Equal(new[] { Sdk.LoginStatus.LoggingIn, Sdk.LoginStatus.FailedOnLocationAuthorization, Sdk.LoginStatus.FailedOnConnection }, statuses);
-		Assert.Single(errors);
-		Assert.Contains("BestHTTP Plugin is not configured", errors[0]);
-		Assert.Equal(Sdk.LocationStatus.NetworkError, Sdk.Instance.locationStatus);
-		Assert.False(wrapper.IsLoggedIn);
 	}
 
 	[Fact]

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using StandInServer;
+using UnityEngine;
+using Xunit;
+
+// The backend jobs from the start, driven by typed command lines through the host's own scenes and command runner,
+// with the server stand-in answering at wall-clock pace.
+public class HostBackendTests
+{
+	static void Boot()
+	{
+		Scenes.Register();
+		Engine.LoadScene(Scenes.Boot);
+	}
+
+	static string Run(params string[] lines)
+	{
+		StringWriter output = new StringWriter();
+		foreach (string line in lines)
+			Commands.Run(line, output);
+		return output.ToString();
+	}
+
+	static void WithServer(Action job)
+	{
+		GameServer server = Program.StartServer();
+		Commands.RealTime = true;
+		try
+		{
+			job();
+		}
+		finally
+		{
+			Commands.RealTime = false;
+			server.Stop();
+		}
+	}
+
+	// From the main menu: the settings, the cheat console, the code's digit keys, then OK.
+	static string SendCheatCode(string code)
+	{
+		List<string> lines = new List<string> { "call GameManager.UIOnGoToSettings", "wait 0.5", "call PopupSettings.UIGoToCheatConsole", "wait 0.5" };
+		foreach (char digit in code)
+			lines.Add("call PopupCheatConsole.UIOnClick" + digit);
+		lines.Add("call PopupCheatConsole.UIOK");
+		lines.Add("wait 2");
+		lines.Add("show");
+		return Run(lines.ToArray());
+	}
+
+	[Fact]
+	public void FirstStartShowsTheServersPriceInTheShop()
+	{
+		TestEnv.Reset();
+		WithServer(delegate
+		{
+			Boot();
+
+			string screen = Run("wait 5", "call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickSkills", "wait 1", "show");
+
+			Assert.Matches("titleText \"DOUBLE JUMP\"\\s+currencyText \"40\"", screen);
+		});
+	}
+
+	[Fact]
+	public void AppLaunchAdFetchedOnOneLaunchShowsOnTheNextAndOpensItsLink()
+	{
+		TestEnv.Reset();
+		WithServer(delegate
+		{
+			Boot();
+			Run("wait 5");
+			Assert.DoesNotContain("\n  adPopup", Run("show"));
+			string prefs = Engine.Setting("UNITY_PREFS_DIR");
+			string hosts = Engine.Setting("UNITY_HOSTS");
+
+			TestEnv.Reset();
+			Engine.Settings["UNITY_PREFS_DIR"] = prefs;
+			Engine.Settings["UNITY_HOSTS"] = hosts;
+			PlayerPrefs.Reload();
+			Boot();
+			string screen = Run("wait 3", "show");
+			Assert.Contains("\n  adPopup", screen);
+			Assert.NotNull(GameManager.Instance.adPopup.AdImage.overrideSprite);
+			Application.LastOpenedURL = null;
+
+			Run("click OkButton");
+
+			Assert.Equal("https://store.example/apps/supersonicjack", Application.LastOpenedURL);
+		});
+	}
+
+	[Fact]
+	public void CheatCodeTypedInTheConsoleAddsItsCoinsAndAWrongOneIsInvalid()
+	{
+		TestEnv.Reset();
+		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
+		WithServer(delegate
+		{
+			Boot();
+			Run("wait 3");
+			int coins = PlayerAccount.Instance.SoftCurrency;
+
+			Assert.Contains("decription \"INVALID CODE\"", SendCheatCode("111111"));
+			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
+			Run("key Escape", "wait 0.5", "key Escape", "wait 0.5");
+
+			string screen = SendCheatCode("123456");
+			Assert.Contains("decription \"YOU HAVE RECEIVED 1000 COINS\"", screen);
+			Assert.Contains(" coins " + (coins + 1000) + " ", screen);
+		});
+	}
+
+	[Fact]
+	public void AfterARunTheIncentivePopupThenTheResultsAppear()
+	{
+		TestEnv.Reset();
+		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
+		Engine.Settings["UNITY_INTERNET"] = "none";
+		Boot();
+		Run("wait 2");
+		PlayerAccount.Instance.SoftCurrency = 100;
+		Run("call GameManager.PlayForFree", "wait 6", "touch KillingSurface", "wait 4");
+
+		string screen = Run("key Escape", "wait 1", "show");
+		Assert.Contains("\n  DoubleJumpEvalPopup", screen);
+
+		screen = Run("click CloseButton", "wait 1", "show");
+		Assert.StartsWith("state RESULTS_PLAY_FOR_FREE", screen);
+		Assert.Contains("\n  ResultsPlayForFree", screen);
+	}
+}
