@@ -122,6 +122,30 @@ public static class Scenes
 		gm.ShopScreen = Ui(canvas, "ShopScreen", typeof(ShopScreen)).GetComponent<ShopScreen>();
 		gm.ShopScreen.Skills = Child(gm.ShopScreen.gameObject, "Skills");
 		Add(gm.ShopScreen.Skills, typeof(SkillShopScrollList));
+		// The shop's coin packs, and the free-coins popup that an unpaid purchase offers, with the earnings popup after.
+		gm.ShopScreen.Coins = Child(gm.ShopScreen.gameObject, "Coins");
+		Add(gm.ShopScreen.Coins, typeof(CoinShopScrollList));
+		gm.popupFreeCoins = (PopupFreeCoins)Add(Ui(canvas, "popupFreeCoins", typeof(GUI3DTransition)), typeof(PopupFreeCoins));
+		gm.popupTapjoyEarnings = (PopupTapjoyEarnings)Add(Ui(canvas, "popupTapjoyEarnings", typeof(GUI3DTransition)), typeof(PopupTapjoyEarnings));
+		// The achievements popup: a row per Google Play achievement (the ids and titles AchievementsManager knows, the
+		// scores its UpdateScore asks for), its tick shown once unlocked.
+		gm.PopupAchievements = (PopupAchievements)Add(Ui(canvas, "PopupAchievements", typeof(GUI3DTransition)), typeof(PopupAchievements));
+		string[] titles = { "Jack of all trades", "Jack Fever", "Hard Die Jack", "Ninja Jack", "Master Jack" };
+		string[] goals = { "Score 5000 on level 1", "Score 5000 on level 2", "Score 3500 on level 3", "Score 1500 on level 4", "Score 6500 on level 4" };
+		gm.PopupAchievements.Achievements = new PopupAchievements.AchieventUI[titles.Length];
+		for (int i = 0; i < titles.Length; i++)
+		{
+			PopupAchievements.AchieventUI row = new PopupAchievements.AchieventUI();
+			GameObject item = Child(gm.PopupAchievements.gameObject, "Achievement" + i);
+			row.AndroidId = row.IPhoneId = "ACHIEVEMENT_ID_" + i;
+			row.Icon = Child(item, "Icon").AddComponent<Image>();
+			row.Tilde = Child(item, "Tilde");
+			row.Title = Child(item, "Title").AddComponent<Text>();
+			row.Title.text = titles[i];
+			row.Description = Child(item, "Description").AddComponent<Text>();
+			row.Description.text = goals[i];
+			gm.PopupAchievements.Achievements[i] = row;
+		}
 		// Popups that find their transition on themselves: the launch ad and the incentives after a run, whose
 		// evaluators are asked in this order.
 		gm.adPopup = (PopupAd)Add(Ui(canvas, "adPopup", typeof(GUI3DTransition)), typeof(PopupAd));
@@ -243,6 +267,9 @@ public static class Scenes
 		pools.Add(NewPool("PickupResurrect", Pickup("Resurrect", PickeableItemType.POWERUP_RESURRECT, 0)));
 		pools.Add(NewPool("PickupMysteryBox", Pickup("MysteryBox", PickeableItemType.POWERUP_EMP, 0)));
 		pools.Add(NewPool("SkillShopItemPool", Prefab("SkillShopItem", typeof(RectTransform), typeof(SkillShopItem))));
+		Pool coinRows = NewPool("CoinShopItemPool", Prefab("CoinShopItem", typeof(RectTransform), typeof(CoinShopItem)));
+		coinRows.size = 0; // rows made as the list asks for them, in its order
+		pools.Add(coinRows);
 		go.GetComponent<PoolManager>().pools = pools.ToArray();
 		return go;
 	}
@@ -322,6 +349,8 @@ public static class Scenes
 		// The wagering SDK's prefab and what its manager loads.
 		Resources.Register("b Spot Manager", SpotManagerPrefab());
 		Resources.Register("UniWebViewNativeListener", Prefab("UniWebViewNativeListener", typeof(UniWebViewNativeListener)));
+		foreach (string pack in new string[] { "Pack1", "Pack2", "Pack3", "Pack4", "Pack5", "Pack6", "Pack7", "PackxFree" })
+			Resources.Register("Icons/Coin/" + pack, Blank());
 	}
 
 	static GameObject SpotManagerPrefab()

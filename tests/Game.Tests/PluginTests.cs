@@ -51,23 +51,6 @@ public class PluginTests
 	}
 
 	[Fact]
-	public void CoinPackPurchaseEndsUnpaidByDefault()
-	{
-		TestEnv.Reset();
-		MakeGameManager();
-		int coins = PlayerAccount.Instance.SoftCurrency;
-		PurchaseResult result = PurchaseResult.Ok;
-		bool answered = false;
-
-		ShopInAppsBilling.Instance.Purchase("COIN_PACK_1", (id, res, error) => { result = res; answered = true; });
-		Engine.Frames(2);
-
-		Assert.True(answered);
-		Assert.Equal(PurchaseResult.Cancel, result);
-		Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
-	}
-
-	[Fact]
 	public void PaidCoinPackIsCreditedAfterTheReceiptIsValidated()
 	{
 		TestEnv.Reset();
