@@ -60,7 +60,7 @@ public class HostPluginTests
 			string screen = BuyTheFirstCoinPack();
 
 			Assert.Contains("\n  popupFreeCoins", screen);
-			Assert.Contains("WATCH A VIDEO AND EARN 50 COINS", screen);
+			Assert.Contains("WATCH A VIDEO AND EARN 75 COINS", screen);
 			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
 		});
 	}
@@ -77,8 +77,8 @@ public class HostPluginTests
 
 			string screen = Run("click ButtonWatchAd", "wait 1", "show");
 
-			Assert.Equal(coins + 50, PlayerAccount.Instance.SoftCurrency);
-			Assert.Contains("CoinsTxt \"50 Coins\"", screen);
+			Assert.Equal(coins + 75, PlayerAccount.Instance.SoftCurrency);
+			Assert.Contains("CoinsTxt \"75 Coins\"", screen);
 		});
 	}
 
