@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using StandInServer;
 using UnityEngine;
@@ -28,22 +27,6 @@ public class BackendTests
 		}
 	}
 
-	// Starts the backend stand-in and points the game's backend host at it.
-
-	static GameManager MakeGameManager()
-	{
-		GameManager gm = null;
-		Engine.Build(() =>
-		{
-			gm = new GameObject("GameManager").AddComponent<GameManager>();
-			GameObject shop = new GameObject("ShopScreen");
-			gm.ShopScreen = shop.AddComponent<ShopScreen>();
-			gm.ShopScreen.transition = shop.AddComponent<GUI3DPopFrontTransition>();
-		});
-		gm.enabled = false;
-		return gm;
-	}
-
 	[Fact]
 	public void ReceiptRejectedThreeTimesFailsThePurchase()
 	{
@@ -51,7 +34,7 @@ public class BackendTests
 		GameServer server = Program.StartServer();
 		try
 		{
-			MakeGameManager();
+			TestEnv.MakeGameManager();
 			SolnoLioInApp.Instance.Store = new NoReceiptStore();
 			int coins = PlayerAccount.Instance.SoftCurrency;
 			List<string> answers = new List<string>();

@@ -1,7 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using StandInServer;
 using UnityEngine;
 using Xunit;
 
@@ -9,35 +6,6 @@ using Xunit;
 // with the server stand-in answering at wall-clock pace.
 public class HostBackendTests
 {
-	static void Boot()
-	{
-		Scenes.Register();
-		Engine.LoadScene(Scenes.Boot);
-	}
-
-	static string Run(params string[] lines)
-	{
-		StringWriter output = new StringWriter();
-		foreach (string line in lines)
-			Commands.Run(line, output);
-		return output.ToString();
-	}
-
-	static void WithServer(Action job)
-	{
-		GameServer server = Program.StartServer();
-		Commands.RealTime = true;
-		try
-		{
-			job();
-		}
-		finally
-		{
-			Commands.RealTime = false;
-			server.Stop();
-		}
-	}
-
 	// From the main menu: the settings, the cheat console, the code's digit keys, then OK.
 	static string SendCheatCode(string code)
 	{
@@ -47,18 +15,18 @@ public class HostBackendTests
 		lines.Add("call PopupCheatConsole.UIOK");
 		lines.Add("wait 2");
 		lines.Add("show");
-		return Run(lines.ToArray());
+		return TestEnv.Run(lines.ToArray());
 	}
 
 	[Fact]
 	public void FirstStartShowsTheServersPriceInTheShop()
 	{
 		TestEnv.Reset();
-		WithServer(delegate
+		TestEnv.WithServer(delegate
 		{
-			Boot();
+			TestEnv.Boot();
 
-			string screen = Run("wait 5", "call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickSkills", "wait 1", "show");
+			string screen = TestEnv.Run("wait 5", "call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickSkills", "wait 1", "show");
 
 			Assert.Matches("titleText \"DOUBLE JUMP\"\\s+currencyText \"40\"", screen);
 		});
@@ -68,11 +36,11 @@ public class HostBackendTests
 	public void AppLaunchAdFetchedOnOneLaunchShowsOnTheNextAndOpensItsLink()
 	{
 		TestEnv.Reset();
-		WithServer(delegate
+		TestEnv.WithServer(delegate
 		{
-			Boot();
-			Run("wait 5");
-			Assert.DoesNotContain("\n  adPopup", Run("show"));
+			TestEnv.Boot();
+			TestEnv.Run("wait 5");
+			Assert.DoesNotContain("\n  adPopup", TestEnv.Run("show"));
 			string prefs = Engine.Setting("UNITY_PREFS_DIR");
 			string hosts = Engine.Setting("UNITY_HOSTS");
 
@@ -80,13 +48,13 @@ public class HostBackendTests
 			Engine.Settings["UNITY_PREFS_DIR"] = prefs;
 			Engine.Settings["UNITY_HOSTS"] = hosts;
 			PlayerPrefs.Reload();
-			Boot();
-			string screen = Run("wait 3", "show");
+			TestEnv.Boot();
+			string screen = TestEnv.Run("wait 3", "show");
 			Assert.Contains("\n  adPopup", screen);
 			Assert.NotNull(GameManager.Instance.adPopup.AdImage.overrideSprite);
 			Application.LastOpenedURL = null;
 
-			Run("click OkButton");
+			TestEnv.Run("click OkButton");
 
 			Assert.Equal("https://store.example/apps/supersonicjack", Application.LastOpenedURL);
 		});
@@ -97,15 +65,15 @@ public class HostBackendTests
 	{
 		TestEnv.Reset();
 		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
-		WithServer(delegate
+		TestEnv.WithServer(delegate
 		{
-			Boot();
-			Run("wait 3");
+			TestEnv.Boot();
+			TestEnv.Run("wait 3");
 			int coins = PlayerAccount.Instance.SoftCurrency;
 
 			Assert.Contains("decription \"INVALID CODE\"", SendCheatCode("111111"));
 			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
-			Run("key Escape", "wait 0.5", "key Escape", "wait 0.5");
+			TestEnv.Run("key Escape", "wait 0.5", "key Escape", "wait 0.5");
 
 			string screen = SendCheatCode("123456");
 			Assert.Contains("decription \"YOU HAVE RECEIVED 1000 COINS\"", screen);
@@ -119,15 +87,15 @@ public class HostBackendTests
 		TestEnv.Reset();
 		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
 		Engine.Settings["UNITY_INTERNET"] = "none";
-		Boot();
-		Run("wait 2");
+		TestEnv.Boot();
+		TestEnv.Run("wait 2");
 		PlayerAccount.Instance.SoftCurrency = 100;
-		Run("call GameManager.PlayForFree", "wait 6", "touch KillingSurface", "wait 4");
+		TestEnv.Run("call GameManager.PlayForFree", "wait 6", "touch KillingSurface", "wait 4");
 
-		string screen = Run("key Escape", "wait 1", "show");
+		string screen = TestEnv.Run("key Escape", "wait 1", "show");
 		Assert.Contains("\n  DoubleJumpEvalPopup", screen);
 
-		screen = Run("click CloseButton", "wait 1", "show");
+		screen = TestEnv.Run("click CloseButton", "wait 1", "show");
 		Assert.StartsWith("state RESULTS_PLAY_FOR_FREE", screen);
 		Assert.Contains("\n  ResultsPlayForFree", screen);
 	}

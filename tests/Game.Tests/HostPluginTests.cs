@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using StandInServer;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
@@ -9,42 +6,18 @@ using Xunit;
 // host's own scenes and command runner, with the server stand-in answering at wall-clock pace.
 public class HostPluginTests
 {
-	static string Run(params string[] lines)
-	{
-		StringWriter output = new StringWriter();
-		foreach (string line in lines)
-			Commands.Run(line, output);
-		return output.ToString();
-	}
-
-	static void WithServer(Action job)
-	{
-		GameServer server = Program.StartServer();
-		Commands.RealTime = true;
-		try
-		{
-			job();
-		}
-		finally
-		{
-			Commands.RealTime = false;
-			server.Stop();
-		}
-	}
-
 	// A profile that has played before: the start asks the server for the startup info and ends on the main menu.
 	static void BootToMainMenu()
 	{
 		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
-		Scenes.Register();
-		Engine.LoadScene(Scenes.Boot);
-		Run("wait 3");
+		TestEnv.Boot();
+		TestEnv.Run("wait 3");
 	}
 
 	// The shop's coin page, then the first pack's buy button.
 	static string BuyTheFirstCoinPack()
 	{
-		return Run("call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickCoins", "wait 0.5",
+		return TestEnv.Run("call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickCoins", "wait 0.5",
 			"call CoinShopItem.UIOnBuyCoinsOrFree", "wait 0.5", "show");
 	}
 
@@ -52,7 +25,7 @@ public class HostPluginTests
 	public void ACoinPackEndsUnpaidAndOffersFreeCoins()
 	{
 		TestEnv.Reset();
-		WithServer(delegate
+		TestEnv.WithServer(delegate
 		{
 			BootToMainMenu();
 			int coins = PlayerAccount.Instance.SoftCurrency;
@@ -69,13 +42,13 @@ public class HostPluginTests
 	public void TheFreeCoinsVideoAddsTheStartupInfosEarnings()
 	{
 		TestEnv.Reset();
-		WithServer(delegate
+		TestEnv.WithServer(delegate
 		{
 			BootToMainMenu();
 			int coins = PlayerAccount.Instance.SoftCurrency;
 			BuyTheFirstCoinPack();
 
-			string screen = Run("click ButtonWatchAd", "wait 1", "show");
+			string screen = TestEnv.Run("click ButtonWatchAd", "wait 1", "show");
 
 			Assert.Equal(coins + 75, PlayerAccount.Instance.SoftCurrency);
 			Assert.Contains("CoinsTxt \"75 Coins\"", screen);
@@ -86,17 +59,17 @@ public class HostPluginTests
 	public void TheReviveVideoRevivesTheRun()
 	{
 		TestEnv.Reset();
-		WithServer(delegate
+		TestEnv.WithServer(delegate
 		{
 			BootToMainMenu();
-			Run("call GameManager.PlayForFree", "wait 6", "touch KillingSurface", "wait 4");
+			TestEnv.Run("call GameManager.PlayForFree", "wait 6", "touch KillingSurface", "wait 4");
 			Assert.Equal(GameState.REVIVE_PLAY_FOR_FREE, GameManager.Instance.CurrentGameState);
 
-			Run("call PopUpRevivePlay.OnClickReviveAd", "wait 1", "call GameManager.ClosePopupTapjoyEarnings", "wait 1");
+			TestEnv.Run("call PopUpRevivePlay.OnClickReviveAd", "wait 1", "call GameManager.ClosePopupTapjoyEarnings", "wait 1");
 
 			Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
 			float z = CharHelper.GetPlayer().transform.position.z;
-			Run("wait 1");
+			TestEnv.Run("wait 1");
 			Assert.True(CharHelper.GetPlayer().transform.position.z > z + 5f);
 		});
 	}
@@ -105,18 +78,18 @@ public class HostPluginTests
 	public void TheAchievementsPopupTicksWhatARunUnlocked()
 	{
 		TestEnv.Reset();
-		WithServer(delegate
+		TestEnv.WithServer(delegate
 		{
 			BootToMainMenu();
 			// A run past 5000 on the first level, at full speed, that a trap then ends.
-			Run("call GameManager.PlayForFree", "wait 4");
+			TestEnv.Run("call GameManager.PlayForFree", "wait 4");
 			Commands.RealTime = false;
-			Run("wait 700");
+			TestEnv.Run("wait 700");
 			Commands.RealTime = true;
 			Assert.True(ScoreManager.Instance.Score > 5000);
-			Run("touch KillingSurface", "wait 4", "call PopUpRevivePlay.OnClickNo", "wait 2", "call PopupResultsPlay.UIGoToMainMenu", "wait 2");
+			TestEnv.Run("touch KillingSurface", "wait 4", "call PopUpRevivePlay.OnClickNo", "wait 2", "call PopupResultsPlay.UIGoToMainMenu", "wait 2");
 
-			string screen = Run("call GameManager.UIShowAchievements", "wait 1", "show");
+			string screen = TestEnv.Run("call GameManager.UIShowAchievements", "wait 1", "show");
 
 			Assert.Contains("\n  PopupAchievements", screen);
 			Assert.Matches("Achievement0\\s+Icon\\s+Tilde\\s+Title \"Jack of all trades\"", screen);
@@ -128,11 +101,11 @@ public class HostPluginTests
 	public void TheLeaderboardButtonOpensTheLeaderboard()
 	{
 		TestEnv.Reset();
-		WithServer(delegate
+		TestEnv.WithServer(delegate
 		{
 			BootToMainMenu();
 
-			Run("call GameManager.UIShowLeaderboards");
+			TestEnv.Run("call GameManager.UIShowLeaderboards");
 
 			Assert.Equal(1, ((Local)Social.Active).LeaderboardShown);
 		});
@@ -142,12 +115,12 @@ public class HostPluginTests
 	public void ThePayPalTestCheckoutEndsUnpaid()
 	{
 		TestEnv.Reset();
-		WithServer(delegate
+		TestEnv.WithServer(delegate
 		{
 			Scenes.Register();
 			Engine.LoadScene("PayPalGUITest");
 
-			string screen = Run("wait 0.5", "click SET CREDENTIALS", "click EXPRESS CHECKOUT", "wait 1", "click GET DETAILS", "wait 1",
+			string screen = TestEnv.Run("wait 0.5", "click SET CREDENTIALS", "click EXPRESS CHECKOUT", "wait 1", "click GET DETAILS", "wait 1",
 				"click CONFIRM PAYMENT", "wait 1", "show");
 
 			Assert.Contains("ErrorCode=10419&Desc=Express Checkout PayerID is missing.", screen);

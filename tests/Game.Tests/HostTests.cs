@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,16 +8,7 @@ public class HostTests
 	static void Boot()
 	{
 		Engine.Settings["UNITY_INTERNET"] = "none";
-		Scenes.Register();
-		Engine.LoadScene(Scenes.Boot);
-	}
-
-	static string Run(params string[] lines)
-	{
-		StringWriter output = new StringWriter();
-		foreach (string line in lines)
-			Commands.Run(line, output);
-		return output.ToString();
+		TestEnv.Boot();
 	}
 
 	// A profile that has played before: the boot ends on the main menu.
@@ -26,13 +16,13 @@ public class HostTests
 	{
 		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
 		Boot();
-		Run("wait 2");
+		TestEnv.Run("wait 2");
 	}
 
 	static void StartRun()
 	{
 		BootReturningPlayer();
-		Run("call GameManager.PlayForFree", "wait 4");
+		TestEnv.Run("call GameManager.PlayForFree", "wait 4");
 	}
 
 	[Fact]
@@ -41,7 +31,7 @@ public class HostTests
 		TestEnv.Reset();
 		Boot();
 
-		string screen = Run("wait 5", "show");
+		string screen = TestEnv.Run("wait 5", "show");
 
 		Assert.StartsWith("state ACTION_GAME PLAY_FOR_FREE", screen);
 		Assert.Contains("\n  actionGameUI", screen);
@@ -53,14 +43,14 @@ public class HostTests
 	{
 		TestEnv.Reset();
 		Boot();
-		Run("wait 3");
+		TestEnv.Run("wait 3");
 		string prefs = Engine.Setting("UNITY_PREFS_DIR");
 
 		TestEnv.Reset();
 		Engine.Settings["UNITY_PREFS_DIR"] = prefs;
 		PlayerPrefs.Reload();
 		Boot();
-		string screen = Run("wait 2", "show");
+		string screen = TestEnv.Run("wait 2", "show");
 
 		Assert.StartsWith("state MAIN_MENU NONE", screen);
 		Assert.Contains("\n  MainMenuUI", screen);
@@ -72,13 +62,13 @@ public class HostTests
 		TestEnv.Reset();
 		BootReturningPlayer();
 
-		Run("call GameManager.PlayForFree", "wait 1");
+		TestEnv.Run("call GameManager.PlayForFree", "wait 1");
 		Assert.Equal(GameState.INTRO_ACTION_GAME, GameManager.Instance.CurrentGameState);
-		Run("wait 3");
+		TestEnv.Run("wait 3");
 
 		Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
 		float z = CharHelper.GetPlayer().transform.position.z;
-		Run("wait 1");
+		TestEnv.Run("wait 1");
 		Assert.True(CharHelper.GetPlayer().transform.position.z > z + 5f);
 	}
 
@@ -88,9 +78,9 @@ public class HostTests
 		TestEnv.Reset();
 		StartRun();
 
-		Run("key Space", "frames 4");
+		TestEnv.Run("key Space", "frames 4");
 		Assert.True(CharHelper.GetPlayer().transform.position.y > 0.3f);
-		Run("wait 2", "key LeftArrow", "wait 1");
+		TestEnv.Run("wait 2", "key LeftArrow", "wait 1");
 		Assert.True(CharHelper.GetPlayer().transform.position.x < 0f);
 	}
 
@@ -99,10 +89,10 @@ public class HostTests
 	{
 		TestEnv.Reset();
 		StartRun();
-		Run("wait 2");
+		TestEnv.Run("wait 2");
 		int coins = ScoreManager.Instance.SoftCashWonSession;
 
-		Run("touch Coin", "frames 1");
+		TestEnv.Run("touch Coin", "frames 1");
 
 		Assert.Equal(coins + 1, ScoreManager.Instance.SoftCashWonSession);
 	}
@@ -112,9 +102,9 @@ public class HostTests
 	{
 		TestEnv.Reset();
 		StartRun();
-		Run("wait 2");
+		TestEnv.Run("wait 2");
 
-		string screen = Run("touch KillingSurface", "wait 4", "show");
+		string screen = TestEnv.Run("touch KillingSurface", "wait 4", "show");
 
 		Assert.StartsWith("state REVIVE_PLAY_FOR_FREE", screen);
 		Assert.Contains("\n  RevivePlayForFree", screen);

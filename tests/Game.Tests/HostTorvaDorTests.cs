@@ -1,4 +1,3 @@
-using System.IO;
 using StandInServer;
 using UnityEngine;
 using Xunit;
@@ -8,14 +7,6 @@ using Sdk = torvaDor.TorvaDorManager;
 // SDK's mobile interface has no HTTP plug-in, so every login ends in its "not configured" answer.
 public class HostTorvaDorTests
 {
-	static string Run(params string[] lines)
-	{
-		StringWriter output = new StringWriter();
-		foreach (string line in lines)
-			Commands.Run(line, output);
-		return output.ToString();
-	}
-
 	[Fact]
 	public void PlayForMoneyLogsInThroughTheWrapperAndShowsTheFailedLogin()
 	{
@@ -27,10 +18,10 @@ public class HostTorvaDorTests
 		{
 			Scenes.Register();
 			Engine.LoadScene(Scenes.Boot);
-			Run("wait 3");
+			TestEnv.Run("wait 3");
 			Assert.Equal(GameState.MAIN_MENU, GameManager.Instance.CurrentGameState);
 
-			string screen = Run("call GameManager.PlayForMoney", "wait 1", "show");
+			string screen = TestEnv.Run("call GameManager.PlayForMoney", "wait 1", "show");
 
 			Assert.StartsWith("state MAIN_MENU NONE", screen);
 			Assert.Contains("decription \"USER CANCELLED LOGIN.\"", screen);
@@ -51,9 +42,9 @@ public class HostTorvaDorTests
 		TestEnv.Reset();
 		Scenes.Register();
 		Engine.LoadScene("SimpleTest");
-		Assert.Contains("\n  LoginPanel\n    Login [button]", Run("wait 1", "show"));
+		Assert.Contains("\n  LoginPanel\n    Login [button]", TestEnv.Run("wait 1", "show"));
 
-		string screen = Run("call DemoSceneManager.OnLoginButtonClicked", "wait 1", "show");
+		string screen = TestEnv.Run("call DemoSceneManager.OnLoginButtonClicked", "wait 1", "show");
 
 		Assert.Contains("messageLabel \"Could not authorize location with server.", screen);
 		Assert.Contains("messageLabel \"Login Failed. Location not authorized.\"", screen);

@@ -15,26 +15,11 @@ public class PluginTests
 		}
 	}
 
-	// The game manager the Tapjoy and shop code reach for, without its Start (so no start-up chain runs), and its shop screen.
-	static GameManager MakeGameManager()
-	{
-		GameManager gm = null;
-		Engine.Build(() =>
-		{
-			gm = new GameObject("GameManager").AddComponent<GameManager>();
-			GameObject shop = new GameObject("ShopScreen");
-			gm.ShopScreen = shop.AddComponent<ShopScreen>();
-			gm.ShopScreen.transition = shop.AddComponent<GUI3DPopFrontTransition>();
-		});
-		gm.enabled = false;
-		return gm;
-	}
-
 	[Fact]
 	public void AwardedTapPointsAreSpentIntoCoins()
 	{
 		TestEnv.Reset();
-		MakeGameManager();
+		TestEnv.MakeGameManager();
 		int coins = PlayerAccount.Instance.SoftCurrency;
 		SolnoLioTapJoy.Instance.AwardTapPoints(120);
 		Engine.Frames(2);
@@ -57,7 +42,7 @@ public class PluginTests
 		StandInServer.GameServer server = Program.StartServer();
 		try
 		{
-			MakeGameManager();
+			TestEnv.MakeGameManager();
 			SolnoLioInApp.Instance.Store = new PaidStore();
 			int coins = PlayerAccount.Instance.SoftCurrency;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using StandInServer;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -35,5 +36,52 @@ public static class TestEnv
 			Engine.Frame();
 			Thread.Sleep((int)(Engine.FrameTime * 1000));
 		}
+	}
+
+	// Feeds typed command lines to the start's command runner and returns what they printed.
+	public static string Run(params string[] lines)
+	{
+		StringWriter output = new StringWriter();
+		foreach (string line in lines)
+			Commands.Run(line, output);
+		return output.ToString();
+	}
+
+	// The start's scenes, loaded from the boot scene.
+	public static void Boot()
+	{
+		Scenes.Register();
+		Engine.LoadScene(Scenes.Boot);
+	}
+
+	// Runs a job with the server stand-in answering and the player loop at wall-clock pace.
+	public static void WithServer(Action job)
+	{
+		GameServer server = Program.StartServer();
+		Commands.RealTime = true;
+		try
+		{
+			job();
+		}
+		finally
+		{
+			Commands.RealTime = false;
+			server.Stop();
+		}
+	}
+
+	// The game manager the shop and plug-in code reach for, without its Start (so no start-up chain runs), and its shop screen.
+	public static GameManager MakeGameManager()
+	{
+		GameManager gm = null;
+		Engine.Build(() =>
+		{
+			gm = new GameObject("GameManager").AddComponent<GameManager>();
+			GameObject shop = new GameObject("ShopScreen");
+			gm.ShopScreen = shop.AddComponent<ShopScreen>();
+			gm.ShopScreen.transition = shop.AddComponent<GUI3DPopFrontTransition>();
+		});
+		gm.enabled = false;
+		return gm;
 	}
 }
