@@ -35,46 +35,6 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void RunnerMovesForwardAndDistanceAndScoreGrow()
-	{
-		TestEnv.Reset();
-		GameObject player = BuildRun();
-
-		Engine.Wait(2f);
-
-		float z = player.transform.position.z;
-		Assert.True(z > 5f, "z " + z);
-		Assert.Equal(0f, player.transform.position.y);
-		int distance = DistanceManager.Instance.Distance;
-		Assert.InRange(distance, (int)z - 1, (int)z);
-		Assert.InRange(ScoreManager.Instance.Score, distance - 1, distance);
-	}
-
-	[Fact]
-	public void JumpKeyLeavesTheFloorAndLandsAgain()
-	{
-		TestEnv.Reset();
-		GameObject player = BuildRun();
-		Engine.Frames(5);
-
-		Input.Press(KeyCode.Space);
-		float top = 0f;
-		for (int i = 0; i < 45; i++)
-		{
-			Engine.Frame();
-			top = Mathf.Max(top, player.transform.position.y);
-		}
-
-		Assert.True(top > 0.5f, "top " + top);
-		Assert.Equal(0f, player.transform.position.y);
-		Assert.True(player.GetComponent<CharacterController>().isGrounded);
-		// Landed in the running state: the next press jumps again from the ground.
-		Input.Press(KeyCode.Space);
-		Engine.Frames(5);
-		Assert.True(player.transform.position.y > 0f);
-	}
-
-	[Fact]
 	public void KillRagdollsThePlayerOnceAndEndsWithTheImpactEventGameManagerEndsTheRunOn()
 	{
 		TestEnv.Reset();

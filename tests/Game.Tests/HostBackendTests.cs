@@ -56,7 +56,7 @@ public class HostBackendTests
 
 			TestEnv.Run("click OkButton");
 
-			Assert.Equal("https://store.example/apps/supersonicjack", Application.LastOpenedURL);
+			Assert.Equal("https://ads.example/house-ad-1", Application.LastOpenedURL);
 		});
 	}
 

@@ -68,8 +68,12 @@ public class HostTests
 
 		Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
 		float z = CharHelper.GetPlayer().transform.position.z;
+		int distance = DistanceManager.Instance.Distance;
+		int score = ScoreManager.Instance.Score;
 		TestEnv.Run("wait 1");
 		Assert.True(CharHelper.GetPlayer().transform.position.z > z + 5f);
+		Assert.True(DistanceManager.Instance.Distance > distance + 5);
+		Assert.True(ScoreManager.Instance.Score > score);
 	}
 
 	[Fact]
@@ -80,7 +84,9 @@ public class HostTests
 
 		TestEnv.Run("key Space", "frames 4");
 		Assert.True(CharHelper.GetPlayer().transform.position.y > 0.3f);
-		TestEnv.Run("wait 2", "key LeftArrow", "wait 1");
+		TestEnv.Run("wait 2");
+		Assert.Equal(0f, CharHelper.GetPlayer().transform.position.y);
+		TestEnv.Run("key LeftArrow", "wait 1");
 		Assert.True(CharHelper.GetPlayer().transform.position.x < 0f);
 	}
 
