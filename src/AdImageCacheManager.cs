@@ -37,13 +37,9 @@ public class AdImageCacheManager : MonoBehaviour {
 				if(download.www.error == null){
 					Directory.CreateDirectory(Path.GetDirectoryName(GetCachePath(download.url)));
 					File.WriteAllBytes(GetCachePath(download.url), download.www.bytes);
-					if(download.callback != null){
-						download.callback(true, download.url, download.www.texture);
-					}
+					download.callback(true, download.url, download.www.texture);
 				}else{
-					if(download.callback != null){
-						download.callback(false, download.www.error, null);
-					}
+					download.callback(false, download.www.error, null);
 				}
 				download.www.Dispose();
 			}

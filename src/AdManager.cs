@@ -81,19 +81,15 @@ public class AdManager : MonoBehaviour {
 	}
 
 	public void AdWasShowed(){
-		if(currentAd != null){
-			waitingAdShowed = true;
-			CmdAdShowed.AdWasShowed(currentAd.Id, onAdShowedRes);
-			PlayerPrefs.SetInt(NEXT_AD_KEY, (PlayerPrefs.GetInt(NEXT_AD_KEY, 0) + 1) % schedule.Count);
-			PlayerPrefs.Save();
-		}
+		waitingAdShowed = true;
+		CmdAdShowed.AdWasShowed(currentAd.Id, onAdShowedRes);
+		PlayerPrefs.SetInt(NEXT_AD_KEY, (PlayerPrefs.GetInt(NEXT_AD_KEY, 0) + 1) % schedule.Count);
+		PlayerPrefs.Save();
 	}
 
 	public void AdWasTapped(){
-		if(currentAd != null){
-			waitingAdShowed = true;
-			CmdAdShowed.AdWasShowed(-currentAd.Id, onAdShowedRes);
-		}
+		waitingAdShowed = true;
+		CmdAdShowed.AdWasShowed(-currentAd.Id, onAdShowedRes);
 	}
 
 	public Sprite GetSprite(Texture2D tex){
@@ -124,9 +120,7 @@ public class AdManager : MonoBehaviour {
 			PlayerPrefs.Save();
 		}
 
-		if(scheduleRes != null){
-			scheduleRes(res, str, received);
-		}
+		scheduleRes(res, str, received);
 	}
 
 	private void onAdShowedRes(bool res, string str){

@@ -26,8 +26,6 @@ public class ReceiptValidator : MonoBehaviorSingleton<ReceiptValidator> {
 	private void onValidateReceiptRes(bool res, string str){
 		waiting = false;
 		Debug.Log(string.Format("ReceiptValidator. res: {0} str: {1}", res, str));
-		if(validatorRes != null){
-			validatorRes(res, res);
-		}
+		validatorRes(res, res);
 	}
 }

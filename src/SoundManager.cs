@@ -30,13 +30,11 @@ public class SoundManager : MonoBehaviorSingleton<SoundManager>
 
 	public static float MusicVolume
 	{
-		get { return Instance.musicVolume; }
 		set { Instance.musicVolume = value; }
 	}
 
 	public static float FxVolume
 	{
-		get { return Instance.fxVolume; }
 		set { Instance.fxVolume = value; }
 	}
 

@@ -6,20 +6,12 @@ using UnityEngine;
 public static class TransformUtils
 {
 	/// <summary>
-	/// Puts target on the pose of reference without parenting it: the world pose, or with
-	/// keepLocal the local one.
+	/// Puts target on the world pose of reference without parenting it (ItemFactory, the one
+	/// caller, passes keepLocal false).
 	/// </summary>
 	public static void Bind(Transform target, Transform reference, bool keepLocal)
 	{
-		if (keepLocal)
-		{
-			target.localPosition = reference.localPosition;
-			target.localRotation = reference.localRotation;
-		}
-		else
-		{
-			target.position = reference.position;
-			target.rotation = reference.rotation;
-		}
+		target.position = reference.position;
+		target.rotation = reference.rotation;
 	}
 }

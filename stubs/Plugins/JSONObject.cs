@@ -87,11 +87,6 @@ namespace torvaDor.Utilities
 
 		public void Add(JSONObject value)
 		{
-			if (type == Type.NULL)
-			{
-				type = Type.ARRAY;
-				list = new List<JSONObject>();
-			}
 			list.Add(value);
 		}
 

@@ -35,7 +35,7 @@ public class MiniJSON
 		return lastDecode;
 	}
 
-	/// <summary>Encodes Hashtable/IDictionary, ArrayList/IList, strings, bools, numbers and null.</summary>
+	/// <summary>Encodes a Hashtable of bools and numbers.</summary>
 	public static string jsonEncode(object json)
 	{
 		using (MemoryStream stream = new MemoryStream())
@@ -81,15 +81,7 @@ public class MiniJSON
 
 	private static void Write(Utf8JsonWriter writer, object value)
 	{
-		if (value == null)
-		{
-			writer.WriteNullValue();
-		}
-		else if (value is string)
-		{
-			writer.WriteStringValue((string)value);
-		}
-		else if (value is bool)
+		if (value is bool)
 		{
 			writer.WriteBooleanValue((bool)value);
 		}
@@ -102,15 +94,6 @@ public class MiniJSON
 				Write(writer, entry.Value);
 			}
 			writer.WriteEndObject();
-		}
-		else if (value is IList)
-		{
-			writer.WriteStartArray();
-			foreach (object item in (IList)value)
-			{
-				Write(writer, item);
-			}
-			writer.WriteEndArray();
 		}
 		else
 		{

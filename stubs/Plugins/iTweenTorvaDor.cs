@@ -42,28 +42,22 @@ public class iTweenTorvaDor : MonoBehaviour
 		tween.from = (float)args["from"];
 		tween.to = (float)args["to"];
 		tween.time = (float)args["time"];
-		tween.ignoreTimeScale = args.Contains("ignoretimescale") && (bool)args["ignoretimescale"];
+		tween.ignoreTimeScale = (bool)args["ignoretimescale"];
 		tween.onUpdate = (string)args["onupdate"];
 		tween.onComplete = (string)args["oncomplete"];
-		tween.onCompleteTarget = args.Contains("oncompletetarget") ? (GameObject)args["oncompletetarget"] : target;
+		tween.onCompleteTarget = (GameObject)args["oncompletetarget"];
 	}
 
 	private void Update()
 	{
 		runningTime += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		float percentage = time > 0f ? Mathf.Clamp01(runningTime / time) : 1f;
+		float percentage = Mathf.Clamp01(runningTime / time);
 
-		if (onUpdate != null)
-		{
-			Engine.SendMessage(gameObject, onUpdate, EaseInOutQuad(from, to, percentage));
-		}
+		Engine.SendMessage(gameObject, onUpdate, EaseInOutQuad(from, to, percentage));
 
 		if (percentage >= 1f)
 		{
-			if (onComplete != null)
-			{
-				Engine.SendMessage(onCompleteTarget, onComplete, null);
-			}
+			Engine.SendMessage(onCompleteTarget, onComplete, null);
 			Destroy(this);
 		}
 	}

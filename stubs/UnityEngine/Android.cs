@@ -28,7 +28,6 @@ namespace UnityEngine
 			{
 				case "java.util.Locale.getDefault": answer = new AndroidJavaObject("java.util.Locale"); break;
 				case "java.util.Locale.getLanguage": answer = "en"; break;
-				case "java.util.Locale.getCountry": answer = "US"; break;
 				case "java.util.Locale.getISO3Language": answer = "eng"; break;
 				case "java.util.Locale.getISO3Country": answer = "USA"; break;
 			}

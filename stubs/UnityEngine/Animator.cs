@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator as a parameter store. Clip events registered with the stand-in hook
+// Stand-in for the Unity engine: Animator (no clips play; parameters are not kept). Clip events registered with the stand-in hook
 // Animator.AddClipEvent(trigger, delay, message) send message to the GameObject delay seconds (scaled time,
 // times speed) after SetTrigger(trigger).
 using System.Collections.Generic;
@@ -22,14 +22,10 @@ namespace UnityEngine
 
 		static readonly List<ClipEvent> clipEvents = new List<ClipEvent>();
 
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		readonly List<PendingEvent> pending = new List<PendingEvent>();
 
 		public float speed = 1f;
 		public bool applyRootMotion;
-
-		// Stand-in getter for tests: the last trigger set.
-		public string LastTrigger;
 
 		public static void AddClipEvent(string trigger, float delay, string message)
 		{
@@ -40,26 +36,15 @@ namespace UnityEngine
 
 		public void SetTrigger(string name)
 		{
-			parameters[name] = true;
-			LastTrigger = name;
 			foreach (ClipEvent e in clipEvents)
 				if (e.trigger == name) pending.Add(new PendingEvent { remaining = e.delay, message = e.message });
 		}
 
-		public void ResetTrigger(string name) { parameters.Remove(name); }
+		public void ResetTrigger(string name) { }
 
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return Get(name, false); }
+		public void SetBool(string name, bool value) { }
 
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { return Get(name, 0f); }
-
-		T Get<T>(string name, T defaultValue)
-		{
-			object value;
-			if (parameters.TryGetValue(name, out value) && value is T) return (T)value;
-			return defaultValue;
-		}
+		public void SetFloat(string name, float value) { }
 
 		void Update()
 		{

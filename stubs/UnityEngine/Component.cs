@@ -23,7 +23,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
 		}
 
 		public Renderer renderer
@@ -34,11 +33,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody
 		{
 			get { return m_GameObject.GetComponent<Rigidbody>(); }
-		}
-
-		public Collider collider
-		{
-			get { return m_GameObject.GetComponent<Collider>(); }
 		}
 
 		public T GetComponent<T>()

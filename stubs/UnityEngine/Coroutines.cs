@@ -1,15 +1,11 @@
-// Stand-in for the Unity engine: coroutine handles and yield instructions (Coroutine, YieldInstruction, WaitForSeconds).
+// Stand-in for the Unity engine: coroutine handles and yield instructions (Coroutine, WaitForSeconds).
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
 	// Resumes the coroutine after the given seconds of scaled time (never while Time.timeScale is 0).
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float m_Seconds;
 
@@ -19,7 +15,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_Owner;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();

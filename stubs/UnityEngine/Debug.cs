@@ -8,10 +8,8 @@ namespace UnityEngine
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
 		public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
-		public static void Log(object message, Object context) { Log(message); }
 
 		public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 
 		public static void LogError(object message) { Console.Out.WriteLine("Error: " + Text(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }

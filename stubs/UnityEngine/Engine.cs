@@ -241,12 +241,6 @@ namespace UnityEngine
 				Call(b, "OnApplicationQuit");
 		}
 
-		public static void Focus(bool focused)
-		{
-			foreach (Behaviour b in ActiveBehaviours())
-				Call(b, "OnApplicationFocus", focused);
-		}
-
 		static List<Behaviour> ActiveBehaviours()
 		{
 			List<Behaviour> list = new List<Behaviour>();
@@ -641,13 +635,6 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(target.GetType(), method, 0);
 			if (m != null)
 				Invoke(target, m, null);
-		}
-
-		static void Call(Object target, string method, object arg)
-		{
-			MethodInfo m = FindMethod(target.GetType(), method, 1);
-			if (m != null)
-				Invoke(target, m, new object[] { arg });
 		}
 
 		static void Invoke(object target, MethodInfo m, object[] args)

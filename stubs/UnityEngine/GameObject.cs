@@ -24,13 +24,6 @@ namespace UnityEngine
 		{
 		}
 
-		// A Transform-derived type among the components (RectTransform) replaces the plain Transform.
-		public GameObject(string name, params Type[] components) : this(name, typeof(Transform))
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
-
 		internal GameObject(string name, Type transformType)
 		{
 			m_Name = name;

@@ -15,7 +15,6 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 		static readonly List<KeyCode> releaseNextFrame = new List<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] currentTouches = new Touch[0];
 		static LocationService locationService;
 
@@ -23,15 +22,11 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-		// A value set with SetAxis wins; otherwise the arrow keys and WASD, as in Unity's default axes.
+		// The arrow keys and WASD, as in Unity's default axes.
 		public static float GetAxis(string axisName)
 		{
-			float value;
-			if (axes.TryGetValue(axisName, out value) && value != 0f) return value;
 			if (axisName == "Horizontal")
 				return KeyAxis(KeyCode.RightArrow, KeyCode.D) - KeyAxis(KeyCode.LeftArrow, KeyCode.A);
 			if (axisName == "Vertical")
@@ -43,7 +38,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return currentTouches.Length; } }
 		public static Touch[] touches { get { return (Touch[])currentTouches.Clone(); } }
-		public static Touch GetTouch(int index) { return currentTouches[index]; }
 
 		public static LocationService location
 		{
@@ -74,14 +68,8 @@ namespace UnityEngine
 			releaseNextFrame.Add(key);
 		}
 
-		// Stand-in hook: mouse button 0, 1, 2 held or released.
-		public static void SetMouseButton(int button, bool pressed) { SetKey(KeyCode.Mouse0 + button, pressed); }
-
 		// Stand-in hook: the touches reported from now on (until set again).
 		public static void SetTouches(params Touch[] touches) { currentTouches = (Touch[])touches.Clone(); }
-
-		// Stand-in hook: overrides an axis value (0 gives the keys back).
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
 		// Called by the player loop at the end of each frame.
 		internal static void EndFrame()
@@ -100,7 +88,6 @@ namespace UnityEngine
 			down.Clear();
 			up.Clear();
 			releaseNextFrame.Clear();
-			axes.Clear();
 			currentTouches = new Touch[0];
 			locationService = null;
 		}

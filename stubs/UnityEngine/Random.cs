@@ -1,15 +1,9 @@
-// Stand-in for the Unity engine: Random (seedable through the stand-in hook Random.Seed).
+// Stand-in for the Unity engine: Random.
 namespace UnityEngine
 {
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-
-		// Stand-in hook: makes the sequence repeatable (tests, host).
-		public static void Seed(int seed)
-		{
-			rng = new System.Random(seed);
-		}
 
 		// min inclusive, max exclusive; min when the range is empty.
 		public static int Range(int min, int max)

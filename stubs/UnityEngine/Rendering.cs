@@ -81,7 +81,6 @@ namespace UnityEngine
 		public Mesh sharedMesh
 		{
 			get { return m_Mesh; }
-			set { m_Mesh = value; }
 		}
 	}
 
@@ -198,53 +197,32 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
-		Texture2D m_Texture;
-
-		public Texture2D texture { get { return m_Texture; } }
-
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			Sprite s = new Sprite();
-			s.m_Texture = texture;
-			return s;
+			return new Sprite();
 		}
 	}
 
 	public class ParticleSystem : Component
 	{
-		bool m_Playing;
-
-		public bool isPlaying { get { return m_Playing; } }
-
 		public void Play()
 		{
-			Play(true);
 		}
 
 		public void Play(bool withChildren)
 		{
-			foreach (ParticleSystem ps in Systems(withChildren))
-				ps.m_Playing = true;
 		}
 
 		public void Stop()
 		{
-			Stop(true);
 		}
 
 		public void Stop(bool withChildren)
 		{
-			foreach (ParticleSystem ps in Systems(withChildren))
-				ps.m_Playing = false;
 		}
 
 		public void Clear(bool withChildren)
 		{
-		}
-
-		ParticleSystem[] Systems(bool withChildren)
-		{
-			return withChildren ? GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[] { this };
 		}
 	}
 

@@ -1,11 +1,7 @@
-// Stand-in for the Unity engine: UnityEngine.SceneManagement (scene loading goes through the stand-in's Engine).
+// Stand-in for the Unity engine: the UnityEngine.SceneManagement namespace, which the game imports without using its members.
 namespace UnityEngine.SceneManagement
 {
 	public class SceneManager
 	{
-		public static void LoadScene(string sceneName)
-		{
-			Engine.LoadScene(sceneName);
-		}
 	}
 }

@@ -26,11 +26,6 @@ namespace UnityEngine
 			get { return (float)s_Time; }
 		}
 
-		public static float unscaledTime
-		{
-			get { return (float)s_UnscaledTime; }
-		}
-
 		public static float realtimeSinceStartup
 		{
 			get { return (float)s_UnscaledTime; }

@@ -7,14 +7,11 @@ using UnityEngine;
 public interface ITapjoyEvent
 {
 	void SendEventSucceeded(TapjoyEvent tapjoyEvent, bool contentIsAvailable);
-	void SendEventFailed(TapjoyEvent tapjoyEvent, string error);
-	void ContentIsReady(TapjoyEvent tapjoyEvent, int status);
 	void ContentDidAppear(TapjoyEvent tapjoyEvent);
 	void ContentDidDisappear(TapjoyEvent tapjoyEvent);
-	void DidRequestAction(TapjoyEvent tapjoyEvent, TapjoyEventRequest request);
 }
 
-// Passed through to DidRequestAction; the service never asks for an action here.
+// The action request that SolnoLioTapJoy.DidRequestAction takes; the service never asks for an action here.
 public class TapjoyEventRequest
 {
 }

@@ -24,11 +24,7 @@ namespace UnityEngine
 		Vector2 m_SizeDelta = new Vector2(100f, 100f);
 		Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
-		public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-		public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-		public Vector2 anchoredPosition { get { return m_AnchoredPosition; } set { m_AnchoredPosition = value; } }
-		public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-		public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
+		public Vector2 anchorMax { get { return m_AnchorMax; } }
 
 		public Rect rect
 		{

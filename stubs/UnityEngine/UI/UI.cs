@@ -3,16 +3,9 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-namespace UnityEngine.EventSystems
-{
-	public abstract class UIBehaviour : MonoBehaviour
-	{
-	}
-}
-
 namespace UnityEngine.UI
 {
-	public abstract class Graphic : UIBehaviour
+	public abstract class Graphic : MonoBehaviour
 	{
 		Color m_Color = new Color(1f, 1f, 1f, 1f);
 		Material m_Material;
@@ -39,11 +32,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-	}
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		string m_Text = string.Empty;
 
@@ -54,7 +43,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		Sprite m_Sprite;
 		Sprite m_OverrideSprite;
@@ -79,7 +68,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Selectable : UIBehaviour
+	public class Selectable : MonoBehaviour
 	{
 		bool m_Interactable = true;
 
@@ -95,7 +84,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	// A tap reaches a Button or Toggle as Unity's event system delivers it: OnPointerClick (IPointerClickHandler).
+	// A tap reaches a Button as Unity's event system delivers it: OnPointerClick (IPointerClickHandler).
 	public class Button : Selectable, IPointerClickHandler
 	{
 		public class ButtonClickedEvent : UnityEvent
@@ -118,34 +107,14 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Toggle : Selectable, IPointerClickHandler
+	public class Toggle : Selectable
 	{
-		public class ToggleEvent : UnityEvent<bool>
-		{
-		}
-
 		bool m_IsOn;
 
-		public ToggleEvent onValueChanged = new ToggleEvent();
-
-		// Setting a new value fires onValueChanged, as in Unity.
 		public bool isOn
 		{
 			get { return m_IsOn; }
-			set
-			{
-				if (m_IsOn == value)
-					return;
-				m_IsOn = value;
-				onValueChanged.Invoke(m_IsOn);
-			}
-		}
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (!enabled || !gameObject.activeInHierarchy || !IsInteractable())
-				return;
-			isOn = !isOn;
+			set { m_IsOn = value; }
 		}
 	}
 
@@ -160,15 +129,15 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class ScrollRect : UIBehaviour
+	public class ScrollRect : MonoBehaviour
 	{
 	}
 
-	public class Mask : UIBehaviour
+	public class Mask : MonoBehaviour
 	{
 	}
 
-	public class LayoutElement : UIBehaviour
+	public class LayoutElement : MonoBehaviour
 	{
 		float m_MinHeight = -1f;
 
@@ -179,7 +148,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class HorizontalLayoutGroup : UIBehaviour
+	public class HorizontalLayoutGroup : MonoBehaviour
 	{
 	}
 }
