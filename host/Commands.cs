@@ -1,15 +1,16 @@
-// The typed commands a user plays by (one a line): wait, frames, key, call, touch, click, show, quit.
+// The typed commands a user plays by (one a line): wait, frames, key, call, touch, click, focus, show, quit.
 using System;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Commands
 {
-	public const string Help = "commands: wait SECONDS | frames N | key NAME | call Component.Method [args] | touch NAME | click LABEL-OR-BUTTON | show | quit";
+	public const string Help = "commands: wait SECONDS | frames N | key NAME | call Component.Method [args] | touch NAME | click LABEL-OR-CONTROL | focus BOOL | show | quit";
 
 	// Runs one command line; false when the program is to end.
 	public static bool Run(string line, TextWriter output)
@@ -41,6 +42,10 @@ public static class Commands
 			case "click":
 				if (!ClickButton(rest))
 					GUI.Click(rest);
+				Frames(1);
+				break;
+			case "focus":
+				Engine.Focus(bool.Parse(rest));
 				Frames(1);
 				break;
 			case "show":
@@ -118,14 +123,14 @@ public static class Commands
 		output.WriteLine("no method " + methodName + " with " + (parts.Length - 1) + " arguments on " + typeName);
 	}
 
-	// Taps the active UI button on the object of that name; false when there is none.
+	// Taps the active UI button or toggle on the object of that name; false when there is none.
 	static bool ClickButton(string name)
 	{
-		foreach (Button button in UnityEngine.Object.FindObjectsOfType(typeof(Button)))
+		foreach (Selectable control in UnityEngine.Object.FindObjectsOfType(typeof(Selectable)))
 		{
-			if (button.name == name)
+			if (control.name == name && control is IPointerClickHandler)
 			{
-				button.OnPointerClick(null);
+				((IPointerClickHandler)control).OnPointerClick(null);
 				return true;
 			}
 		}

@@ -174,6 +174,10 @@ public static class Scenes
 		hud.Parkour.SetActive(false);
 		for (int i = 0; i < canvas.transform.childCount; i++)
 			canvas.transform.GetChild(i).gameObject.SetActive(false);
+		// The settings toggles call the popup's handlers when they flip.
+		PopupSettings settings = gm.popupSettings;
+		settings.Music.onValueChanged.AddListener(delegate { settings.UIMusicChange(); });
+		settings.SoundFX.onValueChanged.AddListener(delegate { settings.UISoundFXChange(); });
 	}
 
 	// The wagering SDK's demo scene: its manager with the canvas and the panels it switches between.

@@ -226,6 +226,13 @@ namespace UnityEngine
 			}
 		}
 
+		// Sends OnApplicationFocus, as the device does when the app loses or regains the focus.
+		public static void Focus(bool focused)
+		{
+			foreach (GameObject go in s_GameObjects.ToArray())
+				SendMessage(go, "OnApplicationFocus", focused);
+		}
+
 		// Sends OnApplicationQuit (once); during a frame it is sent at the end of the frame.
 		public static void Quit()
 		{

@@ -115,4 +115,29 @@ public class HostTests
 		Assert.StartsWith("state REVIVE_PLAY_FOR_FREE", screen);
 		Assert.Contains("\n  RevivePlayForFree", screen);
 	}
+
+	[Fact]
+	public void RegainingTheFocusPausesTheRun()
+	{
+		TestEnv.Reset();
+		StartRun();
+
+		string screen = TestEnv.Run("focus false", "focus true", "show");
+
+		Assert.StartsWith("state IGM PLAY_FOR_FREE", screen);
+		Assert.Contains("\n  IGMenuUI", screen);
+	}
+
+	[Fact]
+	public void TheMusicToggleSetsTheMusicVolume()
+	{
+		TestEnv.Reset();
+		BootReturningPlayer();
+		TestEnv.Run("call GameManager.UIOnGoToSettings", "wait 0.5");
+		bool on = GameManager.Instance.popupSettings.Music.isOn;
+
+		TestEnv.Run("click Music");
+
+		Assert.Equal(on ? 0f : 1f, PlayerAccount.Instance.MusicVolume);
+	}
 }

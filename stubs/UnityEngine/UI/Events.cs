@@ -4,6 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
 
 	// Runtime listeners only: the scene's persistent (Inspector) calls are not kept.
 	public class UnityEvent
@@ -27,6 +28,21 @@ namespace UnityEngine.Events
 		}
 	}
 
+	public abstract class UnityEvent<T0>
+	{
+		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call)
+		{
+			calls.Add(call);
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in calls.ToArray())
+				call(arg0);
+		}
+	}
 }
 
 namespace UnityEngine.EventSystems

@@ -107,14 +107,34 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Toggle : Selectable
+	public class Toggle : Selectable, IPointerClickHandler
 	{
+		public class ToggleEvent : UnityEvent<bool>
+		{
+		}
+
 		bool m_IsOn;
 
+		public ToggleEvent onValueChanged = new ToggleEvent();
+
+		// Setting a new value fires onValueChanged, as in Unity.
 		public bool isOn
 		{
 			get { return m_IsOn; }
-			set { m_IsOn = value; }
+			set
+			{
+				if (m_IsOn == value)
+					return;
+				m_IsOn = value;
+				onValueChanged.Invoke(m_IsOn);
+			}
+		}
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (!enabled || !gameObject.activeInHierarchy || !IsInteractable())
+				return;
+			isOn = !isOn;
 		}
 	}
 
