@@ -111,6 +111,10 @@ public static class Scenes
 		gm.MainMenuUI = Ui(canvas, "MainMenuUI", typeof(MainMenuUI));
 		gm.IGMenuUI = Ui(canvas, "IGMenuUI", typeof(PopupIGMenu));
 		gm.SelectCharacterUI = Ui(canvas, "SelectCharacterUI", typeof(PopUpCharacterSelection));
+		// The character-select screen's list of skins, filled from its pool into a horizontal row.
+		CharacterSelectScrollList skins = (CharacterSelectScrollList)Add(Child(gm.SelectCharacterUI, "Characters"), typeof(CharacterSelectScrollList));
+		skins.containerTransform = Child(skins.gameObject, "Row").GetComponent<RectTransform>();
+		skins.containerTransform.gameObject.AddComponent<HorizontalLayoutGroup>();
 		gm.RevivePlayForFree = Ui(canvas, "RevivePlayForFree", typeof(PopUpRevivePlay));
 		gm.RevivePlayForMoney = Ui(canvas, "RevivePlayForMoney", typeof(PopUpRevivePlay));
 		gm.RevivePlayForMoney.GetComponent<PopUpRevivePlay>().isForMoney = true;
@@ -125,6 +129,13 @@ public static class Scenes
 		// The shop's coin packs, and the free-coins popup that an unpaid purchase offers, with the earnings popup after.
 		gm.ShopScreen.Coins = Child(gm.ShopScreen.gameObject, "Coins");
 		Add(gm.ShopScreen.Coins, typeof(CoinShopScrollList));
+		// The shop's characters (a horizontal row) and resurrect packs.
+		gm.ShopScreen.Characters = Child(gm.ShopScreen.gameObject, "Characters");
+		CharacterSelectScrollList characters = (CharacterSelectScrollList)Add(gm.ShopScreen.Characters, typeof(CharacterSelectScrollList));
+		characters.containerTransform = (RectTransform)Child(gm.ShopScreen.Characters, "containerTransform").transform;
+		characters.containerTransform.gameObject.AddComponent<HorizontalLayoutGroup>();
+		gm.ShopScreen.Resurects = Child(gm.ShopScreen.gameObject, "Resurects");
+		Add(gm.ShopScreen.Resurects, typeof(ResurectsShopScrollList));
 		gm.popupFreeCoins = (PopupFreeCoins)Add(Ui(canvas, "popupFreeCoins", typeof(GUI3DTransition)), typeof(PopupFreeCoins));
 		gm.popupTapjoyEarnings = (PopupTapjoyEarnings)Add(Ui(canvas, "popupTapjoyEarnings", typeof(GUI3DTransition)), typeof(PopupTapjoyEarnings));
 		// The achievements popup: a row per Google Play achievement (the ids and titles AchievementsManager knows, the
@@ -178,6 +189,27 @@ public static class Scenes
 		PopupSettings settings = gm.popupSettings;
 		settings.Music.onValueChanged.AddListener(delegate { settings.UIMusicChange(); });
 		settings.SoundFX.onValueChanged.AddListener(delegate { settings.UISoundFXChange(); });
+		// The difficulty names (settings label, change-difficulty popup) and the popup's toggles, one on at a time.
+		string[] difficulties = { "Easy", "Normal", "Hard", "Nightmare" };
+		settings.difficultiesTexts = gm.popupChangeDifficulty.difficultiesTexts = difficulties;
+		Toggle[] levels = new Toggle[difficulties.Length];
+		for (int i = 0; i < levels.Length; i++)
+			levels[i] = Child(gm.popupChangeDifficulty.gameObject, difficulties[i]).AddComponent<Toggle>();
+		foreach (Toggle level in levels)
+		{
+			Toggle own = level;
+			own.onValueChanged.AddListener(delegate(bool on) { foreach (Toggle other in levels) if (on && other != own) other.isOn = false; });
+		}
+		gm.popupChangeDifficulty.difficulties = levels;
+		// How to play: four pages and the two wagering ones, a dot each.
+		PopupHowToPlay howTo = gm.popupHowToPlay;
+		howTo.Pages = new GameObject[6];
+		howTo.Dots = new Toggle[6];
+		for (int i = 0; i < 6; i++)
+		{
+			howTo.Pages[i] = Child(howTo.gameObject, "Page" + (i + 1));
+			howTo.Dots[i] = Child(howTo.gameObject, "Dot" + (i + 1)).AddComponent<Toggle>();
+		}
 	}
 
 	// The wagering SDK's demo scene: its manager with the canvas and the panels it switches between.
@@ -231,6 +263,19 @@ public static class Scenes
 			PickeableItemGenerator generator = spawn.AddComponent<PickeableItemGenerator>();
 			generator.SetAsOneCoin();
 		}
+		// After the coins, a coin pack and the two power-ups.
+		GameObject packSpawn = Child(chunk, "CoinPackSpawn");
+		packSpawn.transform.localPosition = new Vector3(0f, 1f, 66f);
+		PickeableItemGenerator pack = packSpawn.AddComponent<PickeableItemGenerator>();
+		pack.coin = pack.coinPack10 = true;
+		GameObject empSpawn = Child(chunk, "EMPSpawn");
+		empSpawn.transform.localPosition = new Vector3(0f, 1f, 69f);
+		PickeableItemGenerator emp = empSpawn.AddComponent<PickeableItemGenerator>();
+		emp.powerup = emp.emp = true;
+		GameObject resurrectSpawn = Child(chunk, "ResurrectSpawn");
+		resurrectSpawn.transform.localPosition = new Vector3(0f, 1f, 72f);
+		PickeableItemGenerator resurrect = resurrectSpawn.AddComponent<PickeableItemGenerator>();
+		resurrect.powerup = resurrect.resurrect = true;
 		if (trap)
 		{
 			GameObject reference = Child(chunk, "TrapReference");
@@ -271,9 +316,18 @@ public static class Scenes
 		pools.Add(NewPool("PickupResurrect", Pickup("Resurrect", PickeableItemType.POWERUP_RESURRECT, 0)));
 		pools.Add(NewPool("PickupMysteryBox", Pickup("MysteryBox", PickeableItemType.POWERUP_EMP, 0)));
 		pools.Add(NewPool("SkillShopItemPool", Prefab("SkillShopItem", typeof(RectTransform), typeof(SkillShopItem))));
+		Pool skinRows = NewPool("CharacterSelectItemPool", Prefab("CharacterSelectItem", typeof(RectTransform), typeof(CharacterSelectItem)));
+		skinRows.size = 0; // rows made as the list asks for them, in its order
+		pools.Add(skinRows);
 		Pool coinRows = NewPool("CoinShopItemPool", Prefab("CoinShopItem", typeof(RectTransform), typeof(CoinShopItem)));
 		coinRows.size = 0; // rows made as the list asks for them, in its order
 		pools.Add(coinRows);
+		foreach (Type row in new Type[] { typeof(CharacterSelectItem), typeof(ResurectsShopItem) })
+		{
+			Pool rows = NewPool(row.Name + "Pool", Prefab(row.Name, typeof(RectTransform), row));
+			rows.size = 0;
+			pools.Add(rows);
+		}
 		go.GetComponent<PoolManager>().pools = pools.ToArray();
 		return go;
 	}

@@ -68,11 +68,11 @@ namespace UnityEngine
 					}
 				}
 
-				int count = s_Behaviours.Count;
-				for (int i = 0; i < count; i++)
+				// as Unity's update list: a behaviour enabled during this pass gets its first Update next frame
+				List<Behaviour> updating = s_Behaviours.FindAll(delegate(Behaviour b) { return b.m_Running && b.m_Started; });
+				foreach (Behaviour b in updating)
 				{
-					Behaviour b = s_Behaviours[i];
-					if (b.m_Running && b.m_Started && !b.m_Destroyed)
+					if (b.m_Running && !b.m_Destroyed)
 						Call(b, "Update");
 				}
 
@@ -80,7 +80,7 @@ namespace UnityEngine
 				RunCoroutines();
 
 				GUI.NewFrame();
-				count = s_Behaviours.Count;
+				int count = s_Behaviours.Count;
 				for (int i = 0; i < count; i++)
 				{
 					Behaviour b = s_Behaviours[i];

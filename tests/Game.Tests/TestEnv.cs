@@ -24,6 +24,10 @@ public static class TestEnv
 			FieldInfo f = t.IsGenericTypeDefinition ? null : t.GetField("instance", flags);
 			if (f != null && f.FieldType == t && !typeof(UnityEngine.Object).IsAssignableFrom(t))
 				f.SetValue(null, null);
+			// A new start: the persistent singletons forget an earlier quit.
+			Type b = t.BaseType;
+			if (b != null && b.IsGenericType && b.GetGenericTypeDefinition() == typeof(torvaDor.Utilities.PersistentSingleton<>))
+				b.GetField("_applicationIsQuitting", flags).SetValue(null, false);
 		}
 	}
 

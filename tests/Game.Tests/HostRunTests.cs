@@ -1,0 +1,242 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+// The start, menu, run and revive jobs from the start, driven by typed command lines through the host's own scenes and
+// command runner. The network is off unless a test starts the server stand-in.
+public class HostRunTests
+{
+	static void Boot()
+	{
+		Engine.Settings["UNITY_INTERNET"] = "none";
+		TestEnv.Boot();
+	}
+
+	// A profile that has played before: the boot ends on the main menu.
+	static void BootReturningPlayer()
+	{
+		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
+		Boot();
+		TestEnv.Run("wait 2");
+	}
+
+	static void StartRun()
+	{
+		BootReturningPlayer();
+		TestEnv.Run("call GameManager.PlayForFree", "wait 4");
+	}
+
+	// Runs the game (not at wall-clock pace) until the score passes the given one.
+	static string RunToScore(int score)
+	{
+		for (int i = 0; i < 1000 && ScoreManager.Instance.Score <= score; i++)
+			TestEnv.Run("wait 1");
+		return TestEnv.Run("show");
+	}
+
+	[Fact]
+	public void TheStartupInfoIsSavedAndNotAskedForAgainTheSameDay()
+	{
+		TestEnv.Reset();
+		TestEnv.WithServer(delegate
+		{
+			TestEnv.Boot();
+			TestEnv.Run("wait 5");
+			string date = PlayerPrefs.GetString(PlayerAccount.LastStartupInfoCheckDateKey, "");
+			Assert.NotEqual("", PlayerPrefs.GetString(PlayerAccount.StartupInfoKey, ""));
+			Assert.NotEqual("", date);
+
+			string prefs = Engine.Setting("UNITY_PREFS_DIR");
+			string hosts = Engine.Setting("UNITY_HOSTS");
+			System.Threading.Thread.Sleep(1100);
+			TestEnv.Reset();
+			Engine.Settings["UNITY_PREFS_DIR"] = prefs;
+			Engine.Settings["UNITY_HOSTS"] = hosts;
+			PlayerPrefs.Reload();
+			TestEnv.Boot();
+			TestEnv.Run("wait 3");
+
+			Assert.Equal(GameState.MAIN_MENU, GameManager.Instance.CurrentGameState);
+			Assert.Equal(date, PlayerPrefs.GetString(PlayerAccount.LastStartupInfoCheckDateKey, ""));
+			Assert.Equal(75, PlayerAccount.Instance.StartupInfo.earningsByWatchingAd);
+		});
+	}
+
+	[Fact]
+	public void TheTutorialRunStopsAtEachHintUntilItsGesture()
+	{
+		TestEnv.Reset();
+		Boot();
+		TestEnv.Run("wait 5");
+
+		string screen = TestEnv.Run("touch TutorialJump", "frames 2", "show");
+		Assert.Contains("timeScale 0", screen);
+		Assert.Contains("\n  actionGameUI\n    Jump\n", screen);
+		TestEnv.Run("key Space", "frames 3");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(CharHelper.GetPlayer().transform.position.y > 0.2f);
+
+		TestEnv.Run("wait 2", "touch TutorialDrag", "frames 2");
+		Assert.Equal(0f, Time.timeScale);
+		screen = TestEnv.Run("key DownArrow", "frames 3", "show");
+		Assert.Contains("timeScale 1", screen);
+		Assert.Contains("notifText \"Training Complete!\"", screen);
+		Assert.Equal(0, PlayerPrefs.GetInt(PlayerAccount.FirstUserFlowKey, 1));
+	}
+
+	[Fact]
+	public void EscapeOnTheMainMenuAsksBeforeQuitting()
+	{
+		TestEnv.Reset();
+		BootReturningPlayer();
+		string screen = TestEnv.Run("key Escape", "wait 0.5", "show");
+		Assert.Contains("\n  MainMenuUI\n    StartButtons\n", screen);
+		Assert.DoesNotContain("StartButtonsTorvaDor", screen);
+		Assert.Contains("Description \"DO YOU WANT TO CLOSE THE GAME?\"", screen);
+
+		// Escape closes the question; asked again, yes quits.
+		Assert.DoesNotContain("popupConfirmation", TestEnv.Run("key Escape", "wait 0.5", "show"));
+		Assert.Contains("popupConfirmation", TestEnv.Run("key Escape", "wait 0.5", "show"));
+		Assert.False(Application.QuitRequested);
+		TestEnv.Run("call PopupConfirmation.UIOnClickYes");
+
+		Assert.True(Application.QuitRequested);
+	}
+
+	[Fact]
+	public void TheCharacterScreenListsTheSkinsAndPlayStartsARun()
+	{
+		TestEnv.Reset();
+		BootReturningPlayer();
+
+		string screen = TestEnv.Run("call GameManager.UIOpenCharSelection", "wait 1", "show");
+		Assert.StartsWith("state SELECT_CHARACTER PLAY_FOR_FREE", screen);
+		Assert.Equal(Scenes.Skins.Length, screen.Split(new string[] { "CharacterSelectItem\n" }, System.StringSplitOptions.None).Length - 1);
+		Assert.Contains("currencyText \"24000\"\n          skillText \"Extra Jump\"", screen);
+
+		screen = TestEnv.Run("call PopUpCharacterSelection.UIGoToPlay", "wait 5", "show");
+		Assert.StartsWith("state ACTION_GAME PLAY_FOR_FREE", screen);
+		Assert.DoesNotContain("SelectCharacterUI", screen);
+	}
+
+	[Fact]
+	public void KeysSlideAndWithTheSkillDoubleJump()
+	{
+		TestEnv.Reset();
+		PlayerPrefs.SetInt(PlayerAccount.DoubleJumpKey, 1);
+		StartRun();
+
+		TestEnv.Run("key DownArrow");
+		Assert.Equal(0.7f, CharHelper.GetPlayer().GetComponent<CharacterController>().height);
+		TestEnv.Run("wait 2", "key Space", "frames 8");
+		float y = CharHelper.GetPlayer().transform.position.y;
+		TestEnv.Run("key Space", "frames 4");
+		Assert.True(CharHelper.GetPlayer().transform.position.y > y + 0.2f);
+	}
+
+	[Fact]
+	public void TouchingACoinPackAndThePowerUpsGivesTheirBonus()
+	{
+		TestEnv.Reset();
+		StartRun();
+		TestEnv.Run("wait 2");
+		int coins = PlayerAccount.Instance.SoftCurrency;
+		int resurrects = PlayerAccount.Instance.ResurrectCount;
+
+		TestEnv.Run("touch CoinPack10", "frames 1", "touch EMP", "frames 1", "touch Resurrect", "frames 1");
+
+		Assert.Equal(coins + 10, PlayerAccount.Instance.SoftCurrency);
+		Assert.True(EMPManager.Instance.CurrentState);
+		Assert.Equal(resurrects + 1, PlayerAccount.Instance.ResurrectCount);
+	}
+
+	[Fact]
+	public void ALongRunBeatsTheBestRaisesTheDifficultyAndUnlocksTheNextLevel()
+	{
+		TestEnv.Reset();
+		PlayerPrefs.SetFloat(PlayerAccount.MaxScoreKey + 0, 150f);
+		StartRun();
+
+		Assert.Contains("notifText \"NEW HIGHSCORE!\"", RunToScore(160));
+		Assert.Contains("notifText \"DIFFICULTY INCREASED!\"", RunToScore(1600));
+		Assert.Contains("notifText \"NEW DIFFICULTY LEVEL UNLOCKED!\"", RunToScore(4000));
+	}
+
+	[Fact]
+	public void PauseResumesAfterACountdownAndItsMenuGoesBackToTheMainMenu()
+	{
+		TestEnv.Reset();
+		StartRun();
+
+		Assert.StartsWith("state IGM", TestEnv.Run("key Escape", "wait 0.5", "show"));
+		float z = CharHelper.GetPlayer().transform.position.z;
+		string screen = TestEnv.Run("call PopupIGMenu.UIUnPauseGame", "wait 0.5", "show");
+		Assert.StartsWith("state UNPAUSING", screen);
+		Assert.Contains("\n  IGCountDown\n    text \"3\"", screen);
+		Assert.Equal(z, CharHelper.GetPlayer().transform.position.z);
+		TestEnv.Run("wait 3");
+		Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
+		Assert.True(CharHelper.GetPlayer().transform.position.z > z + 5f);
+
+		screen = TestEnv.Run("key Escape", "wait 0.5", "call PopupIGMenu.UIGoToMainMenu", "wait 0.5", "show");
+		Assert.Contains("Description \"RETURN TO MAIN MENU?\"", screen);
+		screen = TestEnv.Run("call PopupConfirmation.UIOnClickYes", "wait 1", "show");
+		Assert.StartsWith("state MAIN_MENU NONE", screen);
+		Assert.Contains("\n  MainMenuUI", screen);
+		Assert.True(CharHelper.GetPlayer().transform.position.z < 1f);
+	}
+
+	[Fact]
+	public void TheFirstReviveIsFreeAndTheNextCostsCoins()
+	{
+		TestEnv.Reset();
+		StartRun();
+		TestEnv.Run("wait 2", "touch KillingSurface", "wait 4");
+		Assert.Contains("textReviveButton \"FREE\"", TestEnv.Run("show"));
+		TestEnv.Run("call PopUpRevivePlay.OnClickRevive", "wait 1");
+		Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
+
+		TestEnv.Run("touch KillingSurface", "wait 4");
+		Assert.Contains("textReviveButton \"100\"", TestEnv.Run("show"));
+		string screen = TestEnv.Run("call PopUpRevivePlay.OnClickRevive", "wait 0.5", "show");
+		Assert.Contains("Title \"NOT ENOUGH COINS\"", screen);
+		Assert.StartsWith("state REVIVE_PLAY_FOR_FREE", screen);
+
+		TestEnv.Run("call PopUpNotEnoughMoney.UIClose", "wait 0.5");
+		PlayerAccount.Instance.SoftCurrency = 150;
+		TestEnv.Run("call PopUpRevivePlay.OnClickRevive", "wait 1");
+		Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
+		Assert.Equal(50, PlayerPrefs.GetInt("soft", 0));
+	}
+
+	[Fact]
+	public void TheReviveCountdownEndsInTheResultsAndPlayAgainStartsANewRun()
+	{
+		TestEnv.Reset();
+		StartRun();
+		TestEnv.Run("wait 2", "touch KillingSurface", "wait 4");
+
+		string screen = TestEnv.Run("wait 11", "show");
+		Assert.StartsWith("state RESULTS_PLAY_FOR_FREE", screen);
+		Assert.Contains("\n  ResultsPlayForFree", screen);
+
+		TestEnv.Run("call PopupResultsPlay.UIRestGame", "wait 1");
+		Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
+		Assert.True(ScoreManager.Instance.Score < 30);
+		float z = CharHelper.GetPlayer().transform.position.z;
+		TestEnv.Run("wait 1");
+		Assert.True(CharHelper.GetPlayer().transform.position.z > z + 5f);
+	}
+
+	[Fact]
+	public void TheEndOfARunSavesTheBestScoreAndReportsItToTheLeaderboard()
+	{
+		TestEnv.Reset();
+		StartRun();
+		TestEnv.Run("wait 3", "touch KillingSurface", "wait 4");
+		int score = ScoreManager.Instance.Score;
+
+		Assert.Equal((float)score, PlayerPrefs.GetFloat(PlayerAccount.MaxScoreKey + 0, 0f));
+		Assert.Equal((long)score, ((Local)Social.Active).Scores["LEADERBOARD_ID_LEVEL_1"]);
+	}
+}
