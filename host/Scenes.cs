@@ -160,6 +160,7 @@ public static class Scenes
 		// Popups that find their transition on themselves: the launch ad and the incentives after a run, whose
 		// evaluators are asked in this order.
 		gm.adPopup = (PopupAd)Add(Ui(canvas, "adPopup", typeof(GUI3DTransition)), typeof(PopupAd));
+		gm.popupTurnOnLocation = (PopupTurnOnLocation)Add(Ui(canvas, "popupTurnOnLocation", typeof(GUI3DTransition)), typeof(PopupTurnOnLocation));
 		IncentivesManager incentives = new GameObject("IncentivesManager").AddComponent<IncentivesManager>();
 		Type[] evaluators = { typeof(RaiseDiffEval), typeof(LowDiffEval), typeof(DoubleJumpEval), typeof(BuySomethingEval) };
 		incentives.Evaluators = new PriorityEvaluatorBase[evaluators.Length];
@@ -192,6 +193,7 @@ public static class Scenes
 		// The difficulty names (settings label, change-difficulty popup) and the popup's toggles, one on at a time.
 		string[] difficulties = { "Easy", "Normal", "Hard", "Nightmare" };
 		settings.difficultiesTexts = gm.popupChangeDifficulty.difficultiesTexts = difficulties;
+		Child(settings.ChangeDifficulty.gameObject, "Label").AddComponent<Text>();
 		Toggle[] levels = new Toggle[difficulties.Length];
 		for (int i = 0; i < levels.Length; i++)
 			levels[i] = Child(gm.popupChangeDifficulty.gameObject, difficulties[i]).AddComponent<Toggle>();

@@ -1,0 +1,123 @@
+using UnityEngine;
+using Xunit;
+
+// The menu jobs from the start (shop, settings, how to play, offer wall, notifications, location popup), driven by
+// typed command lines through the host's own scenes and command runner.
+public class HostMenuTests
+{
+	[Fact]
+	public void TheShopGoesToAViewBackWithEscapeAndClosesOnSelectingTheOwnedCharacter()
+	{
+		TestEnv.Reset();
+		TestEnv.BootReturningPlayer();
+
+		string characters = TestEnv.Run("call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickCharacters", "wait 1", "show");
+		Assert.Matches("CharacterSelectItem\\s+icon\\s+currencyText \"0\"\\s+selectedFrame", characters);
+		Assert.Contains("currencyText \"16000\"", characters);
+
+		string closed = TestEnv.Run("call CharacterSelectItem.UIOnClickItem", "wait 1", "show");
+		Assert.Equal("Jack", PlayerAccount.Instance.CurrentCharacterSkin);
+		Assert.DoesNotContain("ShopScreen", closed);
+
+		string back = TestEnv.Run("call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickCharacters", "wait 1", "key Escape", "wait 1", "show");
+		Assert.Contains("\n  ShopScreen\n    Categories", back);
+		Assert.DoesNotContain("ShopScreen", TestEnv.Run("key Escape", "wait 1", "show"));
+	}
+
+	[Fact]
+	public void ASkillWithoutCoinsShowsNotEnoughCoinsAndTheFreeResurrectPackAddsOne()
+	{
+		TestEnv.Reset();
+		TestEnv.BootReturningPlayer();
+
+		string screen = TestEnv.Run("call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickSkills", "wait 1",
+			"call SkillShopItem.UIOnOpenSkillInfo", "wait 0.5", "call PopupInfoSkill.UIOnBuySkill", "wait 1", "show");
+		Assert.Contains("\n  PopUpNotEnoughMoney", screen);
+		Assert.Contains("Title \"NOT ENOUGH COINS\"", screen);
+		TestEnv.Run("call PopUpNotEnoughMoney.UIClose", "wait 1");
+
+		TestEnv.Run("call ShopScreen.UIOnClickResurects", "wait 1", "call ResurectsShopItem.UIOnAdResurects", "wait 0.5");
+
+		Assert.Equal(1, PlayerAccount.Instance.ResurrectCount);
+		Assert.Equal(0, PlayerAccount.Instance.SoftCurrency);
+	}
+
+	[Fact]
+	public void SettingsShowTheDifficultyWhosePopupKeepsLockedLevelsOffAndAboutOpens()
+	{
+		TestEnv.Reset();
+		TestEnv.BootReturningPlayer();
+
+		string settings = TestEnv.Run("call GameManager.UIOnGoToSettings", "wait 0.5", "show");
+		Assert.Contains("ChangeDifficulty [button]\n      Label \"Easy\"", settings);
+		string popup = TestEnv.Run("call PopupSettings.UIChangeDifficulty", "wait 0.5", "show");
+		Assert.Contains("description \"Score 4000 in mode Easy to unlock next level\"", popup);
+		Assert.Contains("Easy [toggle on]\n    Normal [toggle off]", popup);
+
+		string after = TestEnv.Run("click Normal", "key Escape", "wait 0.5", "call GameManager.UIOnShowPopupAbout", "wait 0.5", "show");
+
+		Assert.Equal(0, PlayerAccount.Instance.CurrentDifficultyLevel);
+		Assert.Contains("\n  popupAbout", after);
+	}
+
+	[Fact]
+	public void HowToPlayPagesOnWithoutTheWageringPages()
+	{
+		TestEnv.Reset();
+		TestEnv.BootReturningPlayer();
+		TestEnv.Run("call GameManager.UIOnGoToHowToPlay", "wait 0.5");
+
+		string screen = TestEnv.Run("call PopupHowToPlay.UINextPage", "wait 0.3", "show");
+
+		Assert.Contains("PrevButton [button]\n", screen);
+		Assert.Contains("Dot1 [toggle off]\n    Page2\n    Dot2 [toggle on]\n    Dot3 [toggle off]\n    Dot4 [toggle off]\n", screen);
+		Assert.DoesNotContain("Dot5", screen);
+		string closed = TestEnv.Run("call PopupHowToPlay.UINextPage", "call PopupHowToPlay.UINextPage", "call PopupHowToPlay.UINextPage", "wait 1", "show");
+		Assert.DoesNotContain("popupHowToPlay", closed);
+	}
+
+	[Fact]
+	public void TheOfferWallTurnsTheEarnedTapPointsIntoCoins()
+	{
+		TestEnv.Reset();
+		TestEnv.WithServer(delegate
+		{
+			PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
+			TestEnv.Boot();
+			TestEnv.Run("wait 3", "call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickCoins", "wait 0.5",
+				"call CoinShopItem.UIOnBuyCoinsOrFree", "wait 0.5");
+			int coins = PlayerAccount.Instance.SoftCurrency;
+			TapjoyPlugin.AwardTapPoints(30); // offers done on the wall
+
+			TestEnv.Run("click ButtonOfferWall", "wait 2");
+
+			Assert.Equal(coins + 30, PlayerAccount.Instance.SoftCurrency);
+		});
+	}
+
+	[Fact]
+	public void ANewHighScoreShowsItsNotificationForAWhile()
+	{
+		TestEnv.Reset();
+		PlayerPrefs.SetFloat(PlayerAccount.MaxScoreKey + 0, 120f); // the best score so far, on the first level
+		TestEnv.BootReturningPlayer();
+		TestEnv.Run("call GameManager.PlayForFree", "wait 4");
+		while (ScoreManager.Instance.Score <= 120)
+			TestEnv.Run("frames 1");
+		TestEnv.Run("frames 2");
+
+		Assert.Contains("notifGO\n  notifText \"NEW HIGHSCORE!\"", TestEnv.Run("show"));
+		Assert.DoesNotContain("notifGO", TestEnv.Run("wait 3", "show"));
+	}
+
+	[Fact]
+	public void TheTurnOnLocationPopupShowsAndCloses()
+	{
+		TestEnv.Reset();
+		TestEnv.BootReturningPlayer();
+
+		Assert.Contains("\n  popupTurnOnLocation", TestEnv.Run("call GameManager.ShowTurnOnLocationPopup", "wait 0.5", "show"));
+
+		Assert.DoesNotContain("popupTurnOnLocation", TestEnv.Run("click CloseButton", "wait 1", "show"));
+	}
+}
