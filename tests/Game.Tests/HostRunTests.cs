@@ -6,26 +6,6 @@ using Xunit;
 // command runner. The network is off unless a test starts the server stand-in.
 public class HostRunTests
 {
-	static void Boot()
-	{
-		Engine.Settings["UNITY_INTERNET"] = "none";
-		TestEnv.Boot();
-	}
-
-	// A profile that has played before: the boot ends on the main menu.
-	static void BootReturningPlayer()
-	{
-		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
-		Boot();
-		TestEnv.Run("wait 2");
-	}
-
-	static void StartRun()
-	{
-		BootReturningPlayer();
-		TestEnv.Run("call GameManager.PlayForFree", "wait 4");
-	}
-
 	// Runs the game (not at wall-clock pace) until the score passes the given one.
 	static string RunToScore(int score)
 	{
@@ -66,7 +46,7 @@ public class HostRunTests
 	public void TheTutorialRunStopsAtEachHintUntilItsGesture()
 	{
 		TestEnv.Reset();
-		Boot();
+		TestEnv.BootOffline();
 		TestEnv.Run("wait 5");
 
 		string screen = TestEnv.Run("touch TutorialJump", "frames 2", "show");
@@ -88,7 +68,7 @@ public class HostRunTests
 	public void EscapeOnTheMainMenuAsksBeforeQuitting()
 	{
 		TestEnv.Reset();
-		BootReturningPlayer();
+		TestEnv.BootReturningPlayer();
 		string screen = TestEnv.Run("key Escape", "wait 0.5", "show");
 		Assert.Contains("\n  MainMenuUI\n    StartButtons\n", screen);
 		Assert.DoesNotContain("StartButtonsTorvaDor", screen);
@@ -107,7 +87,7 @@ public class HostRunTests
 	public void TheCharacterScreenListsTheSkinsAndPlayStartsARun()
 	{
 		TestEnv.Reset();
-		BootReturningPlayer();
+		TestEnv.BootReturningPlayer();
 
 		string screen = TestEnv.Run("call GameManager.UIOpenCharSelection", "wait 1", "show");
 		Assert.StartsWith("state SELECT_CHARACTER PLAY_FOR_FREE", screen);
@@ -124,7 +104,7 @@ public class HostRunTests
 	{
 		TestEnv.Reset();
 		PlayerPrefs.SetInt(PlayerAccount.DoubleJumpKey, 1);
-		StartRun();
+		TestEnv.StartRun();
 
 		TestEnv.Run("key DownArrow");
 		Assert.Equal(0.7f, CharHelper.GetPlayer().GetComponent<CharacterController>().height);
@@ -138,7 +118,7 @@ public class HostRunTests
 	public void TouchingACoinPackAndThePowerUpsGivesTheirBonus()
 	{
 		TestEnv.Reset();
-		StartRun();
+		TestEnv.StartRun();
 		TestEnv.Run("wait 2");
 		int coins = PlayerAccount.Instance.SoftCurrency;
 		int resurrects = PlayerAccount.Instance.ResurrectCount;
@@ -155,7 +135,7 @@ public class HostRunTests
 	{
 		TestEnv.Reset();
 		PlayerPrefs.SetFloat(PlayerAccount.MaxScoreKey + 0, 150f);
-		StartRun();
+		TestEnv.StartRun();
 
 		Assert.Contains("notifText \"NEW HIGHSCORE!\"", RunToScore(160));
 		Assert.Contains("notifText \"DIFFICULTY INCREASED!\"", RunToScore(1600));
@@ -166,7 +146,7 @@ public class HostRunTests
 	public void PauseResumesAfterACountdownAndItsMenuGoesBackToTheMainMenu()
 	{
 		TestEnv.Reset();
-		StartRun();
+		TestEnv.StartRun();
 
 		Assert.StartsWith("state IGM", TestEnv.Run("key Escape", "wait 0.5", "show"));
 		float z = CharHelper.GetPlayer().transform.position.z;
@@ -190,7 +170,7 @@ public class HostRunTests
 	public void TheFirstReviveIsFreeAndTheNextCostsCoins()
 	{
 		TestEnv.Reset();
-		StartRun();
+		TestEnv.StartRun();
 		TestEnv.Run("wait 2", "touch KillingSurface", "wait 4");
 		Assert.Contains("textReviveButton \"FREE\"", TestEnv.Run("show"));
 		TestEnv.Run("call PopUpRevivePlay.OnClickRevive", "wait 1");
@@ -213,7 +193,7 @@ public class HostRunTests
 	public void TheReviveCountdownEndsInTheResultsAndPlayAgainStartsANewRun()
 	{
 		TestEnv.Reset();
-		StartRun();
+		TestEnv.StartRun();
 		TestEnv.Run("wait 2", "touch KillingSurface", "wait 4");
 
 		string screen = TestEnv.Run("wait 11", "show");
@@ -232,7 +212,7 @@ public class HostRunTests
 	public void TheEndOfARunSavesTheBestScoreAndReportsItToTheLeaderboard()
 	{
 		TestEnv.Reset();
-		StartRun();
+		TestEnv.StartRun();
 		TestEnv.Run("wait 3", "touch KillingSurface", "wait 4");
 		int score = ScoreManager.Instance.Score;
 

@@ -5,31 +5,11 @@ using Xunit;
 // command runner (host/Commands.cs). The network is off, so the boot goes straight on to the main scene.
 public class HostTests
 {
-	static void Boot()
-	{
-		Engine.Settings["UNITY_INTERNET"] = "none";
-		TestEnv.Boot();
-	}
-
-	// A profile that has played before: the boot ends on the main menu.
-	static void BootReturningPlayer()
-	{
-		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
-		Boot();
-		TestEnv.Run("wait 2");
-	}
-
-	static void StartRun()
-	{
-		BootReturningPlayer();
-		TestEnv.Run("call GameManager.PlayForFree", "wait 4");
-	}
-
 	[Fact]
 	public void FirstStartRunsTheTutorialRunAndShowsIt()
 	{
 		TestEnv.Reset();
-		Boot();
+		TestEnv.BootOffline();
 
 		string screen = TestEnv.Run("wait 5", "show");
 
@@ -42,14 +22,14 @@ public class HostTests
 	public void SecondStartContinuesTheProfileOnTheMainMenu()
 	{
 		TestEnv.Reset();
-		Boot();
+		TestEnv.BootOffline();
 		TestEnv.Run("wait 3");
 		string prefs = Engine.Setting("UNITY_PREFS_DIR");
 
 		TestEnv.Reset();
 		Engine.Settings["UNITY_PREFS_DIR"] = prefs;
 		PlayerPrefs.Reload();
-		Boot();
+		TestEnv.BootOffline();
 		string screen = TestEnv.Run("wait 2", "show");
 
 		Assert.StartsWith("state MAIN_MENU NONE", screen);
@@ -60,7 +40,7 @@ public class HostTests
 	public void PlayForFreeStartsARunAfterTheIntro()
 	{
 		TestEnv.Reset();
-		BootReturningPlayer();
+		TestEnv.BootReturningPlayer();
 
 		TestEnv.Run("call GameManager.PlayForFree", "wait 1");
 		Assert.Equal(GameState.INTRO_ACTION_GAME, GameManager.Instance.CurrentGameState);
@@ -80,7 +60,7 @@ public class HostTests
 	public void KeysJumpAndSteer()
 	{
 		TestEnv.Reset();
-		StartRun();
+		TestEnv.StartRun();
 
 		TestEnv.Run("key Space", "frames 4");
 		Assert.True(CharHelper.GetPlayer().transform.position.y > 0.3f);
@@ -94,7 +74,7 @@ public class HostTests
 	public void TouchingACoinAddsACoin()
 	{
 		TestEnv.Reset();
-		StartRun();
+		TestEnv.StartRun();
 		TestEnv.Run("wait 2");
 		int coins = ScoreManager.Instance.SoftCashWonSession;
 
@@ -107,7 +87,7 @@ public class HostTests
 	public void ATrapEndsTheRunAndShowsTheRevivePopup()
 	{
 		TestEnv.Reset();
-		StartRun();
+		TestEnv.StartRun();
 		TestEnv.Run("wait 2");
 
 		string screen = TestEnv.Run("touch KillingSurface", "wait 4", "show");
@@ -120,7 +100,7 @@ public class HostTests
 	public void RegainingTheFocusPausesTheRun()
 	{
 		TestEnv.Reset();
-		StartRun();
+		TestEnv.StartRun();
 
 		string screen = TestEnv.Run("focus false", "focus true", "show");
 
@@ -132,7 +112,7 @@ public class HostTests
 	public void TheMusicToggleSetsTheMusicVolume()
 	{
 		TestEnv.Reset();
-		BootReturningPlayer();
+		TestEnv.BootReturningPlayer();
 		TestEnv.Run("call GameManager.UIOnGoToSettings", "wait 0.5");
 		bool on = GameManager.Instance.popupSettings.Music.isOn;
 

@@ -58,6 +58,28 @@ public static class TestEnv
 		Engine.LoadScene(Scenes.Boot);
 	}
 
+	// The start's scenes with the network off, so the boot goes straight on to the main scene.
+	public static void BootOffline()
+	{
+		Engine.Settings["UNITY_INTERNET"] = "none";
+		Boot();
+	}
+
+	// A profile that has played before, offline: the boot ends on the main menu.
+	public static void BootReturningPlayer()
+	{
+		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
+		BootOffline();
+		Run("wait 2");
+	}
+
+	// A free run under way, after the intro.
+	public static void StartRun()
+	{
+		BootReturningPlayer();
+		Run("call GameManager.PlayForFree", "wait 4");
+	}
+
 	// Runs a job with the server stand-in answering and the player loop at wall-clock pace.
 	public static void WithServer(Action job)
 	{
