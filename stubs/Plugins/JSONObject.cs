@@ -23,7 +23,7 @@ namespace torvaDor.Utilities
 		{
 		}
 
-		// Text that is not JSON gives a null object, as the original class does.
+		// Text that is not JSON gives a null object.
 		public JSONObject(string json)
 		{
 			if (string.IsNullOrEmpty(json))

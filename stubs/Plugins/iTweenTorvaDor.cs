@@ -20,12 +20,12 @@ public class iTweenTorvaDor : MonoBehaviour
 	private GameObject onCompleteTarget;
 	private float runningTime;
 
-	// iTween warms itself up here with an empty tween; there is nothing to warm up in this stand-in.
+	// Nothing to prepare: a tween starts with ValueTo.
 	public static void Init(GameObject target)
 	{
 	}
 
-	// Name/value pairs; names are case-insensitive, as iTween reads them.
+	// Name/value pairs into a table, the names lower-cased, as ValueTo looks them up.
 	public static Hashtable Hash(params object[] args)
 	{
 		Hashtable hashTable = new Hashtable(args.Length / 2);

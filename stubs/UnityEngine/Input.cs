@@ -68,9 +68,6 @@ namespace UnityEngine
 			releaseNextFrame.Add(key);
 		}
 
-		// Stand-in hook: the touches reported from now on (until set again).
-		public static void SetTouches(params Touch[] touches) { currentTouches = (Touch[])touches.Clone(); }
-
 		// Called by the player loop at the end of each frame.
 		internal static void EndFrame()
 		{

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using StandInServer;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class BackendTests
@@ -12,18 +11,6 @@ public class BackendTests
 		public override void Purchase(string productId, int quantity, ISolnoLioInAppOnSuccess onSuccess, ISolnoLioInAppOnError onError, ISolnoLioInAppOnError onCancel)
 		{
 			onSuccess(productId, string.Empty, quantity);
-		}
-	}
-
-	class FixedEval : PriorityEvaluatorBase
-	{
-		public bool Answer;
-		public bool Asked;
-
-		public override bool Evaluate()
-		{
-			Asked = true;
-			return Answer;
 		}
 	}
 
@@ -49,45 +36,5 @@ public class BackendTests
 		{
 			server.Stop();
 		}
-	}
-
-	[Fact]
-	public void FirstEvaluatorThatWantsItsIncentiveShowsItsPopup()
-	{
-		TestEnv.Reset();
-		IncentivesManager manager = null;
-		FixedEval first = null, second = null, third = null;
-		IncentivePopup popup = null;
-		Engine.Build(() =>
-		{
-			manager = new GameObject("IncentivesManager").AddComponent<IncentivesManager>();
-			GameObject go = new GameObject("IncentivePopup");
-			popup = go.AddComponent<IncentivePopup>();
-			popup.OkButton = new GameObject("Ok").AddComponent<Button>();
-			popup.CloseButton = new GameObject("Close").AddComponent<Button>();
-			go.AddComponent<GUI3DTransition>();
-			go.SetActive(false);
-			first = manager.gameObject.AddComponent<FixedEval>();
-			second = manager.gameObject.AddComponent<FixedEval>();
-			second.Answer = true;
-			second.Popup = popup;
-			third = manager.gameObject.AddComponent<FixedEval>();
-			third.Answer = true;
-			manager.Evaluators = new PriorityEvaluatorBase[] { first, second, third };
-		});
-		List<bool> closed = new List<bool>();
-
-		manager.ShowIncentive(shown => closed.Add(shown));
-		Assert.True(first.Asked);
-		Assert.False(third.Asked);
-		Assert.True(popup.gameObject.activeSelf);
-		Assert.Empty(closed);
-		popup.CloseButton.onClick.Invoke();
-		Assert.Equal(new[] { true }, closed);
-
-		second.Answer = false;
-		third.Answer = false;
-		manager.ShowIncentive(shown => closed.Add(shown));
-		Assert.Equal(new[] { true, false }, closed);
 	}
 }

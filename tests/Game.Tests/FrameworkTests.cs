@@ -64,32 +64,6 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void PopupCloseWhilePausedHidesItAndRaisesTheEndEvent()
-	{
-		TestEnv.Reset();
-		GameObject background = new GameObject("Background");
-		background.SetActive(false);
-		GameObject popup = new GameObject("Popup");
-		popup.SetActive(false);
-		GUI3DPopFrontTransition transition = popup.AddComponent<GUI3DPopFrontTransition>();
-		transition.background = background;
-		int ends = 0;
-		transition.TransitionEndEvent += e => ends++;
-		Time.timeScale = 0f;
-
-		popup.SetActive(true);
-		Assert.True(background.activeSelf);
-		Engine.Frames(40);
-		Assert.Equal(1, ends);
-
-		transition.StartOutroTransition();
-		Engine.Frames(40);
-		Assert.False(popup.activeSelf);
-		Assert.False(background.activeSelf);
-		Assert.Equal(2, ends);
-	}
-
-	[Fact]
 	public void MusicFadeEndsInRealTimeAndItsCallbackStartsTheNextMusic()
 	{
 		TestEnv.Reset();

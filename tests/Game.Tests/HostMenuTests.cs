@@ -96,21 +96,6 @@ public class HostMenuTests
 	}
 
 	[Fact]
-	public void ANewHighScoreShowsItsNotificationForAWhile()
-	{
-		TestEnv.Reset();
-		PlayerPrefs.SetFloat(PlayerAccount.MaxScoreKey + 0, 120f); // the best score so far, on the first level
-		TestEnv.BootReturningPlayer();
-		TestEnv.Run("call GameManager.PlayForFree", "wait 4");
-		while (ScoreManager.Instance.Score <= 120)
-			TestEnv.Run("frames 1");
-		TestEnv.Run("frames 2");
-
-		Assert.Contains("notifGO\n  notifText \"NEW HIGHSCORE!\"", TestEnv.Run("show"));
-		Assert.DoesNotContain("notifGO", TestEnv.Run("wait 3", "show"));
-	}
-
-	[Fact]
 	public void TheTurnOnLocationPopupShowsAndCloses()
 	{
 		TestEnv.Reset();

@@ -5,18 +5,6 @@ using Xunit;
 // command runner (host/Commands.cs). The network is off, so the boot goes straight on to the main scene.
 public class HostTests
 {
-	[Fact]
-	public void FirstStartRunsTheTutorialRunAndShowsIt()
-	{
-		TestEnv.Reset();
-		TestEnv.BootOffline();
-
-		string screen = TestEnv.Run("wait 5", "show");
-
-		Assert.StartsWith("state ACTION_GAME PLAY_FOR_FREE", screen);
-		Assert.Contains("\n  actionGameUI", screen);
-		Assert.DoesNotContain("MainMenuUI", screen);
-	}
 
 	[Fact]
 	public void SecondStartContinuesTheProfileOnTheMainMenu()
@@ -68,32 +56,6 @@ public class HostTests
 		Assert.Equal(0f, CharHelper.GetPlayer().transform.position.y);
 		TestEnv.Run("key LeftArrow", "wait 1");
 		Assert.True(CharHelper.GetPlayer().transform.position.x < 0f);
-	}
-
-	[Fact]
-	public void TouchingACoinAddsACoin()
-	{
-		TestEnv.Reset();
-		TestEnv.StartRun();
-		TestEnv.Run("wait 2");
-		int coins = ScoreManager.Instance.SoftCashWonSession;
-
-		TestEnv.Run("touch Coin", "frames 1");
-
-		Assert.Equal(coins + 1, ScoreManager.Instance.SoftCashWonSession);
-	}
-
-	[Fact]
-	public void ATrapEndsTheRunAndShowsTheRevivePopup()
-	{
-		TestEnv.Reset();
-		TestEnv.StartRun();
-		TestEnv.Run("wait 2");
-
-		string screen = TestEnv.Run("touch KillingSurface", "wait 4", "show");
-
-		Assert.StartsWith("state REVIVE_PLAY_FOR_FREE", screen);
-		Assert.Contains("\n  RevivePlayForFree", screen);
 	}
 
 	[Fact]

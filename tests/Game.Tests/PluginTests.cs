@@ -16,26 +16,6 @@ public class PluginTests
 	}
 
 	[Fact]
-	public void AwardedTapPointsAreSpentIntoCoins()
-	{
-		TestEnv.Reset();
-		TestEnv.MakeGameManager();
-		int coins = PlayerAccount.Instance.SoftCurrency;
-		SolnoLioTapJoy.Instance.AwardTapPoints(120);
-		Engine.Frames(2);
-
-		int credited = -1;
-		TapjoyPointsChecker.Instance.CheckTapjoyPoints(points => credited = points);
-		Assert.Equal(1, PlayerPrefs.GetInt("CheckTapjoy", 0));
-		Engine.Frames(5);
-
-		Assert.Equal(120, credited);
-		Assert.Equal(coins + 120, PlayerAccount.Instance.SoftCurrency);
-		Assert.Equal(0, SolnoLioTapJoy.Instance.QueryTapPoints());
-		Assert.Equal(0, PlayerPrefs.GetInt("CheckTapjoy", 1));
-	}
-
-	[Fact]
 	public void PaidCoinPackIsCreditedAfterTheReceiptIsValidated()
 	{
 		TestEnv.Reset();

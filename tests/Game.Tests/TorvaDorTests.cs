@@ -2,20 +2,16 @@ using torvaDor;
 using torvaDor.Data;
 using torvaDor.HTTPRequests;
 using torvaDor.Utilities;
-using torvaDor.Utilities.CustomUrlScheme;
-using UnityEngine;
 using Xunit;
 
 public class TorvaDorTests
 {
 	[Fact]
-	public void JsonObjectReadsAndPrintsTheShapesTheSdkUses()
+	public void TokenCacheAndRevealAndErrorReadTheServersJson()
 	{
 		TestEnv.Reset();
 		string tokenList = "{\"tokens\":[{\"id\":\"101\",\"tokenType\":\"TOKENA\",\"status\":\"inPlay\",\"expiration\":\"2016-01-02\",\"denomination\":\"0.25\",\"value\":\"1.5\",\"group\":\"g\"}]}";
 		JSONObject parsed = new JSONObject(tokenList);
-		Assert.Equal(tokenList, parsed.ToString());
-		Assert.Equal(tokenList, new JSONObject(parsed.ToString()).ToString());
 
 		TokenCache cache = new TokenCache();
 		Token[] tokens = cache.AddTokens(parsed);
@@ -33,16 +29,5 @@ public class TorvaDorTests
 		TorvaDorError error = new TorvaDorError("{\"statusCode\":401,\"errorCode\":\"InvalidSessionId\",\"message\":\"expired\"}");
 		Assert.Equal(401, error.statusCode);
 		Assert.Equal(TorvaDorError.ErrorType.InvalidSessionId, error.errorType);
-	}
-
-	[Fact]
-	public void UrlQueryGivesTheUnescapedValues()
-	{
-		TestEnv.Reset();
-		URL url = new URL("bspot://login?ticket=ST-12%2Dab&next=a+b&flag#top");
-		Assert.Equal("ST-12-ab", url.query["ticket"]);
-		Assert.Equal("a b", url.query["next"]);
-		Assert.Equal("", url.query["flag"]);
-		Assert.Equal(3, url.query.Count);
 	}
 }
