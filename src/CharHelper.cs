@@ -111,6 +111,7 @@ public static class CharHelper
 			loaded.transform.parent = old.transform.parent;
 			loaded.transform.position = old.transform.position;
 			loaded.transform.rotation = old.transform.rotation;
+			old.SetActive(false);
 			Object.Destroy(old);
 		}
 		character = loaded;

@@ -109,7 +109,7 @@ public class PopUpRevivePlay : MonoBehaviour
 
     void Update() 
     {
-        if (GameManager.Instance.IsActiveShop() || GameManager.Instance.IsActivePopUpNotEnoughMoney()) // If shop is visible don't do nothing
+        if (GameManager.Instance.IsActiveShop() || GameManager.Instance.IsActivePopUpNotEnoughMoney() || GameManager.Instance.IsActivePopupTapjoyEarnings()) // If shop is visible don't do nothing
         {
             TimeLeft = 10;
             return;

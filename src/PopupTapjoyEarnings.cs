@@ -29,7 +29,7 @@ public class PopupTapjoyEarnings : MonoBehaviour
 	{
 		if (Input.GetKeyUp(KeyCode.Escape))
 		{
-			Close();
+			GameManager.Instance.ClosePopupTapjoyEarnings();
 		}
 	}
 	#endregion

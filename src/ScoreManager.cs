@@ -337,12 +337,8 @@ public class ScoreManager : MonoBehaviorSingleton<ScoreManager> {
 
     private void SaveScore()
     {
-        bool updated = PlayerAccount.Instance.SetNewScoreInCurrentDifficultyLevel(Score);
-
-        if (updated)
-        {
-            PlayerAccount.Instance.Save();
-        }
+        PlayerAccount.Instance.SetNewScoreInCurrentDifficultyLevel(Score);
+        PlayerAccount.Instance.Save();
     }
 
 	public int GetMaxLevelAvailable()

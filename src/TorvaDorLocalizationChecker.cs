@@ -2,9 +2,9 @@
  * Decides at startup whether to fetch startup settings before opening the main scene. Start calls
  * CheckStartupInfo, which sends the startup query only when the network is reachable and either
  * the first-user flow is set or a whole day has passed since the last saved check; otherwise it
- * goes straight to LoadScene. The query callback saves the new settings and check date, refreshes
- * the shop when items arrived, passes on the new settings (or the saved ones when none came back),
- * then loads the scene.
+ * passes on the saved settings and goes to LoadScene. The query callback saves the new settings
+ * and check date, refreshes the shop when items arrived, passes on the new settings (or the saved
+ * ones when none came back), then loads the scene.
  */
 using System;
 using UnityEngine;
@@ -39,6 +39,7 @@ public class TorvaDorLocalizationChecker : MonoBehaviour
         }
         else
         {
+            SolnoLioTapJoy.Instance.SetStartupInfo(PlayerAccount.Instance.StartupInfo);
             LoadScene();
         }
     }

@@ -65,9 +65,11 @@ public class HostPluginTests
 			TestEnv.Run("call GameManager.PlayForFree", "wait 6", "touch KillingSurface", "wait 4");
 			Assert.Equal(GameState.REVIVE_PLAY_FOR_FREE, GameManager.Instance.CurrentGameState);
 
-			TestEnv.Run("call PopUpRevivePlay.OnClickReviveAd", "wait 1", "call GameManager.ClosePopupTapjoyEarnings", "wait 1");
+			// Escape (Android's back) closes the earnings popup as its close button does.
+			string screen = TestEnv.Run("call PopUpRevivePlay.OnClickReviveAd", "wait 1", "key Escape", "wait 1", "show");
 
 			Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
+			Assert.Contains("Canvas\n  actionGameUI\nNotificationManager", screen);
 			float z = CharHelper.GetPlayer().transform.position.z;
 			TestEnv.Run("wait 1");
 			Assert.True(CharHelper.GetPlayer().transform.position.z > z + 5f);

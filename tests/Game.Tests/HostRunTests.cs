@@ -39,6 +39,8 @@ public class HostRunTests
 			Assert.Equal(GameState.MAIN_MENU, GameManager.Instance.CurrentGameState);
 			Assert.Equal(date, PlayerPrefs.GetString(PlayerAccount.LastStartupInfoCheckDateKey, ""));
 			Assert.Equal(75, PlayerAccount.Instance.StartupInfo.earningsByWatchingAd);
+			// The video pays what the saved startup info promises.
+			Assert.Contains("CoinsTxt \"75 Coins\"", TestEnv.Run("call GameManager.ShowPopupFreeCoins", "click ButtonWatchAd", "wait 1", "show"));
 		});
 	}
 
@@ -118,6 +120,7 @@ public class HostRunTests
 	public void TouchingACoinPackAndThePowerUpsGivesTheirBonus()
 	{
 		TestEnv.Reset();
+		PlayerPrefs.SetFloat(PlayerAccount.MaxScoreKey + 0, 1000f);
 		TestEnv.StartRun();
 		TestEnv.Run("wait 2");
 		int coins = PlayerAccount.Instance.SoftCurrency;
@@ -128,6 +131,11 @@ public class HostRunTests
 		Assert.Equal(coins + 10, PlayerAccount.Instance.SoftCurrency);
 		Assert.True(EMPManager.Instance.CurrentState);
 		Assert.Equal(resurrects + 1, PlayerAccount.Instance.ResurrectCount);
+		// The end of a run short of the best still saves them.
+		TestEnv.Run("touch KillingSurface", "wait 4");
+		PlayerPrefs.Reload();
+		Assert.Equal(coins + 10, PlayerPrefs.GetInt("soft", 0));
+		Assert.Equal(resurrects + 1, PlayerPrefs.GetInt(PlayerAccount.ResurrectCountKey, 0));
 	}
 
 	[Fact]
@@ -206,6 +214,21 @@ public class HostRunTests
 		float z = CharHelper.GetPlayer().transform.position.z;
 		TestEnv.Run("wait 1");
 		Assert.True(CharHelper.GetPlayer().transform.position.z > z + 5f);
+	}
+
+	[Fact]
+	public void EscapeOnTheResultsGoesToALiveMainMenuAndTheRunEndsOnce()
+	{
+		TestEnv.Reset();
+		TestEnv.StartRun();
+		TestEnv.Run("wait 2", "touch KillingSurface", "wait 4", "call PopUpRevivePlay.OnClickNo", "wait 2");
+		int plays = SessionManager.Instance.PlaysCount;
+
+		string screen = TestEnv.Run("key Escape", "frames 2", "show");
+
+		Assert.StartsWith("state MAIN_MENU NONE", screen);
+		Assert.Contains("timeScale 1", screen);
+		Assert.Equal(plays, SessionManager.Instance.PlaysCount);
 	}
 
 	[Fact]
