@@ -214,7 +214,8 @@ public static class Scenes
 		}
 	}
 
-	// The wagering SDK's demo scene: its manager with the canvas and the panels it switches between.
+	// The wagering SDK's demo scene: its manager with the canvas and the panels it switches between, their buttons, the
+	// plug-in's version, the wagering buttons and, on the gameplay panel, the session's widgets.
 	static void BuildDemo()
 	{
 		GameObject canvas = new GameObject("Canvas");
@@ -223,13 +224,23 @@ public static class Scenes
 		demo.guiCanvas = canvas.GetComponent<Canvas>();
 		demo.panels = new torvaDor.Example.SimpleTest.DemoPanelCache();
 		GameObject modal = Prefab("ModalPanel", typeof(Canvas), typeof(torvaDor.Example.SimpleTest.GUI.ModalPanel));
-		Child(modal, "Dismiss").AddComponent<Button>();
+		WiredButton(Child(modal, "Dismiss"), modal.GetComponent<torvaDor.Example.SimpleTest.GUI.ModalPanel>(), "OnDismissModal", null);
 		demo.panels.modalPanelPrefab = modal.GetComponent<torvaDor.Example.SimpleTest.GUI.ModalPanel>();
 		demo.panels.login = Ui(canvas, "LoginPanel", typeof(torvaDor.Example.SimpleTest.GUI.LoginPanel)).GetComponent<torvaDor.Example.SimpleTest.GUI.LoginPanel>();
-		Child(demo.panels.login.gameObject, "Login").AddComponent<Button>();
+		WiredButton(Child(demo.panels.login.gameObject, "Login"), demo, "OnLoginButtonClicked", null);
+		WiredButton(Child(demo.panels.login.gameObject, "DisplayLoginPanel"), demo, "OnDisplayLoginPanel", null);
 		demo.panels.loading = Ui(canvas, "LoadingPanel", typeof(torvaDor.Example.SimpleTest.GUI.LoadingPanel)).GetComponent<torvaDor.Example.SimpleTest.GUI.LoadingPanel>();
 		demo.panels.gameplay = Ui(canvas, "GameplayPanel", typeof(torvaDor.Example.SimpleTest.GUI.GameplayPanel)).GetComponent<torvaDor.Example.SimpleTest.GUI.GameplayPanel>();
 		demo.panels.gameplay.tokenDetailWidgetPrefab = Prefab("TokenDetailsWidget", typeof(RectTransform), typeof(torvaDor.Example.SimpleTest.GUI.Widgets.TokenDetailsWidget)).GetComponent<torvaDor.Example.SimpleTest.GUI.Widgets.TokenDetailsWidget>();
+		foreach (Type widget in new Type[] { typeof(torvaDor.Example.SimpleTest.GUI.Widgets.AccountBalancesGUI), typeof(torvaDor.Example.SimpleTest.GUI.Widgets.SessionDetailsGUI), typeof(torvaDor.Example.SimpleTest.GUI.Widgets.TokenSummaryGUI) })
+			Ui(demo.panels.gameplay.gameObject, widget.Name, widget);
+		Ui(canvas, "VersionNumberTextWidget", typeof(torvaDor.Example.SimpleTest.GUI.Widgets.VersionNumberTextWidget));
+		torvaDor.Example.SimpleTest.GUI.Widgets.WageringGUI wagering = (torvaDor.Example.SimpleTest.GUI.Widgets.WageringGUI)Add(Child(canvas, "WageringGUI"), typeof(torvaDor.Example.SimpleTest.GUI.Widgets.WageringGUI));
+		wagering.twoStepShowWageringPanelWidget = Child(wagering.gameObject, "twoStepShowWageringPanelWidget");
+		WiredButton(Child(wagering.twoStepShowWageringPanelWidget, "ShowWageringPanel"), wagering, "OnShowWageringPanelButtonClicked", null);
+		wagering.twoStepPlaceWagerPanelWidget = Child(wagering.gameObject, "twoStepPlaceWagerPanelWidget");
+		wagering.twoStepWagerButton = WiredButton(Child(wagering.twoStepPlaceWagerPanelWidget, "PlaceWager"), wagering, "OnPlaceWagerButtonClicked", null);
+		wagering.twoStepWagerButtonLabel = Child(wagering.twoStepWagerButton.gameObject, "twoStepWagerButtonLabel").AddComponent<Text>();
 		foreach (MonoBehaviour c in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 			Wire(c, null, true, 0);
 	}
@@ -409,6 +420,10 @@ public static class Scenes
 		// The wagering SDK's prefab and what its manager loads.
 		Resources.Register("b Spot Manager", SpotManagerPrefab());
 		Resources.Register("UniWebViewNativeListener", Prefab("UniWebViewNativeListener", typeof(UniWebViewNativeListener)));
+		Resources.Register("torvaDor Login Panel", SdkLoginPanel());
+		Resources.Register("torvaDor Wagering Panel", SdkWageringPanel());
+		Resources.Register("torvaDor Location Locked Panel", SdkLocationLockedPanel());
+		Resources.Register("torvaDor Location Locked Background", Blank());
 		foreach (string pack in new string[] { "Pack1", "Pack2", "Pack3", "Pack4", "Pack5", "Pack6", "Pack7", "PackxFree" })
 			Resources.Register("Icons/Coin/" + pack, Blank());
 	}
@@ -425,6 +440,80 @@ public static class Scenes
 		sdk.guiConfiguration.wagerPanel = new torvaDor.WagerPanelConfiguration();
 		sdk.guiConfiguration.locationLockedPanel = new torvaDor.LocationLockedPanelConfiguration();
 		return go;
+	}
+
+	// The SDK's login panel, hidden until the SDK displays it: the overlay it fades and the pane it slides in, with the
+	// panel's buttons.
+	static GameObject SdkLoginPanel()
+	{
+		GameObject go = Engine.NewPrefab("torvaDor Login Panel");
+		torvaDor.GUI.LoginPanel panel = go.AddComponent<torvaDor.GUI.LoginPanel>();
+		panel.canvas = go.AddComponent<Canvas>();
+		panel.overlay = Tween(go, "overlay");
+		panel.transitionPane = Tween(go, "transitionPane");
+		WiredButton(Child(panel.transitionPane.gameObject, "LoginButton"), panel, "OnLoginPressed", null);
+		WiredButton(Child(panel.transitionPane.gameObject, "About"), panel, "OnAboutTorvaDorPressed", null);
+		go.SetActive(false);
+		return go;
+	}
+
+	// The SDK's wagering panel, active (its Start moves it out of sight; Display fades its overlay before activating it):
+	// the overlay, the pane it slides in, and on it the wager controls (the container it slides aside) and the account
+	// container with its funds message.
+	static GameObject SdkWageringPanel()
+	{
+		GameObject go = Engine.NewPrefab("torvaDor Wagering Panel");
+		torvaDor.GUI.WageringPanel panel = go.AddComponent<torvaDor.GUI.WageringPanel>();
+		panel.canvas = go.AddComponent<Canvas>();
+		panel.overlay = Tween(go, "overlay");
+		panel.transitionPane = Tween(go, "transitionPane");
+		panel.wageringContainer = Tween(panel.transitionPane.gameObject, "wageringContainer");
+		GameObject wager = panel.wageringContainer.gameObject;
+		panel.availableGameplayBalanceLabel = Child(wager, "availableGameplayBalanceLabel").AddComponent<Text>();
+		panel.upcomingWagerLabel = Child(wager, "upcomingWagerLabel").AddComponent<Text>();
+		panel.largeDecrementButton = WiredButton(Child(wager, "largeDecrementButton"), panel, "ModifyCustomValueLarge", "false");
+		panel.smallDecrementButton = WiredButton(Child(wager, "smallDecrementButton"), panel, "ModifyCustomValueSmall", "false");
+		panel.smallIncrementButton = WiredButton(Child(wager, "smallIncrementButton"), panel, "ModifyCustomValueSmall", "true");
+		panel.largeIncrementButton = WiredButton(Child(wager, "largeIncrementButton"), panel, "ModifyCustomValueLarge", "true");
+		panel.customWagerImage = Child(wager, "customWagerImage").AddComponent<Button>();
+		Child(panel.customWagerImage.gameObject, "Label").AddComponent<Text>();
+		panel.playButtonLabel = Child(WiredButton(Child(wager, "PlayButton"), panel, "StartButtonPressed", null).gameObject, "playButtonLabel").AddComponent<Text>();
+		panel.backButton = WiredButton(Child(wager, "backButton"), panel, "DismissPanel", null).gameObject;
+		panel.accountContainer = (RectTransform)Child(panel.transitionPane.gameObject, "accountContainer").transform;
+		panel.addFundsMessage = Child(panel.accountContainer.gameObject, "addFundsMessage").AddComponent<Text>();
+		WiredButton(Child(panel.accountContainer.gameObject, "PurchaseButton"), panel, "PurchaseButtonPressed", null);
+		panel.buttons = new Image[0];
+		return go;
+	}
+
+	// The SDK's location-lock panel: its background (the sprite it loads) and the button to the website.
+	static GameObject SdkLocationLockedPanel()
+	{
+		GameObject go = Engine.NewPrefab("torvaDor Location Locked Panel");
+		torvaDor.GUI.LocationLockedPanel panel = go.AddComponent<torvaDor.GUI.LocationLockedPanel>();
+		panel.canvas = go.AddComponent<Canvas>();
+		panel.backgroundImage = Child(go, "backgroundImage").AddComponent<Image>();
+		WiredButton(Child(go, "WebsiteButton"), panel, "LaunchTorvaDorWebsite", null);
+		return go;
+	}
+
+	// A part of an SDK panel that its tween manager slides or fades.
+	static torvaDor.GUI.TweenManager Tween(GameObject parent, string name)
+	{
+		GameObject go = Child(parent, name);
+		go.AddComponent<Image>();
+		return go.AddComponent<torvaDor.GUI.TweenManager>();
+	}
+
+	// A button whose persistent call runs the target's method (with the argument, if any) when it is pressed.
+	static Button WiredButton(GameObject go, MonoBehaviour target, string method, string argument)
+	{
+		Button button = go.AddComponent<Button>();
+		PersistentCall call = go.AddComponent<PersistentCall>();
+		call.target = target;
+		call.method = method;
+		call.argument = argument;
+		return button;
 	}
 
 	static torvaDor.SandboxConfiguration SandboxConfiguration()

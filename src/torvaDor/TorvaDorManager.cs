@@ -138,6 +138,13 @@ namespace torvaDor {
 
 		private void Start() {
 			platformInterface.InitializeOnStart();
+			GameObject go = (GameObject)Instantiate(Resources.Load(WAGERING_PANEL_RESOURCE));
+			go.transform.SetParent(transform);
+			wageringPanel = go.GetComponent<WageringPanel>();
+			wageringPanel.canvas.sortingOrder = guiConfiguration.sortingOrder + TorvaDorGUIConfiguration.SORTING_ORDER_OFFSET_WAGER_PANEL;
+			go = (GameObject)Instantiate(Resources.Load(LOGIN_PANEL_RESOURCE));
+			go.transform.SetParent(transform);
+			loginPanel = go.GetComponent<LoginPanel>();
 		}
 
 		#region unity life-cycle

@@ -42,14 +42,34 @@ public class HostTorvaDorTests
 		TestEnv.Reset();
 		Scenes.Register();
 		Engine.LoadScene("SimpleTest");
-		Assert.Contains("\n  LoginPanel\n    Login [button]", TestEnv.Run("wait 1", "show"));
+		string start = TestEnv.Run("wait 1", "show");
+		Assert.Contains("\n  LoginPanel\n    Login [button]", start);
+		Assert.Contains("versionNumberLabel \"Plugin v1.3.6\"", start);
 
-		string screen = TestEnv.Run("call DemoSceneManager.OnLoginButtonClicked", "wait 1", "show");
+		string screen = TestEnv.Run("click Login", "wait 1", "show");
 
 		Assert.Contains("messageLabel \"Could not authorize location with server.", screen);
 		Assert.Contains("messageLabel \"Login Failed. Location not authorized.\"", screen);
 		Assert.Contains("messageLabel \"Lost connection to b Spot servers.\"", screen);
 		Assert.Contains("\n  LoginPanel\n    Login [button]", screen);
 		Assert.DoesNotContain("LoadingPanel", screen);
+		Assert.DoesNotContain("Could not authorize location", TestEnv.Run("click Dismiss", "show"));
+	}
+
+	[Fact]
+	public void DemoSceneOpensTheSdkPanelsAndTheirButtonsRun()
+	{
+		TestEnv.Reset();
+		Scenes.Register();
+		Engine.LoadScene("SimpleTest");
+		string login = TestEnv.Run("wait 1", "click DisplayLoginPanel", "wait 1", "click About", "show");
+		Assert.Contains("\ntorvaDor Login Panel(Clone)\n", login);
+		Assert.Equal("https://torvador.example", Application.LastOpenedURL);
+
+		string screen = TestEnv.Run("click ShowWageringPanel", "wait 1", "call TorvaDorManager.ShowLocationLockPanel", "click WebsiteButton", "show");
+
+		Assert.Contains("addFundsMessage \"Not Enough Funds\"", screen);
+		Assert.Contains("\ntorvaDor Location Locked Panel(Clone)\n  backgroundImage\n  WebsiteButton [button]", screen);
+		Assert.Equal("https://www.torvador.example", Application.LastOpenedURL);
 	}
 }
