@@ -93,6 +93,16 @@ public static class Scenes
 		TutorialTrigger(assets.tutorial, TriggerType.TutorialDrag, 60f);
 		GameObject first = Chunk(train, "Chunk0", true, false);
 		first.GetComponent<LevelChunkUnit>().CanBeDisabled = true;
+		first.GetComponent<LevelChunkUnit>().originalChunkName = "Connector";
+		first.GetComponentInChildren<MeshRenderer>().sharedMaterial = trm.defConnMaterial;
+		// The level's floor: the runner stands where an active chunk lies under him, from its start over its length.
+		CharacterController.floorAt = delegate(Vector3 p)
+		{
+			foreach (LevelChunkUnit unit in UnityEngine.Object.FindObjectsOfType(typeof(LevelChunkUnit)))
+				if (p.z >= unit.transform.position.z && p.z <= unit.transform.position.z + unit.chunkLength)
+					return true;
+			return false;
+		};
 
 		// The player as the scene holds it, the camera and the intro's rocket.
 		UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Character/Prefabs/" + CharacterFactory.DEFAULT_CHARACTER_NAME)).name = CharacterFactory.DEFAULT_CHARACTER_NAME;
@@ -174,7 +184,7 @@ public static class Scenes
 
 		// The debug GUIs where the game holds them.
 		new GameObject("LevelRandomResetGUI").AddComponent<LevelRandomResetGUI>();
-		new GameObject("LevelMaterialDebug").AddComponent<LevelMaterialDebug>();
+		train.AddComponent<LevelMaterialDebug>();
 
 		foreach (MonoBehaviour c in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 			Wire(c, null, true, 0);
@@ -258,6 +268,12 @@ public static class Scenes
 		floor.AddComponent<LevelFloor>().decoration = new GameObject[0];
 		if (connector)
 			return chunk;
+		// The wagon's checkpoint, as it is entered: a revive goes on from there.
+		GameObject checkPoint = Child(chunk, "CheckPoint");
+		checkPoint.transform.localPosition = new Vector3(0f, 1f, 2f);
+		checkPoint.AddComponent<BoxCollider>();
+		checkPoint.AddComponent<MeshRenderer>();
+		checkPoint.AddComponent<CheckPointTrigger>();
 		for (int i = 0; i < 6; i++)
 		{
 			GameObject spawn = Child(chunk, "CoinSpawn" + i);
@@ -392,6 +408,9 @@ public static class Scenes
 		Resources.Register("Prefabs/Train/roof", Prefab("roof", typeof(MeshRenderer), typeof(MeshFilter), typeof(LevelRoof)));
 		GameObject door = Prefab("innerDoorWithIndicator", typeof(LevelDoorIndicator));
 		LevelInnerDoor inner = door.AddComponent<LevelInnerDoor>();
+		// At the wagon's far end; it closes 8 s after the runner comes within a wagon's length of it.
+		door.transform.localPosition = new Vector3(0f, 0f, 90f);
+		inner.minDistanceToPlayer = 90f;
 		inner.doorChunks = new Transform[0];
 		inner.doorFrame = Child(door, "DoorFrame");
 		inner.doorFrame.AddComponent<MeshRenderer>();

@@ -284,6 +284,7 @@ namespace UnityEngine
 			Time.Reset(FrameTime);
 			Resources.Clear();
 			Input.Reset();
+			CharacterController.floorAt = null;
 			GUI.Reset();
 			Animator.ClearClipEvents();
 			Application.Reset();

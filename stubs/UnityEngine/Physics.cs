@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: physics without simulation. Raycasts and overlaps find nothing; the
-// CharacterController moves its transform and stands on a flat floor at y = 0; Rigidbody keeps plain values.
+// CharacterController moves its transform and stands on a flat floor at y = 0, where the level has floor (floorAt, which
+// the start sets; unset, the floor is endless); Rigidbody keeps plain values.
 namespace UnityEngine
 {
 	public static class Physics
@@ -45,6 +46,7 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public float height = 2f;
+		public static System.Predicate<Vector3> floorAt;
 
 		bool grounded;
 		Vector3 lastVelocity;
@@ -58,7 +60,7 @@ namespace UnityEngine
 			Vector3 to = from + motion;
 			CollisionFlags flags = CollisionFlags.None;
 			bool touched = false;
-			if (to.y < 0f && (from.y >= 0f || grounded))
+			if (to.y < 0f && (from.y >= 0f || grounded) && (floorAt == null || floorAt(to)))
 			{
 				to.y = 0f;
 				flags = CollisionFlags.Below;

@@ -97,6 +97,33 @@ public class HostTests
 	}
 
 	[Fact]
+	public void ARunnerLeftOnAWagonThatPullsAwayFallsAndTheRunEnds()
+	{
+		TestEnv.Reset();
+		TestEnv.StartRun();
+
+		// Held up in a wagon until its door's countdown ends, the runner rides it back, then runs off its end.
+		string screen = TestEnv.Run("wait 1", "call CharStateMachine.Stop", "wait 9", "call CharStateMachine.Restart", "wait 10", "show");
+
+		Assert.StartsWith("state REVIVE_PLAY_FOR_FREE", screen);
+		Assert.True(CharHelper.GetPlayer().transform.position.y < -5f);
+	}
+
+	[Fact]
+	public void AReviveGoesOnFromTheLastCheckPoint()
+	{
+		TestEnv.Reset();
+		TestEnv.StartRun();
+		TestEnv.Run("wait 1", "touch CheckPoint");
+		float z = CharHelper.GetPlayer().transform.position.z;
+
+		TestEnv.Run("wait 2", "touch KillingSurface", "wait 4", "call PopUpRevivePlay.OnClickRevive", "frames 1");
+
+		Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
+		Assert.InRange(CharHelper.GetPlayer().transform.position.z, z - 5f, z);
+	}
+
+	[Fact]
 	public void RegainingTheFocusPausesTheRun()
 	{
 		TestEnv.Reset();
