@@ -391,7 +391,7 @@ public class GameManager : MonoBehaviour
 
         if (!PlayerAccount.Instance.FirstUserFlow)
         {
-            if (PlayerAccount.Instance.TimeSpanFromFirstPlay.Hours >= 8 &&
+            if (PlayerAccount.Instance.TimeSpanFromFirstPlay.TotalHours >= 8 &&
                 CurrentGameState == GameState.MAIN_MENU)
             {
                 TapjoyEventsManager.SendEventAndShow("app_launch");
@@ -728,7 +728,6 @@ public class GameManager : MonoBehaviour
     {
         Debug.Log("[EVENT] ActionGameEnd");
         dieFallingTimer = 0;
-        SessionManager.Instance.PlaysCount++;
 
         string playMode = string.Empty;
         if (CurrentGameSubState == GameSubState.PLAY_FOR_FREE)

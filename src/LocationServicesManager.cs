@@ -1,7 +1,8 @@
 /*
- * Holds the last known on/off state of the device location services. SetStatus sets it to true for
- * Running and to false for Failed or Stopped. Any other status, such as Initializing, leaves the
- * previous value in place.
+ * Holds the last known on/off state of the device location services. It starts the service and
+ * reads its status each frame. SetStatus sets it to true for Running and to false for Failed or
+ * Stopped, and raises locationServiceStatusChangeEvent when the state first becomes known or
+ * changes. Any other status, such as Initializing, leaves the previous value in place.
  */
 using UnityEngine;
 
@@ -15,6 +16,7 @@ public class LocationServicesManager : MonoBehaviorSingleton<LocationServicesMan
     /// Stays false until SetStatus first reports Running.
     /// </summary>
     bool lastState;
+    bool known;
     public bool State {
         get { 
 
@@ -36,6 +38,12 @@ public class LocationServicesManager : MonoBehaviorSingleton<LocationServicesMan
     protected override void Initialize()
     {
 		base.Initialize();
+		Input.location.Start();
+    }
+
+    void Update()
+    {
+        RefreshState();
     }
 
     /// <summary>
@@ -44,9 +52,12 @@ public class LocationServicesManager : MonoBehaviorSingleton<LocationServicesMan
     /// <param name="status">Estado de los servicios de localización</param>
     public void SetStatus( LocationServiceStatus status )
     {
+        bool wasKnown = known;
+        bool previous = lastState;
         if ( status == LocationServiceStatus.Running )
         {
             lastState = true;
+            known = true;
         }
         else if(
                 status == LocationServiceStatus.Failed || 
@@ -54,11 +65,18 @@ public class LocationServicesManager : MonoBehaviorSingleton<LocationServicesMan
                 )
         {
             lastState = false;
+            known = true;
+        }
+
+        if ( known && ( !wasKnown || previous != lastState ) && locationServiceStatusChangeEvent != null )
+        {
+            locationServiceStatusChangeEvent( lastState );
         }
     }
 
     void RefreshState()
     {
+        SetStatus( Input.location.status );
     }
 
 }

@@ -1,8 +1,8 @@
 /*
  * Checks a store receipt with the backend for ShopInAppsBilling. The request is blValidateReceipt's;
  * this component pumps it each frame while it waits and turns its reply into the billing callback:
- * (true, true) when the backend answered ok, (false, false) for any other outcome, which the
- * caller retries.
+ * (true, true) when the backend answered ok, (true, false) when it answered otherwise (a rejection),
+ * and (false, false) for a failed request, which the caller retries.
  */
 using UnityEngine;
 
@@ -26,6 +26,6 @@ public class ReceiptValidator : MonoBehaviorSingleton<ReceiptValidator> {
 	private void onValidateReceiptRes(bool res, string str){
 		waiting = false;
 		Debug.Log(string.Format("ReceiptValidator. res: {0} str: {1}", res, str));
-		validatorRes(res, res);
+		validatorRes(blValidateReceipt.answered, res);
 	}
 }

@@ -2,6 +2,7 @@
  * Provides a static entry point that takes a StatsVars value to track.
  */
 using UnityEngine;
+using System.Collections.Generic;
 
 public class StatsTracker {
 
@@ -11,5 +12,6 @@ public class StatsTracker {
     /// <param name="var">The stats variable.</param>
     public static void Track(StatsVars var)
     {
+        StatsManager.LogCustomEvent(var.ToString(), new Dictionary<string, object>());
     }
 }

@@ -20,6 +20,8 @@ public class blValidateReceipt {
 	private static bool waiting;
 	private static float accumTime;
 	private static GarvaRoRes beRes;
+	// True once the backend's verdict was read (ok or a rejection), false after a failed request.
+	public static bool answered;
 	
 	public static void ValidateReceipt(string receiptBase64, bool isTest, GarvaRoRes cbfn){
 		// Delegates with a null signature.
@@ -40,6 +42,7 @@ public class blValidateReceipt {
 		www = new WWW("https://game-backend.example/api",form);
 		waiting = true;
 		accumTime = 0;
+		answered = false;
 	}
 	
 	public static void Update(){
@@ -51,6 +54,7 @@ public class blValidateReceipt {
 					int idx = res.IndexOf(RES_BEGIN);
 					Debug.Log("txt: " + res);
 					if(idx != -1){
+						answered = true;
 						string b64 = res.Substring(idx+RES_BEGIN.Length, (res.IndexOf(RES_END)-idx)-RES_END.Length+1);
 						Debug.Log(b64);
 						// The payload between the tags is used as-is, without base64 decoding;

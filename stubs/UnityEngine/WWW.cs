@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: WWW and WWWForm over HttpClient. Only hosts named in the setting UNITY_HOSTS
-// ("host=addr:port;host2=addr:port") are reached, over plain http at the mapped address; any other host fails at once.
+// ("host=addr:port;host2=addr:port") are reached, over plain http at the mapped address; any other host fails at once,
+// as does every request when UNITY_INTERNET is "none" (no network).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -29,7 +30,7 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form)
 		{
 			string target = MappedUrl(url);
-			if (target == null)
+			if (target == null || Engine.Setting("UNITY_INTERNET") == "none")
 			{
 				m_Error = "Cannot resolve destination host";
 				m_Task = Task.CompletedTask;

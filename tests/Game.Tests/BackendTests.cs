@@ -28,7 +28,7 @@ public class BackendTests
 	}
 
 	[Fact]
-	public void ReceiptRejectedThreeTimesFailsThePurchase()
+	public void ReceiptRejectedByTheBackendFailsThePurchase()
 	{
 		TestEnv.Reset();
 		GameServer server = Program.StartServer();
@@ -42,7 +42,7 @@ public class BackendTests
 			ShopInAppsBilling.Instance.Purchase("COIN_PACK_1", (id, res, error) => answers.Add(res + " " + error));
 			TestEnv.RunUntil(() => answers.Count > 0);
 
-			Assert.Equal(new[] { "Error Receipt verification failed" }, answers);
+			Assert.Equal(new[] { "Error Purchase validation failed..." }, answers);
 			Assert.Equal(coins, PlayerAccount.Instance.SoftCurrency);
 		}
 		finally

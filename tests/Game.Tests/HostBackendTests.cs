@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +18,23 @@ public class HostBackendTests
 		lines.Add("wait 2");
 		lines.Add("show");
 		return TestEnv.Run(lines.ToArray());
+	}
+
+	// What the command lines print, the game's log included.
+	static string Printed(params string[] lines)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			TestEnv.Run(lines);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
 	}
 
 	[Fact]
@@ -61,6 +80,45 @@ public class HostBackendTests
 	}
 
 	[Fact]
+	public void AppLaunchVideoPlaysForAPlayerWhoFirstPlayedDaysAgo()
+	{
+		TestEnv.Reset();
+		PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
+		PlayerPrefs.SetString(PlayerAccount.DateFromFirstPlayKey, DateTime.Now.AddHours(-50).ToString());
+		TestEnv.WithServer(delegate
+		{
+			TestEnv.Boot();
+			TestEnv.Run("wait 4");
+
+			Assert.Equal(75, PlayerAccount.Instance.SoftCurrency);
+		});
+	}
+
+	[Fact]
+	public void StartupQueryOfTheTesterFailsWithNoNetwork()
+	{
+		TestEnv.Reset();
+		TestEnv.WithServer(delegate
+		{
+			Engine.Settings["UNITY_INTERNET"] = "none";
+			Scenes.Register();
+			Engine.LoadScene("StartupCommandTester");
+
+			Assert.Contains("onStartupQueryRes. res: False", Printed("wait 0.5", "click Sartup Query", "wait 2"));
+		});
+	}
+
+	[Fact]
+	public void TheStatsTestersButtonLogsItsEvent()
+	{
+		TestEnv.Reset();
+		Scenes.Register();
+		Engine.LoadScene("StatsTester");
+
+		Assert.Contains("CustomEvent START_GAME", Printed("wait 0.5", "click Track Event 1"));
+	}
+
+	[Fact]
 	public void CheatCodeTypedInTheConsoleAddsItsCoinsAndAWrongOneIsInvalid()
 	{
 		TestEnv.Reset();
@@ -91,6 +149,7 @@ public class HostBackendTests
 		TestEnv.Run("wait 2");
 		PlayerAccount.Instance.SoftCurrency = 100;
 		TestEnv.Run("call GameManager.PlayForFree", "wait 6", "touch KillingSurface", "wait 4");
+		Assert.Equal(1, PlayerPrefs.GetInt("plk", 0));
 
 		string screen = TestEnv.Run("key Escape", "wait 1", "show");
 		Assert.Contains("\n  DoubleJumpEvalPopup", screen);

@@ -115,8 +115,12 @@ public class HostMenuTests
 	{
 		TestEnv.Reset();
 		TestEnv.BootReturningPlayer();
+		Assert.DoesNotContain("popupTurnOnLocation", TestEnv.Run("show"));
 
-		Assert.Contains("\n  popupTurnOnLocation", TestEnv.Run("call GameManager.ShowTurnOnLocationPopup", "wait 0.5", "show"));
+		TestEnv.Reset();
+		Engine.Settings["UNITY_LOCATION"] = "off";
+		TestEnv.BootReturningPlayer();
+		Assert.Contains("\n  popupTurnOnLocation", TestEnv.Run("show"));
 
 		Assert.DoesNotContain("popupTurnOnLocation", TestEnv.Run("click CloseButton", "wait 1", "show"));
 	}
