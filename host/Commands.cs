@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-	public const string Help = "commands: wait SECONDS | frames N | key NAME | call Component.Method [args] | touch NAME | click LABEL-OR-CONTROL | focus BOOL | show | quit";
+	public const string Help = "commands: wait SECONDS | frames N | key NAME | call Component.Method [args] | touch NAME | click LABEL-OR-CONTROL [ROW-TEXT] | focus BOOL | show | quit";
 
 	// Runs one command line; false when the program is to end.
 	public static bool Run(string line, TextWriter output)
@@ -40,7 +40,8 @@ public static class Commands
 				Touch(rest, output);
 				break;
 			case "click":
-				if (!ClickButton(rest))
+				int split = rest.IndexOf(' ');
+				if (!ClickButton(rest, null) && (split < 0 || !ClickButton(rest.Substring(0, split), rest.Substring(split + 1))))
 					GUI.Click(rest);
 				Frames(1);
 				break;
@@ -123,16 +124,27 @@ public static class Commands
 		output.WriteLine("no method " + methodName + " with " + (parts.Length - 1) + " arguments on " + typeName);
 	}
 
-	// Taps the active UI button or toggle on the object of that name; false when there is none.
-	static bool ClickButton(string name)
+	// Taps the active UI button or toggle on the object of that name, in the row (its parent) showing the text row when
+	// given, as the rows of a list are copies of one prefab; false when there is none.
+	static bool ClickButton(string name, string row)
 	{
 		foreach (Selectable control in UnityEngine.Object.FindObjectsOfType(typeof(Selectable)))
 		{
-			if (control.name == name && control is IPointerClickHandler)
+			if (control.name == name && control is IPointerClickHandler && (row == null || Shows(control.transform.parent, row)))
 			{
 				((IPointerClickHandler)control).OnPointerClick(null);
 				return true;
 			}
+		}
+		return false;
+	}
+
+	static bool Shows(Transform row, string text)
+	{
+		foreach (Text shown in row.GetComponentsInChildren<Text>())
+		{
+			if (shown.text == text)
+				return true;
 		}
 		return false;
 	}

@@ -126,6 +126,13 @@ public static class Scenes
 		gm.ShopScreen = Ui(canvas, "ShopScreen", typeof(ShopScreen)).GetComponent<ShopScreen>();
 		gm.ShopScreen.Skills = Child(gm.ShopScreen.gameObject, "Skills");
 		Add(gm.ShopScreen.Skills, typeof(SkillShopScrollList));
+		// The shop's categories page: the current skin's icon and a button per category.
+		gm.ShopScreen.Categories = Child(gm.ShopScreen.gameObject, "Categories");
+		PopUpShopCategories categories = (PopUpShopCategories)Add(gm.ShopScreen.Categories, typeof(PopUpShopCategories));
+		categories.CharactersOption = NewButton(gm.ShopScreen.Categories, "CharactersOption", gm.ShopScreen.UIOnClickCharacters);
+		NewButton(gm.ShopScreen.Categories, "SkillsOption", gm.ShopScreen.UIOnClickSkills);
+		NewButton(gm.ShopScreen.Categories, "ResurectsOption", gm.ShopScreen.UIOnClickResurects);
+		NewButton(gm.ShopScreen.Categories, "CoinsOption", gm.ShopScreen.UIOnClickCoins);
 		// The shop's coin packs, and the free-coins popup that an unpaid purchase offers, with the earnings popup after.
 		gm.ShopScreen.Coins = Child(gm.ShopScreen.gameObject, "Coins");
 		Add(gm.ShopScreen.Coins, typeof(CoinShopScrollList));
@@ -184,6 +191,29 @@ public static class Scenes
 		hud.Jump.SetActive(false);
 		hud.Steer.SetActive(false);
 		hud.Parkour.SetActive(false);
+		// The run's HUD texts: the score and the run's coins.
+		Child(hud.gameObject, "Score").AddComponent<Text>().gameObject.AddComponent<MoneyText>().Type = MoneyText.MoneyType.Score;
+		Child(hud.gameObject, "Coins").AddComponent<Text>().gameObject.AddComponent<MoneyText>().Type = MoneyText.MoneyType.SoftCashWonSession;
+		// The main menu's free-coins button.
+		Button getFreeCoins = Child(gm.MainMenuUI, "GetFreeCoinsButton").AddComponent<Button>();
+		getFreeCoins.onClick.AddListener(getFreeCoins.gameObject.AddComponent<GetFreeCoinsButton>().OnClick);
+		// The popups' buttons, each calling the handler its popup names.
+		foreach (GameObject popup in new GameObject[] { gm.RevivePlayForFree, gm.RevivePlayForMoney })
+		{
+			PopUpRevivePlay revive = popup.GetComponent<PopUpRevivePlay>();
+			revive.ReviveForAd.onClick.AddListener(revive.OnClickReviveAd);
+			NewButton(popup, "Revive", revive.OnClickRevive);
+			NewButton(popup, "No", revive.OnClickNo);
+		}
+		foreach (GameObject popup in new GameObject[] { gm.ResultsPlayForFree, gm.ResultsPlayForMoney })
+		{
+			PopupResultsPlay results = popup.GetComponent<PopupResultsPlay>();
+			results.ButtonPlay.onClick.AddListener(results.UIRestGame);
+			results.ButtonPlayForFree.onClick.AddListener(results.UIRestGame);
+			results.ButtonPlayForMoney.onClick.AddListener(results.UIPlayForMoney);
+		}
+		gm.Processing.GetComponent<ProcessingScreen>().ButtonCancel.AddComponent<Button>().onClick.AddListener(gm.UIOnCancelTorvaDorProcessing);
+		NewButton(gm.popupTapjoyEarnings.gameObject, "ButtonClose", gm.ClosePopupTapjoyEarnings);
 		for (int i = 0; i < canvas.transform.childCount; i++)
 			canvas.transform.GetChild(i).gameObject.SetActive(false);
 		// The settings toggles call the popup's handlers when they flip.
@@ -211,6 +241,13 @@ public static class Scenes
 		{
 			howTo.Pages[i] = Child(howTo.gameObject, "Page" + (i + 1));
 			howTo.Dots[i] = Child(howTo.gameObject, "Dot" + (i + 1)).AddComponent<Toggle>();
+		}
+		// The four game pages' dots call UIClickDot1..4 when they flip.
+		UnityEngine.Events.UnityAction[] dots = { howTo.UIClickDot1, howTo.UIClickDot2, howTo.UIClickDot3, howTo.UIClickDot4 };
+		for (int i = 0; i < dots.Length; i++)
+		{
+			UnityEngine.Events.UnityAction dot = dots[i];
+			howTo.Dots[i].onValueChanged.AddListener(delegate { dot(); });
 		}
 	}
 
@@ -317,21 +354,45 @@ public static class Scenes
 		pools.Add(NewPool("PickupEMP", Pickup("EMP", PickeableItemType.POWERUP_EMP, 0)));
 		pools.Add(NewPool("PickupResurrect", Pickup("Resurrect", PickeableItemType.POWERUP_RESURRECT, 0)));
 		pools.Add(NewPool("PickupMysteryBox", Pickup("MysteryBox", PickeableItemType.POWERUP_EMP, 0)));
-		pools.Add(NewPool("SkillShopItemPool", Prefab("SkillShopItem", typeof(RectTransform), typeof(SkillShopItem))));
-		Pool skinRows = NewPool("CharacterSelectItemPool", Prefab("CharacterSelectItem", typeof(RectTransform), typeof(CharacterSelectItem)));
+		pools.Add(NewPool("SkillShopItemPool", Row(typeof(SkillShopItem), "buttonBuy", "UIOnOpenSkillInfo")));
+		Pool skinRows = NewPool("CharacterSelectItemPool", Row(typeof(CharacterSelectItem), "buttonBuy", "UIOnClickItem", "buttonSelect", "UIOnClickItem"));
 		skinRows.size = 0; // rows made as the list asks for them, in its order
 		pools.Add(skinRows);
-		Pool coinRows = NewPool("CoinShopItemPool", Prefab("CoinShopItem", typeof(RectTransform), typeof(CoinShopItem)));
+		Pool coinRows = NewPool("CoinShopItemPool", Row(typeof(CoinShopItem), "buttonBuy", "UIOnBuyCoinsOrFree", "buttonFree", "UIOnBuyCoinsOrFree"));
 		coinRows.size = 0; // rows made as the list asks for them, in its order
 		pools.Add(coinRows);
-		foreach (Type row in new Type[] { typeof(CharacterSelectItem), typeof(ResurectsShopItem) })
-		{
-			Pool rows = NewPool(row.Name + "Pool", Prefab(row.Name, typeof(RectTransform), row));
-			rows.size = 0;
-			pools.Add(rows);
-		}
+		Pool resurrectRows = NewPool("ResurectsShopItemPool", Row(typeof(ResurectsShopItem), "buttonBuy", "UIOnBuyResurects", "buttonAdd", "UIOnAdResurects"));
+		resurrectRows.size = 0;
+		pools.Add(resurrectRows);
 		go.GetComponent<PoolManager>().pools = pools.ToArray();
 		return go;
+	}
+
+	// A shop list's row: each of its buttons (named after its field) calls the row's handler given after it.
+	static GameObject Row(Type row, params string[] buttons)
+	{
+		GameObject go = Prefab(row.Name, typeof(RectTransform), row);
+		for (int i = 0; i < buttons.Length; i += 2)
+		{
+			GameObject button = go.transform.Find(buttons[i]).gameObject;
+			button.AddComponent<Button>();
+			ButtonCall call = button.AddComponent<ButtonCall>();
+			call.target = go.GetComponent<MonoBehaviour>();
+			call.handler = buttons[i + 1];
+		}
+		return go;
+	}
+
+	// A button's persistent call, as a prefab keeps it: copied with the prefab, it calls the copy's own target.
+	public class ButtonCall : MonoBehaviour
+	{
+		public MonoBehaviour target;
+		public string handler;
+
+		void Awake()
+		{
+			GetComponent<Button>().onClick.AddListener(delegate { target.GetType().GetMethod(handler).Invoke(target, null); });
+		}
 	}
 
 	static Pool NewPool(string name, GameObject prefab)
@@ -411,6 +472,10 @@ public static class Scenes
 		Resources.Register("UniWebViewNativeListener", Prefab("UniWebViewNativeListener", typeof(UniWebViewNativeListener)));
 		foreach (string pack in new string[] { "Pack1", "Pack2", "Pack3", "Pack4", "Pack5", "Pack6", "Pack7", "PackxFree" })
 			Resources.Register("Icons/Coin/" + pack, Blank());
+		foreach (string skill in new string[] { "DoubleJump", "SweepDuration", "WallRun", "Dive", "ExtraJump", "ClimbSpeed", "FastRecovery", "Magnet", "Luck" })
+			Resources.Register("Icons/Skill/Skill" + skill, Blank());
+		foreach (string pack in new string[] { "Pack1", "Pack2", "Pack3" })
+			Resources.Register("Icons/Resurrects/" + pack, Blank());
 	}
 
 	static GameObject SpotManagerPrefab()
@@ -475,6 +540,14 @@ public static class Scenes
 			go.AddComponent<RectTransform>();
 		go.transform.parent = parent.transform;
 		return go;
+	}
+
+	// A button under parent that calls handler when pressed, as the editor wires it.
+	static Button NewButton(GameObject parent, string name, UnityEngine.Events.UnityAction handler)
+	{
+		Button button = Child(parent, name).AddComponent<Button>();
+		button.onClick.AddListener(handler);
+		return button;
 	}
 
 	static GameObject Ui(GameObject canvas, string name, Type component)

@@ -11,7 +11,9 @@ public class HostMenuTests
 		TestEnv.Reset();
 		TestEnv.BootReturningPlayer();
 
-		string characters = TestEnv.Run("call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickCharacters", "wait 1", "show");
+		string categories = TestEnv.Run("call GameManager.UIOnGoToShop", "wait 1", "show");
+		Assert.Contains("Categories\n      CharactersOption [button]\n      SkillsOption [button]\n      ResurectsOption [button]\n      CoinsOption [button]\n      CharactersCategoryIcon\n", categories);
+		string characters = TestEnv.Run("click CharactersOption", "wait 1", "show");
 		Assert.Matches("CharacterSelectItem\\s+icon\\s+currencyText \"0\"\\s+selectedFrame", characters);
 		Assert.Contains("currencyText \"16000\"", characters);
 
@@ -19,7 +21,7 @@ public class HostMenuTests
 		Assert.Equal("Jack", PlayerAccount.Instance.CurrentCharacterSkin);
 		Assert.DoesNotContain("ShopScreen", closed);
 
-		string back = TestEnv.Run("call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickCharacters", "wait 1", "key Escape", "wait 1", "show");
+		string back = TestEnv.Run("call GameManager.UIOnGoToShop", "wait 1", "click CharactersOption", "wait 1", "key Escape", "wait 1", "show");
 		Assert.Contains("\n  ShopScreen\n    Categories", back);
 		Assert.DoesNotContain("ShopScreen", TestEnv.Run("key Escape", "wait 1", "show"));
 	}
@@ -31,15 +33,74 @@ public class HostMenuTests
 		TestEnv.BootReturningPlayer();
 
 		string screen = TestEnv.Run("call GameManager.UIOnGoToShop", "call ShopScreen.UIOnClickSkills", "wait 1",
-			"call SkillShopItem.UIOnOpenSkillInfo", "wait 0.5", "call PopupInfoSkill.UIOnBuySkill", "wait 1", "show");
+			"click buttonBuy MAGNET", "wait 0.5", "call PopupInfoSkill.UIOnBuySkill", "wait 1", "show");
+		Assert.NotNull(Object.FindObjectOfType<SkillShopItem>().icon.sprite);
 		Assert.Contains("\n  PopUpNotEnoughMoney", screen);
 		Assert.Contains("Title \"NOT ENOUGH COINS\"", screen);
 		TestEnv.Run("call PopUpNotEnoughMoney.UIClose", "wait 1");
 
-		TestEnv.Run("call ShopScreen.UIOnClickResurects", "wait 1", "call ResurectsShopItem.UIOnAdResurects", "wait 0.5");
+		TestEnv.Run("call ShopScreen.UIOnClickResurects", "wait 1", "click buttonAdd 1 RESURRECT", "wait 0.5");
 
+		Assert.NotNull(Object.FindObjectOfType<ResurectsShopItem>().icon.sprite);
 		Assert.Equal(1, PlayerAccount.Instance.ResurrectCount);
 		Assert.Equal(0, PlayerAccount.Instance.SoftCurrency);
+	}
+
+	[Fact]
+	public void FreeCoinsFromTheMainMenuBuyTheServerPricedDoubleJumpFromItsRow()
+	{
+		TestEnv.Reset();
+		TestEnv.WithServer(delegate
+		{
+			PlayerPrefs.SetInt(PlayerAccount.FirstUserFlowKey, 0);
+			TestEnv.Boot();
+			TestEnv.Run("wait 3", "click CloseButton", "click GetFreeCoinsButton", "wait 0.5", "click ButtonWatchAd", "wait 1");
+			Assert.DoesNotContain("popupTapjoyEarnings", TestEnv.Run("click ButtonClose", "wait 1", "show"));
+			Assert.Equal(75, PlayerAccount.Instance.SoftCurrency);
+
+			TestEnv.Run("call GameManager.UIOnGoToShop", "wait 1", "click SkillsOption", "wait 1", "click buttonBuy DOUBLE JUMP", "wait 0.5",
+				"call PopupInfoSkill.UIOnBuySkill", "wait 1");
+
+			Assert.Equal(35, PlayerAccount.Instance.SoftCurrency);
+			Assert.Equal(1, PlayerAccount.Instance.DoubleJumpLevel);
+		});
+	}
+
+	[Fact]
+	public void TheReviveAndResultsPopupsAnswerTheirButtons()
+	{
+		TestEnv.Reset();
+		TestEnv.StartRun();
+		TestEnv.Run("touch KillingSurface", "wait 4");
+
+		Assert.Contains("\n  ResultsPlayForFree\n    ButtonPlay [button]", TestEnv.Run("click No", "wait 1", "show"));
+
+		TestEnv.Run("click ButtonPlay", "wait 1");
+		Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
+	}
+
+	[Fact]
+	public void TheProcessingScreenOffersItsCancelButton()
+	{
+		TestEnv.Reset();
+		TestEnv.BootReturningPlayer();
+		Assert.Contains("\n  Processing\n    ButtonCancel [button]", TestEnv.Run("call GameManager.RevealTokens", "wait 16", "show"));
+
+		string screen = TestEnv.Run("click ButtonCancel", "wait 1", "show");
+
+		Assert.StartsWith("state MAIN_MENU", screen);
+		Assert.DoesNotContain("Processing", screen);
+	}
+
+	[Fact]
+	public void TheRunsHudShowsTheScoreAndTheRunsCoins()
+	{
+		TestEnv.Reset();
+		TestEnv.StartRun();
+
+		string screen = TestEnv.Run("touch Coin", "wait 0.5", "show");
+
+		Assert.Matches("\n  actionGameUI\n    Score \"[1-9][0-9]*\"\n    Coins \"1\"\n", screen);
 	}
 
 	[Fact]
@@ -72,7 +133,8 @@ public class HostMenuTests
 		Assert.Contains("PrevButton [button]\n", screen);
 		Assert.Contains("Dot1 [toggle off]\n    Page2\n    Dot2 [toggle on]\n    Dot3 [toggle off]\n    Dot4 [toggle off]\n", screen);
 		Assert.DoesNotContain("Dot5", screen);
-		string closed = TestEnv.Run("call PopupHowToPlay.UINextPage", "call PopupHowToPlay.UINextPage", "call PopupHowToPlay.UINextPage", "wait 1", "show");
+		Assert.Contains("Dot3 [toggle off]\n    Page4\n    Dot4 [toggle on]\n", TestEnv.Run("click Dot4", "wait 0.3", "show"));
+		string closed = TestEnv.Run("call PopupHowToPlay.UINextPage", "wait 1", "show");
 		Assert.DoesNotContain("popupHowToPlay", closed);
 	}
 
