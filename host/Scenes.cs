@@ -56,7 +56,7 @@ public static class Scenes
 		ManagersInstantiator managers = new GameObject("Managers").AddComponent<ManagersInstantiator>();
 		managers.prefabsToInstantiate = new GameObject[]
 		{
-			SoundManagerPrefab(), PoolManagerPrefab(), ItemFactoryPrefab(), Prefab("NotificationManager", typeof(Canvas), typeof(NotificationManager)),
+			SoundManagerPrefab(), PoolManagerPrefab(), ItemFactoryPrefab(), NotificationManagerPrefab(),
 			Prefab("EMPManager", typeof(EMPManager)), Prefab("CharacterFactory", typeof(CharacterFactory)),
 			Prefab("DistanceManager", typeof(DistanceManager)), Prefab("ScoreManager", typeof(ScoreManager)),
 			Prefab("SessionManager", typeof(SessionManager)), Prefab("AchievementsManager", typeof(AchievementsManager)),
@@ -366,6 +366,15 @@ public static class Scenes
 		GameObject go = Prefab("SoundManager", typeof(SoundManager));
 		Child(go, "SoundListGlobal").AddComponent<SoundListGlobal>();
 		Child(go, "SoundListJack").AddComponent<SoundListJack>();
+		return go;
+	}
+
+	// The notification banner, its text inside it, so the text hides with it.
+	static GameObject NotificationManagerPrefab()
+	{
+		GameObject go = Prefab("NotificationManager", typeof(Canvas), typeof(NotificationManager));
+		NotificationManager notifications = go.GetComponent<NotificationManager>();
+		notifications.notifText.transform.parent = notifications.notifGO.transform;
 		return go;
 	}
 

@@ -69,7 +69,7 @@ public class HostPluginTests
 			string screen = TestEnv.Run("call PopUpRevivePlay.OnClickReviveAd", "wait 1", "key Escape", "wait 1", "show");
 
 			Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
-			Assert.Contains("Canvas\n  actionGameUI\nNotificationManager", screen);
+			Assert.Matches("Canvas\n  actionGameUI\n(    .*\n)*NotificationManager", screen);
 			float z = CharHelper.GetPlayer().transform.position.z;
 			TestEnv.Run("wait 1");
 			Assert.True(CharHelper.GetPlayer().transform.position.z > z + 5f);

@@ -6,11 +6,12 @@ using Xunit;
 // command runner. The network is off unless a test starts the server stand-in.
 public class HostRunTests
 {
-	// Runs the game (not at wall-clock pace) until the score passes the given one.
-	static string RunToScore(int score)
+	// Runs the game (not at wall-clock pace) until the notification banner shows the given text.
+	static string RunUntilNotified(string text)
 	{
-		for (int i = 0; i < 1000 && ScoreManager.Instance.Score <= score; i++)
-			TestEnv.Run("wait 1");
+		NotificationManager notifications = NotificationManager.Instance;
+		for (int i = 0; i < 30000 && !(notifications.notifGO.activeSelf && notifications.notifText.text == text); i++)
+			TestEnv.Run("frames 1");
 		return TestEnv.Run("show");
 	}
 
@@ -145,9 +146,11 @@ public class HostRunTests
 		PlayerPrefs.SetFloat(PlayerAccount.MaxScoreKey + 0, 150f);
 		TestEnv.StartRun();
 
-		Assert.Contains("notifText \"NEW HIGHSCORE!\"", RunToScore(160));
-		Assert.Contains("notifText \"DIFFICULTY INCREASED!\"", RunToScore(1600));
-		Assert.Contains("notifText \"NEW DIFFICULTY LEVEL UNLOCKED!\"", RunToScore(4000));
+		Assert.Contains("notifText \"NEW HIGHSCORE!\"", RunUntilNotified("NEW HIGHSCORE!"));
+		Assert.InRange(ScoreManager.Instance.Score, 151, 200);
+		Assert.DoesNotContain("notifText", TestEnv.Run("wait 3", "show"));
+		Assert.Contains("notifText \"DIFFICULTY INCREASED!\"", RunUntilNotified("DIFFICULTY INCREASED!"));
+		Assert.Contains("notifText \"NEW DIFFICULTY LEVEL UNLOCKED!\"", RunUntilNotified("NEW DIFFICULTY LEVEL UNLOCKED!"));
 	}
 
 	[Fact]
