@@ -410,25 +410,9 @@ public static class Scenes
 		GameObject go = Prefab(row.Name, typeof(RectTransform), row);
 		for (int i = 0; i < buttons.Length; i += 2)
 		{
-			GameObject button = go.transform.Find(buttons[i]).gameObject;
-			button.AddComponent<Button>();
-			ButtonCall call = button.AddComponent<ButtonCall>();
-			call.target = go.GetComponent<MonoBehaviour>();
-			call.handler = buttons[i + 1];
+			WiredButton(go.transform.Find(buttons[i]).gameObject, go.GetComponent<MonoBehaviour>(), buttons[i + 1], null);
 		}
 		return go;
-	}
-
-	// A button's persistent call, as a prefab keeps it: copied with the prefab, it calls the copy's own target.
-	public class ButtonCall : MonoBehaviour
-	{
-		public MonoBehaviour target;
-		public string handler;
-
-		void Awake()
-		{
-			GetComponent<Button>().onClick.AddListener(delegate { target.GetType().GetMethod(handler).Invoke(target, null); });
-		}
 	}
 
 	static Pool NewPool(string name, GameObject prefab)
