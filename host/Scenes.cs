@@ -643,7 +643,8 @@ public static class Scenes
 		return go;
 	}
 
-	// A button under parent that calls handler when pressed, as the editor wires it.
+	// A scene button under parent that calls handler when pressed, as the editor wires it (a prefab's buttons take
+	// WiredButton, whose call its copies keep).
 	static Button NewButton(GameObject parent, string name, UnityEngine.Events.UnityAction handler)
 	{
 		Button button = Child(parent, name).AddComponent<Button>();
