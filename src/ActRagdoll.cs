@@ -2,7 +2,7 @@
  * Kills the character through the ragdoll. Entry announces PlayerDie and enables the ragdoll. The
  * first frame only advances the state. The second pushes the child rigidbody with the state
  * machine's killing vector plus a fixed torque. Once more than 3 s have built up,
- * PlayerDieOnImpact is sent. Exit turns the ragdoll off.
+ * PlayerDieOnImpact is sent, once. Exit turns the ragdoll off.
  */
 using UnityEngine;
 
@@ -75,7 +75,7 @@ public class ActRagdoll : IAction
 
         accumTime += dt;
         // With 0.02 s frames, the count passes 3.0 after about 150 frames.
-        if(accumTime > TIME_TO_SLEEP)
+        if(accumTime > TIME_TO_SLEEP && accumTime - dt <= TIME_TO_SLEEP)
             sleep ();
     }
 

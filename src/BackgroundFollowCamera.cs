@@ -12,7 +12,8 @@ public class BackgroundFollowCamera : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		distance = transform.position.z;
+		Camera c = cam != null ? cam : Camera.main;
+		distance = transform.position.z - (c != null ? c.transform.position.z : 0f);
 	}
 	
 	// Update is called once per frame

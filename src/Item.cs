@@ -146,9 +146,9 @@ public class Item : MonoBehaviour, PoolableObject<Item>
 	//---------------------------------------------
 	public void FreezePositionWithRespectToReference()
 	{
-		// Stores the target position minus the item position; Update then adds this to the
+		// Stores the item position minus the target position; Update then adds this to the
 		// target's position each frame.
-		freezePositionDelta = targetTransform.position - trans.position;
+		freezePositionDelta = trans.position - targetTransform.position;
 	}
 
 	//---------------------------------------------

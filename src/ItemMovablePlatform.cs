@@ -42,13 +42,12 @@ public class ItemMovablePlatform : ItemPlatform
 		protected override void OnInitialize()
 		{
 		    base.OnInitialize();
-			// Random.Range(0, 2) gives 0 or 1; for FirstRandom a 1 matches neither branch, so
-			// accumTime keeps its current value.
+			// Random.Range(0, 2) gives 0 or 1; for FirstRandom a 1 starts leftward.
 			if(moveBehaviour == MoveBehaviour.FirstToRight || (moveBehaviour == MoveBehaviour.FirstRandom && Random.Range(0, 2) == 0))
 			{
 				accumTime = 0f;
 			}
-			else if(moveBehaviour == MoveBehaviour.FirstToLeft)
+			else
 			{
 				// Half a period: with speed 0.2 a cycle takes 5 seconds, so starting at 2.5
 				// seconds begins at phase π, heading left.

@@ -22,6 +22,8 @@ public class LevelWallDec : MonoBehaviour {
 	
 	public void SetFlickerLevel(float val){
 
+		if(mr==null) mr = gameObject.GetComponent<MeshRenderer>();
+
 		Material[] mats = mr.sharedMaterials;
 		mats[levelMatIndex].SetFloat("Flicker Intensity", val);
 		mr.sharedMaterials = mats;

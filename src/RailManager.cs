@@ -82,7 +82,7 @@ public class RailManager : MonoBehaviour {
 				endPosZ += RailLength;
 			}
 
-            if (i > CountOfRailsToRemovedInActionGame || GameManager.Instance.CurrentGameState != GameState.ACTION_GAME)
+            if (i >= CountOfRailsToRemovedInActionGame || GameManager.Instance.CurrentGameState != GameState.ACTION_GAME)
             {                
                 if (!chunks[i].activeSelf)
                 {

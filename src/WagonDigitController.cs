@@ -24,6 +24,7 @@ public class WagonDigitController : MonoBehaviour {
 			digit1Material = digit1.material;
 		}
 		
+		digit1.enabled = digit2.enabled = digit3.enabled = true;
 		if(val >= 0 && val < 10){
 			digit1Material.mainTexture = digits [val];
 			digit2.enabled = false;

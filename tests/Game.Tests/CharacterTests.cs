@@ -55,7 +55,7 @@ public class CharacterTests
 		Engine.Wait(2.5f);
 		Assert.Equal(0, impact);
 		Engine.Wait(1f);
-		Assert.True(impact > 0);
+		Assert.Equal(1, impact);
 
 		// A revive runs again with the bones back under the animator.
 		sm.cleanKillingState();
@@ -84,5 +84,92 @@ public class CharacterTests
 
 		CheckPointManager.RespawnOnLastCheckPoint(false);
 		Assert.Equal(Vector3.zero, player.transform.position);
+	}
+
+	// Level pieces as a wagon holds them: an item frozen off its reference, a floating barrel, a platform
+	// that starts either way at random, and a background that follows the camera.
+	[Fact]
+	public void LevelPiecesKeepTheirPlaceAsTheyMove()
+	{
+		TestEnv.Reset();
+		Transform target = null, barrel = null, background = null;
+		Item item = null;
+		ItemMovablePlatform platform = null;
+		Camera cam = null;
+		Engine.Build(() =>
+		{
+			target = new GameObject("ItemReference").transform;
+			item = new GameObject("Item").AddComponent<Item>();
+			item.itemParticles = new ParticleSystem[0];
+			platform = new GameObject("Platform").AddComponent<ItemMovablePlatform>();
+			platform.itemParticles = new ParticleSystem[0];
+			barrel = new GameObject("Barrel").transform;
+			barrel.position = new Vector3(0f, 3f, 0f);
+			barrel.gameObject.AddComponent<FloatingBarrel>();
+			cam = new GameObject("Camera").AddComponent<Camera>();
+			cam.transform.position = new Vector3(0f, 0f, -10f);
+			background = new GameObject("Background").transform;
+			background.position = new Vector3(0f, 0f, 50f);
+			background.gameObject.AddComponent<BackgroundFollowCamera>().cam = cam;
+		});
+
+		item.Initialize(target, 0);
+		item.transform.position = new Vector3(1f, 2f, 3f);
+		item.FreezePositionWithRespectToReference();
+		target.position = new Vector3(0f, 0f, -5f);
+		Engine.Frame();
+		Assert.Equal(new Vector3(1f, 2f, -2f), item.transform.position);
+		Assert.Equal(50f, background.position.z);
+		cam.transform.position = new Vector3(1f, 2f, 5f);
+		Engine.Frame();
+		Assert.Equal(new Vector3(1f, 2f, 65f), background.position);
+
+		bool left = false;
+		for (int i = 0; i < 20; i++)
+		{
+			platform.Initialize(target, 0);
+			Engine.Frame();
+			Assert.InRange(platform.transform.position.x, -1f, 1f);
+			left |= platform.transform.position.x < 0f;
+			Engine.Wait(1f);
+			Assert.InRange(barrel.position.y, 2.89f, 3.11f);
+		}
+		Assert.True(left);
+	}
+
+	// A wagon's look: a wall given the material it has still flickers its decorations, and the door's
+	// number shows each of its digits.
+	[Fact]
+	public void WagonWallsFlickerAndDoorNumbersShowTheirDigits()
+	{
+		TestEnv.Reset();
+		LevelWall wall = null;
+		Material lvl = null;
+		WagonDigitController number = null;
+		Engine.Build(() =>
+		{
+			wall = new GameObject("Wall").AddComponent<LevelWall>();
+			lvl = wall.gameObject.AddComponent<MeshRenderer>().material;
+			GameObject dec = new GameObject("Decoration");
+			dec.transform.parent = wall.transform;
+			dec.AddComponent<MeshRenderer>().sharedMaterials = new Material[] { lvl, lvl };
+			dec.AddComponent<LevelWallDec>().levelMatIndex = 1;
+			number = new GameObject("Digits").AddComponent<WagonDigitController>();
+			number.digit1 = new GameObject("Digit1").AddComponent<MeshRenderer>();
+			number.digit2 = new GameObject("Digit2").AddComponent<MeshRenderer>();
+			number.digit3 = new GameObject("Digit3").AddComponent<MeshRenderer>();
+			number.digits = new Texture[10];
+			for (int i = 0; i < 10; i++)
+				number.digits[i] = new Texture2D(1, 1);
+		});
+
+		wall.ChangeMaterialToLvlMaterial(lvl);
+		wall.SetFlickerLevel(0.5f);
+
+		number.SetValue(7);
+		number.SetValue(42);
+		Assert.True(number.digit1.enabled && number.digit2.enabled && !number.digit3.enabled);
+		number.SetValue(123);
+		Assert.True(number.digit1.enabled && number.digit2.enabled && number.digit3.enabled);
 	}
 }
