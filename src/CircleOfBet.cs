@@ -163,7 +163,7 @@ public class CircleOfBet : MonoBehaviour
 
     void UpdateBet()
     {
-        int index = (int)Mathf.Abs((transform.eulerAngles.z + 2f) / CircleDegreePorsion);
+        int index = (int)Mathf.Abs((transform.eulerAngles.z + 2f) / CircleDegreePorsion) % BetCount;
         float currentBet = 0f;
 
         if (index < Bets.Length)

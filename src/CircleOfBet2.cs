@@ -68,7 +68,7 @@ public class CircleOfBet2 : MonoBehaviour
         if (InertiaEnable)
         {
             timer += Time.deltaTime;
-            float angle = GUI3DTransitionUtils.QuadEaseOut(timer, -currentAngle, prevAngle, 1f);
+            float angle = GUI3DTransitionUtils.QuadEaseOut(timer, prevAngle, -currentAngle, 1f);
             if (timer >= 1f)
             {
                 InertiaEnable = false;

@@ -140,7 +140,10 @@ public class CurrencyLinePath : MonoBehaviour
             for (int i = 0; i < coinPos.Count; i ++ )
             {
                 coinPosArray[i] = coinPos[i];
-                pickeables[i].transform.localPosition = coinPos[i];
+                if (i < pickeables.Length)
+                {
+                    pickeables[i].transform.localPosition = coinPos[i];
+                }
             }
         }
     }

@@ -344,7 +344,9 @@ public class PickeableItemGenerator : MonoBehaviour
 		float num2 = this.powerupNoneProb + this.empProb;
 		float num3 = num2 + this.resurrectProb;
 		float value = UnityEngine.Random.Range(0f, num);
-		// A draw in the powerupNone slice leaves pool null, so the check below creates nothing.
+		this.pool = null;
+		this.pgo = null;
+		// A draw in the powerupNone slice, or in no slice, leaves pool and pgo null, so the check below creates nothing.
 		if (value < this.powerupNoneProb)
 		{
 			this.pool = null;
@@ -370,11 +372,13 @@ public class PickeableItemGenerator : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the flags change here; weights zeroed by an earlier GenerateItem call are not restored.
+	/// Sets the flags, and gives back the coin and one-coin weights that an earlier GenerateItem call may have zeroed.
 	/// </summary>
 	public void SetAsOneCoin()
 	{
 		this.coin = true;
+		this.coinProb = 1f;
+		this.coinPack1Prob = 1f;
 		this.gem = false;
 		this.powerup = false;
 		this.mysteryBox = false;

@@ -44,7 +44,7 @@ public abstract class ScrollListLayout<V> : MonoBehaviour{
 	public void Show( List<V> items, IComparer<V> comparer = null ) {
 		this.comparer = comparer;
 		this.items = items;
-		itemViews = new List<ScrollListItem<V>>();
+		OnDisable();
 		if( comparer != null ) {
 			this.items.Sort( comparer );	
 		}

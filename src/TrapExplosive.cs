@@ -32,6 +32,7 @@ public class TrapExplosive : ItemTrap
     protected override void OnInitialize()
     {
         this.state = State.SLEEP;
+        this.accumtime = 0;
         if (this.explosiveRenderers != null)
         {
             for (int i = 0; i < this.explosiveRenderers.Length; i++)
@@ -198,7 +199,7 @@ public class TrapExplosive : ItemTrap
             decal.name = prefab.name;
 
             // Place decal properly
-            decal.transform.position = new Vector3(this.transform.position.x, hit.transform.position.y + 0.1f, this.transform.position.z);
+            decal.transform.position = new Vector3(this.transform.position.x, hit.point.y + 0.1f, this.transform.position.z);
 
             // Set the parent of the decal to the barrel
             decal.transform.parent = this.transform.parent;

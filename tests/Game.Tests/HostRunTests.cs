@@ -96,6 +96,10 @@ public class HostRunTests
 		Assert.StartsWith("state SELECT_CHARACTER PLAY_FOR_FREE", screen);
 		Assert.Equal(Scenes.Skins.Length, screen.Split(new string[] { "CharacterSelectItem\n" }, System.StringSplitOptions.None).Length - 1);
 		Assert.Contains("currencyText \"24000\"\n          skillText \"Extra Jump\"", screen);
+		// Shown again to refresh it, the list keeps one row a skin.
+		Object.FindObjectOfType<CharacterSelectScrollList>().Show(Shop.Instance.GetItems(ShopItemType.CHARACTER));
+		screen = TestEnv.Run("show");
+		Assert.Equal(Scenes.Skins.Length, screen.Split(new string[] { "CharacterSelectItem\n" }, System.StringSplitOptions.None).Length - 1);
 
 		screen = TestEnv.Run("call PopUpCharacterSelection.UIGoToPlay", "wait 5", "show");
 		Assert.StartsWith("state ACTION_GAME PLAY_FOR_FREE", screen);
