@@ -19,7 +19,7 @@ public class PopUpRevivePlay : MonoBehaviour
         isEnable = true;
     	TapjoyEventsManager.eventSentTapPointsEarned -= OnEventSent;
     	Debug.Log("WasShown: " + shown);
-    	if(shown)
+    	if(!shown)
     	{
     		if(points > 0)
     		{
@@ -189,6 +189,7 @@ public class PopUpRevivePlay : MonoBehaviour
 		if(!Application.isEditor)
 		{
             isEnable = false;
+			TapjoyEventsManager.eventSentTapPointsEarned -= OnEventSent;
 			TapjoyEventsManager.eventSentTapPointsEarned += OnEventSent;
 			TapjoyEventsManager.SendEventAndShow("player_revive", null, null);
 		}

@@ -153,6 +153,13 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 			SecretKey = SecretKeyIPhoneTorvaDorDisabled;
 		}
 
+		// A copy made while an instance lives (its scene loaded again) goes, so only one forwards.
+		if(instance != null && instance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
+
 		instance = this;
 		
 		// This game object persists from one scene to another
@@ -190,6 +197,9 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 	
 	private void Start()
 	{
+		// Hooked once, before the first connect, so the first success runs FirstTimeConnect, which
+		// unhooks itself; retries and later reconnects do not hook it again.
+		TapjoyPlugin.connectCallSucceeded += FirstTimeConnect;
 		RequestTapjoyConnect(AppId, SecretKey);
 	}
 	
@@ -226,10 +236,6 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 		TapjoyPlugin.EnableLogging(EnableLogging);
 
 		connectFlags.Add("segmentation_params", segmentationDictionary);
-
-		// Hooked before connecting so the later success callback runs FirstTimeConnect, which
-		// unhooks itself.
-		TapjoyPlugin.connectCallSucceeded += FirstTimeConnect;
 
 		// Request Tapjoy connect
 		TapjoyPlugin.RequestTapjoyConnect(appID, secretKey, connectFlags);
@@ -371,6 +377,7 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 			if((Time.time - eventTimeSent) > EventTimeOut)
 			{
 				sendingEvent = false;
+				show = false;
 				
 				if(tapPointsEarnedAfterEvent != null)
 				{
@@ -389,7 +396,8 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 			if(contentIsAvailable && show && (Time.time - eventTimeSent) <= EventTimeOut)
 			{
 				// These go on this class's own static events, raised by HandleViewClosed and
-				// HandleVideoAdCompleted; each handler detaches itself after one call.
+				// HandleVideoAdCompleted; each handler detaches itself after one call, and the close
+				// handler also detaches the video handler, for content that is no video or closed early.
 				viewClosed += OnEventViewClosed;
 				videoAdCompleted += OnVideoAdCompleted;
 				tapjoyEvent.Show();
@@ -487,6 +495,7 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 		wasAdShown = true;
 		show = false;
 		viewClosed -= OnEventViewClosed;
+		videoAdCompleted -= OnVideoAdCompleted;
 	
 		// After a video, listeners can receive both the reward from OnVideoAdCompleted and this 0.
 		if(tapPointsEarnedAfterEvent != null)

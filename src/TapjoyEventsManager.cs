@@ -41,6 +41,7 @@ public class TapjoyEventsManager{
 		}
 
 
+        SolnoLioTapJoy.tapPointsEarnedAfterEvent -= OnTapPointsEarnedAfterEvent;
         SolnoLioTapJoy.tapPointsEarnedAfterEvent += OnTapPointsEarnedAfterEvent;
 
 
@@ -65,6 +66,7 @@ public class TapjoyEventsManager{
 		
 		}
 
+        SolnoLioTapJoy.tapPointsEarnedAfterEvent -= OnTapPointsEarnedAfterEvent;
         SolnoLioTapJoy.tapPointsEarnedAfterEvent += OnTapPointsEarnedAfterEvent;
 
 

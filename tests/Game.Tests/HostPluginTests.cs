@@ -65,10 +65,17 @@ public class HostPluginTests
 			TestEnv.Run("call GameManager.PlayForFree", "wait 6", "touch KillingSurface", "wait 4");
 			Assert.Equal(GameState.REVIVE_PLAY_FOR_FREE, GameManager.Instance.CurrentGameState);
 
+			// A video that can't be shown (the connection lost) revives nothing.
+			Engine.Settings["UNITY_INTERNET"] = "none";
+			TestEnv.Run("call PopUpRevivePlay.OnClickReviveAd", "wait 0.5");
+			Engine.Settings.Remove("UNITY_INTERNET");
+			Assert.Equal(GameState.REVIVE_PLAY_FOR_FREE, GameManager.Instance.CurrentGameState);
+
 			// Escape (Android's back) closes the earnings popup as its close button does.
 			string screen = TestEnv.Run("call PopUpRevivePlay.OnClickReviveAd", "wait 1", "key Escape", "wait 1", "show");
 
 			Assert.Equal(GameState.ACTION_GAME, GameManager.Instance.CurrentGameState);
+			Assert.False(GameManager.Instance.FirstRevive);
 			Assert.Matches("Canvas\n  actionGameUI\n(    .*\n)*NotificationManager", screen);
 			float z = CharHelper.GetPlayer().transform.position.z;
 			TestEnv.Run("wait 1");
