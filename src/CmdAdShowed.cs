@@ -62,6 +62,7 @@ public class CmdAdShowed : MonoBehaviour {
 				} else {
 					beRes(false, www.error);
 				}
+				www.Dispose();
 			// Timeout mechanism 
 			} else {
 				accumTime += Time.deltaTime;
@@ -71,6 +72,7 @@ public class CmdAdShowed : MonoBehaviour {
 					Debug.Log ("Timeout");
 					waiting = false;
 					beRes(false, www.error);
+					www.Dispose();
 				}
 			}
 		}

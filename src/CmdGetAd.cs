@@ -79,6 +79,7 @@ public class CmdGetAd : MonoBehaviour {
 				}else{
 					beRes(false, www.error);
 				}
+				www.Dispose();
 			}else{
 				// Time.deltaTime follows the game's time scale, so the 10-second limit stretches
 				// while time is slowed and stops advancing while the scale is zero.
@@ -88,6 +89,7 @@ public class CmdGetAd : MonoBehaviour {
 					Debug.Log("Timeout");
 					waiting = false;
 					beRes(false, www.error);
+					www.Dispose();
 				}
 			}
 		}

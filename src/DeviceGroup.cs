@@ -16,10 +16,10 @@ public class DeviceGroup
 	{
 		long deviceIdNum = 0;
 		
-		// A non-decimal identifier throws and leaves 0, giving group 0; a negative number gives a
-		// group from -3 to 0.
+		// The identifier is hexadecimal (dashes allowed); 16 is a multiple of 4, so its last digit
+		// alone gives the group. An empty or non-hexadecimal identifier throws and leaves group 0.
 		try {
-			deviceIdNum = Convert.ToInt64 (SystemInfo.deviceUniqueIdentifier, 10);
+			deviceIdNum = Convert.ToInt64 (SystemInfo.deviceUniqueIdentifier.Substring (SystemInfo.deviceUniqueIdentifier.Length - 1), 16);
 		} catch {
 
 		}

@@ -9,6 +9,6 @@ public class JWTLord
 		byte[] bytes2 = Encoding.ASCII.GetBytes(payload);
 		HMACSHA256 hMACSHA = new HMACSHA256(bytes);
 		byte[] bytes3 = hMACSHA.ComputeHash(bytes2);
-		return Encoding.ASCII.GetString(bytes3);
+		return System.Convert.ToBase64String(bytes3).TrimEnd('=').Replace('+', '-').Replace('/', '_');
 	}
 }

@@ -79,7 +79,7 @@ public class ShopItem{
 				index = CostByLevel.Count - 1;
 			}
 
-			return CostByLevel[index];
+			return CostByLevel.Count == 0 ? 0 : CostByLevel[index];
 		}
 		set{}
 	}
@@ -143,6 +143,8 @@ public class ShopItem{
 
 	public ShopItem SetCostPerLevel(int[] prices)
 	{
+		// Null prices (a server entry with an empty price list) keep the costs the item has.
+		if(prices == null) return this;
 		CostByLevel.Clear();
 		for(int i = 0; i < prices.Length; i++)
 		{

@@ -32,6 +32,7 @@ public class StartupCommandTester : MonoBehaviour {
 	}
 	
 	private void onStartupQueryRes(bool res, StartupInfo info){
+		waitingData = false;
 		Debug.Log(string.Format("onStartupQueryRes. res: {0} info: {1}", res, info));
 	}
 }

@@ -24,7 +24,7 @@ public class StartupInfo {
 		public override string ToString ()
 		{
 			string txt = String.Format("[ShopItem]\nid: {0}\nPrices: ", id);
-			foreach(int i in prices){
+			foreach(int i in prices ?? new int[0]){
 				txt += i + ", ";
 			}
 			return txt;

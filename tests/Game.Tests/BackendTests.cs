@@ -37,4 +37,18 @@ public class BackendTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void JwtSignatureIsTheBase64UrlOfTheHmacAndDevicesSplitIntoGroupsByTheirHexId()
+	{
+		TestEnv.Reset();
+		Assert.Equal("SflKxwRJSMeKKF2QT4fwpMeJf36POk6yJV_adQssw5c", JWTLord.Encode(
+			"eyJhbGciOiJIUzI1NiIsInR5cCI6IkpXVCJ9.eyJzdWIiOiIxMjM0NTY3ODkwIiwibmFtZSI6IkpvaG4gRG9lIiwiaWF0IjoxNTE2MjM5MDIyfQ",
+			"your-256-bit-secret"));
+
+		Engine.Settings["UNITY_DEVICE_ID"] = "6F9619FF-8B86-D011-B42D-00C04FC964FF";
+		Assert.Equal(3, DeviceGroup.GetGroupNum());
+		Engine.Settings["UNITY_DEVICE_ID"] = "a1b2c3d4e5f60718293a4b5c6d7e8f9a";
+		Assert.Equal(2, DeviceGroup.GetGroupNum());
+	}
 }
