@@ -17,7 +17,10 @@ public class TorvaDorButton : MonoBehaviour {
         if (PlayerAccount.Instance.IsTorvaDorAvailable)
             gameObject.SetActive(true);
         else
+        {
             gameObject.SetActive(false);
+            return;
+        }
 
         button.onClick.AddListener( OnClick );
 	}
@@ -61,6 +64,11 @@ public class TorvaDorButton : MonoBehaviour {
     {
         uniWebView.OnLoadComplete -= UniWebView_OnLoadComplete;
         GameManager.Instance.CloseProcessing();
+        if (!success)
+        {
+            HideWebView();
+            return;
+        }
         uniWebView.Show();
         uniWebView.ShowToolBar(true);
     }

@@ -62,7 +62,7 @@ public class TorvaDorLocalizationChecker : MonoBehaviour
     void OnSendStartupInfo(bool res, StartupInfo startupInfo)
     {
         
-        if (res)
+        if (res && startupInfo != null)
         {
             PlayerAccount.Instance.StartupInfo = startupInfo;
             PlayerAccount.Instance.LastStartupInfoCheckDate = DateTime.Now;

@@ -152,11 +152,15 @@ public class TorvaDorManager : MonoBehaviour {
 		
 		StartTimer();
 		
-		// The timer starts even when already logged in; then no SDK call is made, and it runs
-		// until an SDK event or the timeout stops it.
+		// When already logged in no SDK call is made; the current status is reported at once,
+		// which stops the timer.
 		if(IsLoggedIn == false)
         {
 			torvaDor.TorvaDorManager.Instance.Login();
+		}
+		else
+		{
+			OnLoginStatusChanged(torvaDor.TorvaDorManager.Instance.loginStatus);
 		}
 		
 	}
@@ -174,6 +178,10 @@ public class TorvaDorManager : MonoBehaviour {
 			// Also clears the local token queue, picked-up and revealed lists and session
 			// earnings.
 			TorvaDorTokenManager.Instance.Clear();
+		}
+		else
+		{
+			OnLoginStatusChanged(torvaDor.TorvaDorManager.Instance.loginStatus);
 		}
 	}
 	

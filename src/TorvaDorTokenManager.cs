@@ -83,10 +83,10 @@ public class TorvaDorTokenManager
 		
 	void OnError(string error)
 	{	
-		// The callback gets true even on error; only the message, defaulting when null, tells it
-		// apart from success, which passes an empty string.
+		// The callback gets false on error, with the message defaulting when null; success passes
+		// true and an empty string.
 		if (revealTokenCallback != null)
-			revealTokenCallback(true, error != null ? error : "An unknown error ocurred.");
+			revealTokenCallback(false, error != null ? error : "An unknown error ocurred.");
 	}
 	
 	void OnTokenListUpdated(Token[] tokens)

@@ -91,8 +91,9 @@ public class UniWebViewEdgeInsets {
 	/// <param name="inset1">Inset1.</param>
 	/// <param name="inset2">Inset2.</param>
 	public static bool operator == (UniWebViewEdgeInsets inset1, UniWebViewEdgeInsets inset2) {
-		// Both operators defer to Equals, so they compare the four values rather than references.
-		return inset1.Equals(inset2);
+		// Both operators defer to Equals, so they compare the four values rather than references;
+		// two nulls are equal, and null never equals an instance.
+		return Equals(inset1, inset2);
 	}
 
 	/// 
@@ -102,7 +103,7 @@ public class UniWebViewEdgeInsets {
 	/// <param name="inset1">Inset1.</param>
 	/// <param name="inset2">Inset2.</param>
 	public static bool operator != (UniWebViewEdgeInsets inset1, UniWebViewEdgeInsets inset2) {
-		return !inset1.Equals(inset2);
+		return !Equals(inset1, inset2);
 	}
 }
 

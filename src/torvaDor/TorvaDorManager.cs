@@ -663,7 +663,9 @@ namespace torvaDor {
 					if (NetworkErrorEvent != null) {
 						NetworkErrorEvent(error);
 					}
-					loginStatus = LoginStatus.FailedOnConnection;
+					if ((int)loginStatus < LOGIN_SUCCESSFUL_MIN_VALUE) {
+						loginStatus = LoginStatus.FailedOnConnection;
+					}
 					break;
 				case TorvaDorError.ErrorType.InvalidRequest:
 					break;

@@ -11,6 +11,7 @@ namespace torvaDor.GUI
 
         private void Start()
         {
+            PersistentSingleton<TorvaDorManager>.Instance.WebViewDisplayed -= WebViewClosed;
             PersistentSingleton<TorvaDorManager>.Instance.WebViewDisplayed 
                 +=WebViewClosed;
         }

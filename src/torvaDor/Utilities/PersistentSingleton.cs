@@ -68,7 +68,7 @@ namespace torvaDor.Utilities {
 		}
 
 		protected virtual void Awake() {
-			if (_instance == null) {
+			if (_instance == null || _instance == this) {
 				_instance = this as T;
 			} else {
 				DebugManager.LogWarning("Destroying duplicate " + name);
