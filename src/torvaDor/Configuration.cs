@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace torvaDor {
 	[System.Serializable]
@@ -54,9 +55,9 @@ namespace torvaDor {
 		
 		public virtual string GetAuthorizeLocationURL(float latitude, float longitude, bool declined, string activity, string correlationCode) {
 			if(correlationCode == null) {
-				return WebBaseUrl + string.Format(URL_AUTHORIZE_LOCATION, API_VERSION, APIKey, latitude, longitude, declined.ToString().ToLower(), activity);
+				return WebBaseUrl + string.Format(CultureInfo.InvariantCulture, URL_AUTHORIZE_LOCATION, API_VERSION, APIKey, latitude, longitude, declined.ToString().ToLower(), activity);
 			} else {
-				return WebBaseUrl + string.Format(URL_AUTHORIZE_LOCATION_CC, API_VERSION, APIKey, latitude, longitude, declined.ToString().ToLower(), activity, correlationCode);
+				return WebBaseUrl + string.Format(CultureInfo.InvariantCulture, URL_AUTHORIZE_LOCATION_CC, API_VERSION, APIKey, latitude, longitude, declined.ToString().ToLower(), activity, correlationCode);
 			}
 		}
 

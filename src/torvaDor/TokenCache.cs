@@ -113,7 +113,8 @@ namespace torvaDor
 
                 String tokenId = jsonData.GetField(JSON_KEY_TOKEN_ID).str;
 
-                Token thisToken = tokenDictionary[tokenId];
+                Token thisToken;
+                tokenDictionary.TryGetValue(tokenId, out thisToken);
                 if (!tokenList.Remove(thisToken))
                 {
                     DebugManager.LogError("TokenCache::RemoveTokens - could not find token in tokenList");
@@ -152,7 +153,8 @@ namespace torvaDor
                 {
                     string tokenId = tokenData.GetField(JSON_KEY_TOKEN_ID).str;
 
-                    Token thisToken = tokenDictionary[tokenId];
+                    Token thisToken;
+                    tokenDictionary.TryGetValue(tokenId, out thisToken);
 
                     if (!tokenList.Remove(thisToken))
                     {

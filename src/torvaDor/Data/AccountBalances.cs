@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using torvaDor.Utilities;
 
@@ -37,6 +38,7 @@ namespace torvaDor.Data
 
             pendingGameplayBalance = 0f;
             availableGameplayBalance = 0f;
+            reservedGameplayBalance = 0f;
         }
         
         /// <summary>
@@ -51,29 +53,29 @@ namespace torvaDor.Data
                 float money;
 
                 string cashBalanceAsString = jsonData.GetField(JSON_KEY_CASH_BALANCE).str;
-                if(float.TryParse(cashBalanceAsString, out money))
+                if(float.TryParse(cashBalanceAsString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out money))
                     cashBalance = money;
 
                 string heldCashBalanceAsString = jsonData.GetField(JSON_KEY_HELD_CASH_BALANCE).str;
-                if (float.TryParse(heldCashBalanceAsString, out money))
+                if (float.TryParse(heldCashBalanceAsString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out money))
                     heldCashBalance = money;
 
                 string availableCashBalanceAsString = jsonData.GetField(JSON_KEY_AVAILABLE_CASH_BALANCE).str;
-                if (float.TryParse(availableCashBalanceAsString, out money))
+                if (float.TryParse(availableCashBalanceAsString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out money))
                     availableCashBalance = money;
 
                 string pendingGameplayBalanceAsString = jsonData.GetField(JSON_KEY_PENDING_GAMEPLAY_BALANCE).str;
-                if (float.TryParse(pendingGameplayBalanceAsString, out money))
+                if (float.TryParse(pendingGameplayBalanceAsString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out money))
                     pendingGameplayBalance = money;
 
                 string availableGameplayBalanceAsString = jsonData.GetField(JSON_KEY_AVAILABLE_GAMEPLAY_BALANCE).str;
-                if (float.TryParse(availableGameplayBalanceAsString, out money))
+                if (float.TryParse(availableGameplayBalanceAsString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out money))
                     availableGameplayBalance = money;
 
                 if (jsonData.HasField(JSON_KEY_RESERVED_GAMEPLAY_BALANCE))
                 {
                     string reservedGameplayBalanceAsString = jsonData.GetField(JSON_KEY_RESERVED_GAMEPLAY_BALANCE).str;
-                    if (float.TryParse (reservedGameplayBalanceAsString, out money))
+                    if (float.TryParse (reservedGameplayBalanceAsString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out money))
                         reservedGameplayBalance = money;
                 }
             }

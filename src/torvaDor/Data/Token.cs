@@ -1,3 +1,4 @@
+using System.Globalization;
 using torvaDor.Utilities;
 
 namespace torvaDor.Data
@@ -46,8 +47,8 @@ namespace torvaDor.Data
                 tokenType = jsonData.GetField(JSON_KEY_TOKENTYPE).str;
                 status = jsonData.GetField(JSON_KEY_STATUS).str;
                 expiration = jsonData.GetField(JSON_KEY_EXPIRATION).str;
-                denomination = float.Parse(jsonData.GetField(JSON_KEY_DENOMINATION).str);
-                value = float.Parse(jsonData.GetField(JSON_KEY_VALUE).str);
+                denomination = float.Parse(jsonData.GetField(JSON_KEY_DENOMINATION).str, CultureInfo.InvariantCulture);
+                value = float.Parse(jsonData.GetField(JSON_KEY_VALUE).str, CultureInfo.InvariantCulture);
                 if (jsonData.HasField(JSON_KEY_GROUP))
                     group = jsonData.GetField(JSON_KEY_GROUP).str;
                 else

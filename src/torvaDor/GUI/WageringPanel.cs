@@ -300,7 +300,7 @@ namespace torvaDor.GUI {
 		}
 
 		private void CheckButtonLabelState(Text btnLabel) {
-			Boolean isAffordable = (Single.Parse(btnLabel.text, NumberStyles.Currency) <= PersistentSingleton<TorvaDorManager>.Instance.account.balances.availableGameplayBalance);
+			Boolean isAffordable = (Single.Parse(btnLabel.text, NumberStyles.Currency, new NumberFormatInfo { CurrencySymbol = "$" }) <= PersistentSingleton<TorvaDorManager>.Instance.account.balances.availableGameplayBalance);
 
 			btnLabel.color = new Color(gray.r, gray.g, gray.b, (isAffordable ? 1.0f : 0.3f));
 		}

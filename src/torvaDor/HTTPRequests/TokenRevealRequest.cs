@@ -8,13 +8,12 @@ namespace torvaDor.HTTPRequests {
 		
 		public override void ProcessServerResponseText (string correlationCode, JSONObject responseText)
 		{
+			base.ProcessServerResponseText (correlationCode, responseText);
 			if (responseText.HasField ("gameplay")) {
-				base.ProcessServerResponseText (correlationCode, responseText);
-				
 				JSONObject createdToken = new JSONObject ();
 				JSONObject tokens = responseText.GetField ("gameplay");
 				if (tokens.IsArray) {
-					createdToken.AddField ("id", tokens[0].GetField("tokenId").ToString ());
+					createdToken.AddField ("id", tokens[0].GetField("tokenId").str ?? tokens[0].GetField("tokenId").ToString ());
 				}
 				
 				tokenId = createdToken;

@@ -28,15 +28,14 @@ namespace torvaDor.HTTPRequests {
 		
 		public override void ProcessServerResponseText (string correlationCode, JSONObject responseText)
 		{
+			base.ProcessServerResponseText (correlationCode, responseText);
 			if (responseText.HasField ("cancels")) {
-				base.ProcessServerResponseText (correlationCode, responseText);
-				
 				JSONObject canceledIds = responseText.GetField ("cancels");
 				if (canceledIds.IsArray) {
 					string[] canceledTokenIds = new string[canceledIds.Count];
 					
 					for (int i = 0; i < canceledIds.Count; i++) {
-						canceledTokenIds[i] = canceledIds[i].GetField("tokenId").ToString ();
+						canceledTokenIds[i] = canceledIds[i].GetField("tokenId").str ?? canceledIds[i].GetField("tokenId").ToString ();
 					}
 					
 					tokenIds = CreateTokenIdList (canceledTokenIds);

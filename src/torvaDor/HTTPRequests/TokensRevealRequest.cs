@@ -29,15 +29,14 @@ namespace torvaDor.HTTPRequests {
 		
 		public override void ProcessServerResponseText (string correlationCode, JSONObject responseText)
 		{
+			base.ProcessServerResponseText (correlationCode, responseText);
 			if (responseText.HasField ("gameplay")) {
-				base.ProcessServerResponseText (correlationCode, responseText);
-				
 				JSONObject gameplayTokens = responseText.GetField ("gameplay");
 				if (gameplayTokens.IsArray) {
 					Dictionary<string, string> tokensAndActions = new Dictionary<string, string>();
 					
 					for (int i = 0; i < gameplayTokens.Count; i++) {
-						tokensAndActions.Add (gameplayTokens[i].GetField("tokenId").ToString (), "reveal");
+						tokensAndActions.Add (gameplayTokens[i].GetField("tokenId").str ?? gameplayTokens[i].GetField("tokenId").ToString (), "reveal");
 					}
 					
 					tokenIds = CreateTokenIdList (tokensAndActions);

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using System;
+using System.Globalization;
 
 using torvaDor.Utilities;
 using torvaDor.Utilities.CustomUrlScheme;
@@ -173,7 +174,7 @@ namespace torvaDor.Interfaces
 			Application.ExternalCall("torvador.PostAPICall",
 			                         configuration.GetTokenPlayUrl(sessionKey, correlationCode, tokenGroup),
 			                         postData,
-	                                 "OnRequestTokenFinished");
+	                                 "OnRequestTokenFinished", correlationCode);
         }
 
         /// <summary>
@@ -191,10 +192,10 @@ namespace torvaDor.Interfaces
             JSONObject evt = new JSONObject();
             evt.AddField("description", description);
             evt.AddField("occurredAt", occurredAt.ToString(
-				"yyyy-MM-ddTHH:mm:ss.fffzzz"));
+				"yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture));
             evt.AddField("sessionId", sessionKey);
             evt.AddField("tokenId", int.Parse(tokenId));
-            evt.AddField("action", "reveal");
+            evt.AddField("action", action);
             events.Add(evt);
 			
 			JSONObject postData = new JSONObject();
@@ -221,7 +222,7 @@ namespace torvaDor.Interfaces
             evt.AddField("description", description);
             evt.AddField("tokenId", int.Parse(tokenId));
             evt.AddField("occurredAt", occurredAt.ToString(
-				"yyyy-MM-ddTHH:mm:ss.fffzzz"));
+				"yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture));
             events.Add(evt);
 			
 			JSONObject postData = new JSONObject();
@@ -244,7 +245,7 @@ namespace torvaDor.Interfaces
                 JSONObject evt = new JSONObject();
 				evt.AddField("description", description);
 				evt.AddField("occurredAt", occurredAt.ToString(
-					"yyyy-MM-ddTHH:mm:ss.fffzzz"));
+					"yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture));
 				evt.AddField("sessionId", sessionKey);
 				evt.AddField("tokenId", int.Parse(tokenId));
 				evt.AddField("action", tokensAndActions[tokenId]);
@@ -271,7 +272,7 @@ namespace torvaDor.Interfaces
 				evt.AddField("description", description);
 				evt.AddField("tokenId", int.Parse(tokenIds[i]));
 	            evt.AddField("occurredAt", occurredAt.ToString(
-					"yyyy-MM-ddTHH:mm:ss.fffzzz"));
+					"yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture));
                 events.Add(evt);
 			}
 			JSONObject postData = new JSONObject();

@@ -45,6 +45,9 @@ namespace torvaDor.Example.SimpleTest.GUI
 
 		public void AddToken(Token token)
 		{
+			TokenDetailsWidget old;
+			if (tokenWidgets.TryGetValue(token.id, out old))
+				Destroy(old.gameObject);
 			var widget = Instantiate(tokenDetailWidgetPrefab) as TokenDetailsWidget;
 			// Parenting under scrolledContent places the new widget inside the scrolled list.
 			widget.transform.SetParent(scrolledContent);
