@@ -355,7 +355,7 @@ public class PlayerAccount
 		ChickenFlapsLevel = PlayerPrefs.GetInt (ExtraJumpKey, 0);
 		MagnetLevel = PlayerPrefs.GetInt (MagnetLevelKey, 0);
 		WallGripLevel = PlayerPrefs.GetInt (WallGripKey, 1);
-		WallBounceLevel = 5;
+		WallBounceLevel = PlayerPrefs.GetInt (WallBounceKey, 5);
 		DragLevel = PlayerPrefs.GetInt (SweepLevelKey, 1);
 		ClimbSpeedLevel = PlayerPrefs.GetInt (ClimbSpeedKey, 1);
 		FastRecoveryLevel = PlayerPrefs.GetInt (FastRecoveryKey, 0);

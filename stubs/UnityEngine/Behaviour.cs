@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Behaviour (enabled) and MonoBehaviour (Invoke, StartCoroutine); the engine loop sends their messages.
+// Stand-in for the Unity engine: Behaviour (enabled) and MonoBehaviour (Invoke, StartCoroutine, StopAllCoroutines); the engine loop sends their messages.
 using System.Collections;
 
 namespace UnityEngine
@@ -39,6 +39,11 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return Engine.StartCoroutine(this, routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Engine.StopCoroutines(this);
 		}
 	}
 }

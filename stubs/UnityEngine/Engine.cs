@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop and the hooks a host or a test drives it with (not part of Unity's API).
-// Per frame: Start for new behaviours, Update, Invoke timers, coroutines, OnGUI, input end of frame, then the Destroy queue.
+// Per frame: the Destroy queue of what was destroyed between frames, Start for new behaviours, Update, Invoke timers, coroutines, OnGUI, input end of frame, then the Destroy queue.
 // Messages (Awake, OnEnable, Start, Update, ...) are found by reflection, private ones too, as Unity does; an exception
 // thrown by one is printed to Console.Error and the loop goes on.
 using System;
@@ -57,6 +57,8 @@ namespace UnityEngine
 			try
 			{
 				Time.BeginFrame(FrameTime);
+				// what a scene load or a command destroyed since the last frame goes before any Start
+				FlushDestroyQueue();
 
 				for (int i = 0; i < s_Behaviours.Count; i++)
 				{
@@ -373,10 +375,7 @@ namespace UnityEngine
 					Call(b, "OnDisable");
 				}
 				// a deactivated GameObject stops its coroutines (Invoke timers go on)
-				if (s_Coroutines.Count > 0)
-					foreach (Coroutine c in s_Coroutines)
-						if (ReferenceEquals(c.m_Owner, b))
-							c.m_Done = true;
+				StopCoroutines(b);
 			}
 		}
 
@@ -543,6 +542,13 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
+
+		internal static void StopCoroutines(Behaviour owner)
+		{
+			foreach (Coroutine c in s_Coroutines)
+				if (ReferenceEquals(c.m_Owner, owner))
+					c.m_Done = true;
+		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{

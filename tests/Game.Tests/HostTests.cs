@@ -11,6 +11,9 @@ public class HostTests
 		TestEnv.Reset();
 		TestEnv.BootOffline();
 		TestEnv.Run("wait 3");
+		// an upgrade level the shop or a cheat sets is saved and read back
+		PlayerAccount.Instance.SetValueByKey(PlayerAccount.WallBounceKey, 3);
+		PlayerAccount.Instance.Save();
 		string prefs = Engine.Setting("UNITY_PREFS_DIR");
 
 		TestEnv.Reset();
@@ -21,6 +24,7 @@ public class HostTests
 
 		Assert.StartsWith("state MAIN_MENU NONE", screen);
 		Assert.Contains("\n  MainMenuUI", screen);
+		Assert.Equal(3, PlayerAccount.Instance.WallBounceLevel);
 	}
 
 	[Fact]

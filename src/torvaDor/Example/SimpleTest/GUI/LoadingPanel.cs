@@ -1,7 +1,7 @@
 /*
  * Shows a loading message with a dot animation that changes every half second while a flag stays
  * set. StartLoadingPanel sets the flag, falls back to "loading" for a null or empty message, and
- * starts the coroutine; StopLoadingPanel only clears the flag.
+ * starts the coroutine again; StopLoadingPanel only clears the flag.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,6 +22,7 @@ namespace torvaDor.Example.SimpleTest.GUI
 		{
 			this.showLoading = true;
 			loadingText.text = string.IsNullOrEmpty(loadingMessage) ? "loading" : loadingMessage;
+			this.StopAllCoroutines();
 			this.StartCoroutine(this.SetLoadingSpinnerText());
 		}
 
