@@ -402,7 +402,7 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 				videoAdCompleted += OnVideoAdCompleted;
 				tapjoyEvent.Show();
 			}
-			else if((show && (Time.time - eventTimeSent) <= EventTimeOut) || (!contentIsAvailable))
+			else if(show || (!contentIsAvailable))
 			{
 				show = false;
 				lastEvent = null;
