@@ -53,7 +53,7 @@ public class OfferWallManager
 
     }
 
-    private static void OnViewClosed(TapjoyViewType obj)
+    private static void OnViewClosed(TapjoyViewType viewType)
     {
         GameManager.Instance.CloseProcessing();
 
