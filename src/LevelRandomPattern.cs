@@ -55,13 +55,13 @@ public class LevelRandomPattern {
 
 		float rand = Random.Range(0f, 1f);
 
-		int num;
+		int unitIndex;
 
 
-		for(num=0 ; num<pattern[lvlNum].Length ; num++){
+		for(unitIndex=0 ; unitIndex<pattern[lvlNum].Length ; unitIndex++){
 
-			if(rand <= pattern[lvlNum][num].probAccum){
-				return pattern[lvlNum][num].unitType;				
+			if(rand <= pattern[lvlNum][unitIndex].probAccum){
+				return pattern[lvlNum][unitIndex].unitType;				
 			}
 
 		}
