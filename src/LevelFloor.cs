@@ -43,16 +43,16 @@ public class LevelFloor : MonoBehaviour
 	
 	public void ChangeMaterialToLvlMaterial( Material lvlMaterial )
 	{
-		Transform[] doorrends = gameObject.GetComponentsInChildren< Transform >( true );
+		Transform[] children = gameObject.GetComponentsInChildren< Transform >( true );
 		if( decs == null )
 		{
 			decs = new List< MeshRenderer >();
 		}
-		for( int i = 0; i < doorrends.Length; ++i )
+		for( int i = 0; i < children.Length; ++i )
 		{
-			if( doorrends[i].name.StartsWith( "Dec" ) )
+			if( children[i].name.StartsWith( "Dec" ) )
 			{
-				decs.Add( doorrends[i].GetComponent< MeshRenderer >() );
+				decs.Add( children[i].GetComponent< MeshRenderer >() );
 			}
 		}
 		if( mr == null )
