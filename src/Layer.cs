@@ -37,8 +37,8 @@ public class Layer
     public const int Ladder = 1 << LadderNum;
     public const int GUI = 1 << GUINum;
     public const int Obstacle = 1 << ObstacleNum;
-    public const int Ceil = 1 << 20;
-    public const int TrapsIgniter = 1 << 21;
+    public const int Ceil = 1 << CeilNum;
+    public const int TrapsIgniter = 1 << TrapsIgniterNum;
 
     public static void SetLayerRecursive(GameObject go, int layer)
     {
