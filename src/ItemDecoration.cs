@@ -12,6 +12,6 @@ public class ItemDecoration : Item
     //---------------------------------------------
     public override int ItemLayer
     {
-        get { return 15; }
+        get { return Layer.DecorationsNum; }
     }
 }

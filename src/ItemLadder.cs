@@ -13,7 +13,7 @@ public class ItemLadder : Item
 
     public override int ItemLayer
     {
-        get { return 17; }
+        get { return Layer.LadderNum; }
     }
 
 	protected override void SetItemLayerRecursively()

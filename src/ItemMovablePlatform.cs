@@ -30,7 +30,7 @@ public class ItemMovablePlatform : ItemPlatform
 	//---------------------------------------------
     public override int ItemLayer
     {
-        get { return 12; }
+        get { return Layer.PlatformNum; }
     }
 
 		//---------------------------------------------

@@ -12,6 +12,6 @@ public class ItemObstacle : Item
 
     public override int ItemLayer
     {
-        get { return 19; }
+        get { return Layer.ObstacleNum; }
     }
 }

@@ -14,7 +14,7 @@ public class ItemPlatform : Item
     //---------------------------------------------
     public override int ItemLayer
     {
-        get { return 12; }
+        get { return Layer.PlatformNum; }
     }
 
 	protected override void SetItemLayerRecursively()

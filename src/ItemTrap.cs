@@ -15,7 +15,7 @@ public class ItemTrap : Item
     {
         get
         {
-            return 16;
+            return Layer.TrapsNum;
         }
     }
 
