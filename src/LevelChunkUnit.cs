@@ -37,7 +37,7 @@ public class LevelChunkUnit : MonoBehaviour
 	public int rightWallType = 3;
 	//! Top external wall
 	[HideInInspector]
-	public int ceilType = 1;
+	public int ceilType = CeilType.SOLID;
 	//! True if the wagon is a connector
 	public bool IsConnector = false;
 	public bool CanBeDisabled = true;
@@ -277,7 +277,7 @@ public class LevelChunkUnit : MonoBehaviour
 		
 		if( leftWall == null )
 		{
-			if (leftWallType == 1)
+			if (leftWallType == WallType.SOLID)
 				{
 				string[] solidArray = { "leftWallBasic", "leftWallBasic2", "leftWallBasic3", "leftWallBasic4" };
 				if (isBonus) {
@@ -287,7 +287,7 @@ public class LevelChunkUnit : MonoBehaviour
 					prefabName = solidArray[randItem];
 				}
 			}
-			else if (leftWallType == 2)
+			else if (leftWallType == WallType.WINDOW)
 				{
 				string[] windowedArray = { "leftWallWindow", "leftWallFullWindow" };
 				int randItem = Random.Range(0, windowedArray.Length );
@@ -301,7 +301,7 @@ public class LevelChunkUnit : MonoBehaviour
 			}
 	
 			
-			if (leftWallType != 0)
+			if (leftWallType != WallType.NONE)
 				{
 				// Prefab retrieval
 				GameObject resPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
@@ -317,7 +317,7 @@ public class LevelChunkUnit : MonoBehaviour
 
 		if( rightWall == null )
 		{
-			if (rightWallType == 1)
+			if (rightWallType == WallType.SOLID)
 				{
 				string[] solidArray = { "rightWallBasic", "rightWallBasic2", "rightWallBasic3", "rightWallBasic4" };
 				if (isBonus) {
@@ -327,7 +327,7 @@ public class LevelChunkUnit : MonoBehaviour
 					prefabName = solidArray[randItem];
 				}
 			}
-			else if (rightWallType == 2)
+			else if (rightWallType == WallType.WINDOW)
 				{
 				string[] windowedArray = { "rightWallWindow", "rightWallFullWindow" };
 				int randItem = Random.Range(0, windowedArray.Length );
@@ -342,7 +342,7 @@ public class LevelChunkUnit : MonoBehaviour
 
 			
 			
-			if (rightWallType != 0 )
+			if (rightWallType != WallType.NONE )
 				{
 				// Prefab retrieval
 				GameObject resPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
@@ -355,7 +355,7 @@ public class LevelChunkUnit : MonoBehaviour
 			}
 		}
 		
-		if( ceil == null && ceilType != 0 )
+		if( ceil == null && ceilType != CeilType.NONE )
 		{
 			prefabName = "ceil";
 			
@@ -371,7 +371,7 @@ public class LevelChunkUnit : MonoBehaviour
 			upperSolidWallSprite.transform.localPosition = new Vector3( upperSolidWallSprite.transform.localPosition.x, upperSolidWallSprite.transform.localPosition.y, 0 );
 		}
 		
-		if( roof == null && ceilType != 0 )
+		if( roof == null && ceilType != CeilType.NONE )
 		{
 			prefabName = "roof";
 			
@@ -385,7 +385,7 @@ public class LevelChunkUnit : MonoBehaviour
 			roofSprite.GetComponent<MeshRenderer>().sharedMaterial = lvlMaterial;
 		}
 		
-		if( leftOuterWall == null && leftWallType != 0 )
+		if( leftOuterWall == null && leftWallType != WallType.NONE )
 		{
 			prefabName = "leftOuterWall";
 			
@@ -398,7 +398,7 @@ public class LevelChunkUnit : MonoBehaviour
 			leftSolidOuterWallrSprite.transform.localPosition = new Vector3( leftSolidOuterWallrSprite.transform.localPosition.x, leftSolidOuterWallrSprite.transform.localPosition.y, 0 );
 			leftSolidOuterWallrSprite.GetComponent<MeshRenderer>().sharedMaterial = lvlMaterial;
 		}
-		if( rightOuterWall == null && rightWallType != 0 )
+		if( rightOuterWall == null && rightWallType != WallType.NONE )
 		{
 			prefabName = "rightOuterWall";
 			
@@ -412,7 +412,7 @@ public class LevelChunkUnit : MonoBehaviour
 			rightSolidOuterWallSprite.GetComponent<MeshRenderer>().sharedMaterial = lvlMaterial;
 		}
 		
-		if (leftWallType != 0 || rightWallType != 0)
+		if (leftWallType != WallType.NONE || rightWallType != WallType.NONE)
 		{
 			// Inner door
 			if( innerDoor == null )
