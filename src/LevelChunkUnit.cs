@@ -194,7 +194,7 @@ public class LevelChunkUnit : MonoBehaviour
 		resMeshFilter.sharedMesh.Optimize();
 		
 		gameObject.transform.gameObject.SetActive(true);
-		gameObject.layer = 22;
+		gameObject.layer = Layer.FloorBaseNum;
 	}
 	
 	private void addMeshFilterToCombineList(GameObject go,List<CombineInstance> combineList, float addZOffset=0f)
