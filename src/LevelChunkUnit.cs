@@ -306,7 +306,7 @@ public class LevelChunkUnit : MonoBehaviour
 				// Prefab retrieval
 				GameObject resPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
 				// Instantiates the prefab
-				GameObject wall = (GameObject) Instantiate( resPrefab );
+				GameObject wall = Instantiate( resPrefab );
 				
 				leftWall = wall.GetComponent<LevelWall>();
 				wall.transform.parent = transform;
@@ -347,7 +347,7 @@ public class LevelChunkUnit : MonoBehaviour
 				// Prefab retrieval
 				GameObject resPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
 				// Instantiates the prefab
-				GameObject wall = (GameObject) Instantiate( resPrefab );
+				GameObject wall = Instantiate( resPrefab );
 				rightWall = wall.GetComponent<LevelWall>();
 				wall.transform.parent = transform;
 				wall.transform.localPosition = new Vector3( wall.transform.localPosition.x, wall.transform.localPosition.y, 0 );
@@ -360,7 +360,7 @@ public class LevelChunkUnit : MonoBehaviour
 			prefabName = "ceil";
 			
 			GameObject upperSolidWallPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
-			GameObject upperSolidWallSprite = (GameObject) Instantiate( upperSolidWallPrefab );
+			GameObject upperSolidWallSprite = Instantiate( upperSolidWallPrefab );
 			ceil = upperSolidWallSprite.GetComponent<LevelCeil>();
 			if( ceil != null )
 			{
@@ -378,7 +378,7 @@ public class LevelChunkUnit : MonoBehaviour
 			// Prefab retrieval
 			GameObject resPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
 			// Instantiates the prefab
-			GameObject roofSprite = (GameObject) Instantiate( resPrefab );
+			GameObject roofSprite = Instantiate( resPrefab );
 			roof = roofSprite.GetComponent<LevelRoof>();
 			roofSprite.transform.parent = transform;
 			roofSprite.transform.localPosition = new Vector3( roofSprite.transform.localPosition.x, roofSprite.transform.localPosition.y, 0 );
@@ -392,7 +392,7 @@ public class LevelChunkUnit : MonoBehaviour
 			// Prefab retrieval
 			GameObject resPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
 			// Instantiates the prefab
-			GameObject leftSolidOuterWallrSprite = (GameObject) Instantiate( resPrefab );
+			GameObject leftSolidOuterWallrSprite = Instantiate( resPrefab );
 			leftOuterWall = leftSolidOuterWallrSprite.GetComponent<LevelOuterWall>();
 			leftSolidOuterWallrSprite.transform.parent = transform;
 			leftSolidOuterWallrSprite.transform.localPosition = new Vector3( leftSolidOuterWallrSprite.transform.localPosition.x, leftSolidOuterWallrSprite.transform.localPosition.y, 0 );
@@ -405,7 +405,7 @@ public class LevelChunkUnit : MonoBehaviour
 			// Prefab retrieval
 			GameObject resPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
 			// Instantiates the prefab
-			GameObject rightSolidOuterWallSprite = (GameObject) Instantiate( resPrefab );
+			GameObject rightSolidOuterWallSprite = Instantiate( resPrefab );
 			rightOuterWall = rightSolidOuterWallSprite.GetComponent<LevelOuterWall>();
 			rightSolidOuterWallSprite.transform.parent = transform;
 			rightSolidOuterWallSprite.transform.localPosition = new Vector3( rightSolidOuterWallSprite.transform.localPosition.x, rightSolidOuterWallSprite.transform.localPosition.y, 0 );
@@ -420,7 +420,7 @@ public class LevelChunkUnit : MonoBehaviour
 				prefabName = "innerDoorWithIndicator";
 				
 				GameObject resInnerDoorPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
-				GameObject innerDoor = (GameObject) Instantiate( resInnerDoorPrefab );
+				GameObject innerDoor = Instantiate( resInnerDoorPrefab );
 				innerDoor.transform.parent = transform;
 				innerDoor.transform.localPosition = new Vector3( resInnerDoorPrefab.transform.localPosition.x, resInnerDoorPrefab.transform.localPosition.y, resInnerDoorPrefab.transform.localPosition.z );
 				MeshRenderer[] doorrends = innerDoor.GetComponentsInChildren<MeshRenderer>();
@@ -442,7 +442,7 @@ public class LevelChunkUnit : MonoBehaviour
 				prefabName = "outerDoor";
 				
 				GameObject resOuterDoorPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
-				GameObject outerDoorPrefab = (GameObject) Instantiate( resOuterDoorPrefab );
+				GameObject outerDoorPrefab = Instantiate( resOuterDoorPrefab );
 				outerDoor = outerDoorPrefab.GetComponent<LevelOuterDoor>();
 				outerDoorPrefab.transform.parent = transform;
 				outerDoorPrefab.transform.localPosition = new Vector3( resOuterDoorPrefab.transform.localPosition.x, resOuterDoorPrefab.transform.localPosition.y, resOuterDoorPrefab.transform.localPosition.z );

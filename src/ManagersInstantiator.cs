@@ -20,7 +20,7 @@ public class ManagersInstantiator : MonoBehaviour
 
 			if(!GameObject.Find(prefab.name))
 			{
-				instance = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+				instance = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity);
 
 				if(System.Array.IndexOf(prefabsToNotNest, prefab) < 0)
 				{
