@@ -442,11 +442,11 @@ public class LevelChunkUnit : MonoBehaviour
 				prefabName = "outerDoor";
 				
 				GameObject resOuterDoorPrefab = Resources.Load< GameObject >( string.Format( "Prefabs/Train/{0}", prefabName ) );
-				GameObject outerDoorPrefab = Instantiate( resOuterDoorPrefab );
-				outerDoor = outerDoorPrefab.GetComponent<LevelOuterDoor>();
-				outerDoorPrefab.transform.parent = transform;
-				outerDoorPrefab.transform.localPosition = new Vector3( resOuterDoorPrefab.transform.localPosition.x, resOuterDoorPrefab.transform.localPosition.y, resOuterDoorPrefab.transform.localPosition.z );
-				MeshRenderer[] doorrends = outerDoorPrefab.GetComponentsInChildren<MeshRenderer>();
+				GameObject outerDoorObject = Instantiate( resOuterDoorPrefab );
+				outerDoor = outerDoorObject.GetComponent<LevelOuterDoor>();
+				outerDoorObject.transform.parent = transform;
+				outerDoorObject.transform.localPosition = new Vector3( resOuterDoorPrefab.transform.localPosition.x, resOuterDoorPrefab.transform.localPosition.y, resOuterDoorPrefab.transform.localPosition.z );
+				MeshRenderer[] doorrends = outerDoorObject.GetComponentsInChildren<MeshRenderer>();
 				for( int i = 0; i < doorrends.Length; ++i )
 				{
 					doorrends[i].sharedMaterial = lvlMaterial;
