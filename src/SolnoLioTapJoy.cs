@@ -488,7 +488,7 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 		Debug.Log("DidRequestAction");
 	}
 	
-	private void OnEventViewClosed(TapjoyViewType obj)
+	private void OnEventViewClosed(TapjoyViewType viewType)
 	{
 		Debug.Log("OnEventViewClosed");
 		// Read through WasAdShown; ResetWasAdShownFlag and SendEvent clear it.
@@ -554,16 +554,16 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 		}
 	}
 	
-	private void HandleGetTapPointsSucceeded(int obj)
+	private void HandleGetTapPointsSucceeded(int tapPoints)
 	{
-		Debug.Log("HandleGetTapPointsSucceeded: " + obj);
+		Debug.Log("HandleGetTapPointsSucceeded: " + tapPoints);
 		
 		// Stops the Update timeout, whichever request caused the reply.
 		gettingTapPoints = false;
 		
 		if(getTapPointsSucceeded != null)
 		{
-			getTapPointsSucceeded(obj);
+			getTapPointsSucceeded(tapPoints);
 		}
 	}
 	
@@ -579,13 +579,13 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 		}
 	}
 	
-	private void HandleSpendTapPointsSucceeded(int obj)
+	private void HandleSpendTapPointsSucceeded(int tapPoints)
 	{
-		Debug.Log("HandleSpendTapPointsSucceeded: " + obj);
+		Debug.Log("HandleSpendTapPointsSucceeded: " + tapPoints);
 		
 		if(spendTapPointsSucceeded != null)
 		{
-			spendTapPointsSucceeded(obj);
+			spendTapPointsSucceeded(tapPoints);
 		}
 	}
 	
@@ -699,23 +699,23 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 		}
 	}
 		
-	private void HandleViewOpened(TapjoyViewType obj)
+	private void HandleViewOpened(TapjoyViewType viewType)
 	{
 		Debug.Log("HandleViewOpened");
 		
 		if(viewOpened != null)
 		{
-			viewOpened(obj);
+			viewOpened(viewType);
 		}
 	}
 	
-	private void HandleViewClosed(TapjoyViewType obj)
+	private void HandleViewClosed(TapjoyViewType viewType)
 	{
 		Debug.Log("HandleViewClosed");
 		
 		if(viewClosed != null)
 		{
-			viewClosed(obj);
+			viewClosed(viewType);
 		}
 	}
 }
