@@ -211,7 +211,7 @@ public class SolnoLioTapJoy : MonoBehaviour, ITapjoyEvent
 			{
 				// AddComponent runs the new component's Awake at once, which also sets instance
 				// and subscribes the handlers.
-				instance = new GameObject("SolnoLioTapJoy").AddComponent<SolnoLioTapJoy>() as SolnoLioTapJoy;
+				instance = new GameObject("SolnoLioTapJoy").AddComponent<SolnoLioTapJoy>();
 			}
 
 			return instance;
