@@ -88,9 +88,9 @@ public class TorvaDorManager : MonoBehaviour {
 		torvaDor.TorvaDorManager.Instance.WebViewDisplayed += OnWebViewDisplayed;
 	}
 	
-	void OnLocationStatusChanged (torvaDor.TorvaDorManager.LocationStatus obj)
+	void OnLocationStatusChanged (torvaDor.TorvaDorManager.LocationStatus locationStatus)
 	{
-		Debug.Log("LocationStatus: " + obj);
+		Debug.Log("LocationStatus: " + locationStatus);
 	}
 	
 	// Update is called once per frame
