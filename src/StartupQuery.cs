@@ -91,8 +91,8 @@ public class StartupInfo {
 			if(shopItemArray != null && shopItemArray.Count > 0){
 				shopItems = new ShopItem[shopItemArray.Count];
 				int idx = 0;
-				foreach(object obj in shopItemArray){
-					Hashtable ht = (Hashtable) obj;
+				foreach(object entry in shopItemArray){
+					Hashtable ht = (Hashtable) entry;
 					ShopItem shopItem = new ShopItem();
 					
 					// An entry lacking id, type or pricePerLevel still fills its slot, with a null
@@ -106,8 +106,8 @@ public class StartupInfo {
 						if(pricePerLevel != null  && pricePerLevel.Count > 0){
 							shopItem.prices = new int[pricePerLevel.Count];
 							int idx2 = 0;
-							foreach(object obj2 in pricePerLevel){
-								shopItem.prices[idx2] = Convert.ToInt32(obj2);
+							foreach(object price in pricePerLevel){
+								shopItem.prices[idx2] = Convert.ToInt32(price);
 								idx2++;
 							}
 						}
