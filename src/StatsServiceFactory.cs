@@ -4,9 +4,9 @@
 /// </summary>
 public class StatsServiceFactory
 {
-	public static iStatsService Create (StatsServiceType bet)
+	public static iStatsService Create (StatsServiceType serviceType)
 	{
-		switch (bet) {
+		switch (serviceType) {
 		case StatsServiceType.FLURRY:
 			return new StatsFlurry();
 		case StatsServiceType.UNITY_ANALYTICS:
