@@ -39,4 +39,4 @@ public delegate void ISolnoLioInAppOnError(string error);
 public delegate void ISolnoLioInAppOnSuccess(string productId, string receipt, int quantity);
 public delegate void ISolnoLioInAppProductInfo(List<SolnoLioProductInfo> productInfo);
 public delegate void ISolnoLioInAppRestoreSuccess();
-public delegate void dlgGetScoreResult(List<SolnoLioLeaderboardItem> date, bool finishOk, string err);
+public delegate void dlgGetScoreResult(List<SolnoLioLeaderboardItem> scores, bool finishOk, string err);
