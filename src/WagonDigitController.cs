@@ -45,7 +45,7 @@ public class WagonDigitController : MonoBehaviour {
 		} else if (val <= 999){
 			int digit3Value = val/100;
 			int digit2Value = val/10 - (digit3Value * 10);
-			int digit1Value = val - (int)(val/10) * 10;
+			int digit1Value = val - (val/10) * 10;
 			
 			digit1Material.mainTexture = digits [digit1Value];
 			digit2Material.mainTexture = digits [digit2Value];
