@@ -73,7 +73,7 @@ public class TrapExplosive : ItemTrap
                 this.accumtime += Time.deltaTime;
                 if (this.accumtime > CHAIN_EXPLOSION_TIMER)
                 {
-                    Collider[] coll = Physics.OverlapSphere(this.transform.position, TrapExplosive.CHAIN_RADIUS, 1 << 16);
+                    Collider[] coll = Physics.OverlapSphere(this.transform.position, TrapExplosive.CHAIN_RADIUS, Layer.Traps);
                     if (coll != null)
                     {
                         for (int i = 0; i < coll.Length; i++)
@@ -172,7 +172,7 @@ public class TrapExplosive : ItemTrap
         GameObject go = c.gameObject;
 
         // Barrel is colliding with another barrel
-        if (go.layer == 16)
+        if (go.layer == Layer.TrapsNum)
         {
             ItemTrap item = go.GetComponent<ItemTrap>();
 
@@ -192,7 +192,7 @@ public class TrapExplosive : ItemTrap
         // Raycast to surface of the floor
         RaycastHit hit;
         if (Physics.Raycast(this.transform.position + Vector3.up, Vector3.down, out hit, Mathf.Infinity,
-            (1 << 9) | (1 << 12)))
+            Layer.Floor | Layer.Platform))
         {
             GameObject prefab = Resources.Load("Decals/explosion_decal", typeof(GameObject)) as GameObject;
             GameObject decal = Instantiate(prefab) as GameObject;
