@@ -25,7 +25,7 @@ public class TrapKillingSurface : ItemTrap
         base.OnInitialize();
         for (int i = 0; i < obstacleColliders.Length; i++)
         {
-            obstacleColliders[i].gameObject.layer = 19;
+            obstacleColliders[i].gameObject.layer = Layer.ObstacleNum;
         }
         
         if (this.rigidbody)
