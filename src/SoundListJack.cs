@@ -1,7 +1,7 @@
 /*
  * Supplies the SoundList base with the music table, whose ids start at 1000 so they stay apart
  * from the effect ids that start at 0. On Start it runs the base start-up first and then asks
- * SoundManager to play 1000, the first entry in the table.
+ * SoundManager to play SND_MUSIC_INTRO (1000), the first entry in the table.
  */
 using UnityEngine;
 
@@ -21,7 +21,7 @@ public class SoundListJack : SoundList
     {
         base.Start();
         // Called after base.Start.
-        SoundManager.PlayMusic(1000);
+        SoundManager.PlayMusic((int)SndIdJack.SND_MUSIC_INTRO);
     }
 
     public override int GetByName(string soundName)
