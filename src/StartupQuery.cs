@@ -36,7 +36,7 @@ public class StartupInfo {
 	public bool showAdAfterLosing;
 	public bool isbSpotAvailable;
 	public bool checkLocationServices = true;
-	public int earningsByWatchingAd = 50;
+	public int earningsByWatchingAd = DEFAULT_EARNING_BY_WATCH_AD;
 	private const int MAX_EARNINGS_BY_WATCH_AD = 200;
 	private const int MIN_EARNINGS_BY_WATCH_AD = 1;
 	private const int DEFAULT_EARNING_BY_WATCH_AD = 50;
