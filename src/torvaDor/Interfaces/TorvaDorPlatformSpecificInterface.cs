@@ -76,10 +76,10 @@ namespace torvaDor.Interfaces
                 UpdateAccountRequestFinished (correlationCode, jsonAccount, error);
         }
 
-        protected void RaisePlayTokenRequestFinishedEvent (string correlationCode, JSONObject jsonAccount, TorvaDorError error)
+        protected void RaisePlayTokenRequestFinishedEvent (string correlationCode, JSONObject jsonTokens, TorvaDorError error)
         {
             if (PlayTokenRequestFinished != null)
-                PlayTokenRequestFinished (correlationCode, jsonAccount, error);
+                PlayTokenRequestFinished (correlationCode, jsonTokens, error);
         }
 
         protected void RaiseRevealTokenRequestFinishedEvent (string correlationCode, JSONObject jsonResponse, TorvaDorError error)
