@@ -152,10 +152,10 @@ namespace torvaDor.Interfaces
         /// </summary>
         public override void AuthorizeLocation(String correlationCode)
         {
-			JSONObject moreObject = new JSONObject();
-			moreObject.AddField("authorized", true); 
+			JSONObject authorizationResponse = new JSONObject();
+			authorizationResponse.AddField("authorized", true); 
 
-			RaiseAuthorizeLocationFinishedEvent(correlationCode, moreObject, null);
+			RaiseAuthorizeLocationFinishedEvent(correlationCode, authorizationResponse, null);
         }
 
         /// <summary>
@@ -371,9 +371,9 @@ namespace torvaDor.Interfaces
             SessionCreateRequest request =
                 new SessionCreateRequest();
 
-            JSONObject obj = new JSONObject(jsonString);
+            JSONObject result = new JSONObject(jsonString);
 
-            request.ProcessServerResponseText(null, obj["responseText"]);
+            request.ProcessServerResponseText(null, result["responseText"]);
 
             RaiseUpdateAccountRequestFinishedEvent(
                 request.correlationCode,
