@@ -10,13 +10,13 @@ namespace torvaDor.HTTPRequests {
 		{
 			base.ProcessServerResponseText (correlationCode, responseText);
 			if (responseText.HasField ("gameplay")) {
-				JSONObject createdToken = new JSONObject ();
+				JSONObject revealedToken = new JSONObject ();
 				JSONObject tokens = responseText.GetField ("gameplay");
 				if (tokens.IsArray) {
-					createdToken.AddField ("id", tokens[0].GetField("tokenId").str ?? tokens[0].GetField("tokenId").ToString ());
+					revealedToken.AddField ("id", tokens[0].GetField("tokenId").str ?? tokens[0].GetField("tokenId").ToString ());
 				}
 				
-				tokenId = createdToken;
+				tokenId = revealedToken;
 			}
 		}
 

@@ -14,9 +14,9 @@ namespace torvaDor.HTTPRequests {
 		{
 			JSONObject tokenIdList = JSONObject.arr;
 			
-			foreach (string token in tokensAndActions.Keys) {
+			foreach (string tokenId in tokensAndActions.Keys) {
 				JSONObject entry = new JSONObject ();
-				entry.AddField ("id", token);
+				entry.AddField ("id", tokenId);
 				
 				tokenIdList.Add (entry);
 			}
