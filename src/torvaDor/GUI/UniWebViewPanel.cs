@@ -42,11 +42,11 @@ namespace torvaDor.GUI
             }
         }
 
-        private void WebViewClosed(bool loaded)
+        private void WebViewClosed(bool displayed)
         {
-            if (!loaded)
+            if (!displayed)
             {
-                gameObject.SetActive(loaded);
+                gameObject.SetActive(displayed);
             }
         }
     }
