@@ -241,8 +241,8 @@ namespace torvaDor.Example.SimpleTest {
 		}
 		
 		private void ShowModal(string message, System.Action ReturnHandler) {
-			ModalPanel modalPrefab = (ModalPanel)(Instantiate(panels.modalPanelPrefab));
-			modalPrefab.ShowModal(message, ReturnHandler);
+			ModalPanel modalPanel = Instantiate(panels.modalPanelPrefab);
+			modalPanel.ShowModal(message, ReturnHandler);
 		}
 		
 		private void ShowLoadingPanel(string loadingMessage) {

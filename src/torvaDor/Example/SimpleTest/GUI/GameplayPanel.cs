@@ -48,7 +48,7 @@ namespace torvaDor.Example.SimpleTest.GUI
 			TokenDetailsWidget old;
 			if (tokenWidgets.TryGetValue(token.id, out old))
 				Destroy(old.gameObject);
-			var widget = Instantiate(tokenDetailWidgetPrefab) as TokenDetailsWidget;
+			var widget = Instantiate(tokenDetailWidgetPrefab);
 			// Parenting under scrolledContent places the new widget inside the scrolled list.
 			widget.transform.SetParent(scrolledContent);
 			widget.token = token;
