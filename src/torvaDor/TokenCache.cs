@@ -131,9 +131,7 @@ namespace torvaDor
 
                 ReturnToPool(thisToken);
 
-                String[] ret = new String[] { tokenId };
-
-                return ret;
+                return new String[] { tokenId };
             }
 
             Utilities.JSONObject tokenArray = jsonData.GetField(JSON_KEY_TOKEN_LIST);

@@ -37,7 +37,6 @@ namespace torvaDor.Interfaces
             DebugManager.LogError(
                 "HTTPBasedInterface::AuthorizeLocation() - Error: BestHTTP Plugin is not configured for torvaDor. Make sure the plugin is installed, and that the \"TORVADOR_BESTHTTP\" Preprocessor Define Symbol has been declared in \"Player Settings -> Other Settings -> Scripting Define Symbols\"");
             TorvaDorError error = new TorvaDorError(-1, TorvaDorError.ErrorType.NetworkError, "BestHTTP Plugin is not configured for torvaDor. Make sure the plugin is installed, and that the \"TORVADOR_BESTHTTP\" Preprocessor Define Symbol has been declared in \"Player Settings -> Other Settings -> Scripting Define Symbols\"");
-            JSONObject jsonResponse = new JSONObject();
             RaiseAuthorizeLocationFinishedEvent(correlationCode, null, error);
         }
 
