@@ -105,7 +105,7 @@ namespace torvaDor.Example.SimpleTest.GUI
 			var actionsByTokenId = new Dictionary<string, string>();
 			foreach (var kv in tokenWidgets)
 				if (kv.Value.isSelected)
-					actionsByTokenId.Add(kv.Value.token.id, "reveal");
+					actionsByTokenId.Add(kv.Value.token.id, torvaDor.Configuration.TOKEN_ACTION_REVEAL);
 
 			PersistentSingleton<TorvaDorManager>.Instance.RevealTokens(actionsByTokenId, "Test GUI Reveal Selected Tokens button pressed", PersistentSingleton<DemoSceneManager>.Instance.OnBulkRemoveTokenActionFinished);
 		}

@@ -15,7 +15,7 @@ namespace torvaDor.Example.SimpleTest.GUI.Widgets
 
 		public void Start()
 		{
-			versionNumberLabel.text = string.Format(VERSION_NUMBER_FORMAT, "1.3.6");
+			versionNumberLabel.text = string.Format(VERSION_NUMBER_FORMAT, TorvaDorManager.version);
 		}
 	}
 }
