@@ -709,12 +709,12 @@ public class GameManager : MonoBehaviour
 
     void MusicInGameStart()
     {
-        SoundManager.FadeInMusic(1001, 1);
+        SoundManager.FadeInMusic((int)SndIdJack.SND_MUSIC_IN_GAME, 1);
     }
 
     void MusicInGameMenuStart()
     {
-        SoundManager.FadeInMusic(1000, 1);
+        SoundManager.FadeInMusic((int)SndIdJack.SND_MUSIC_INTRO, 1);
     }
 
     private void OnEndIntro()
@@ -895,7 +895,7 @@ public class GameManager : MonoBehaviour
         playerDead = false;
         dieFallingTimer = 0;
         Debug.Log("[EVENT] ActionGoToMainMenu");
-        if (!SoundManager.IsPlayingMusic() || SoundManager.CurrentMusicId != 1000)
+        if (!SoundManager.IsPlayingMusic() || SoundManager.CurrentMusicId != (int)SndIdJack.SND_MUSIC_INTRO)
         {
             SoundManager.FadeOutMusic(1, MusicInGameMenuStart);
         }
@@ -1551,7 +1551,7 @@ public class GameManager : MonoBehaviour
 
     private void enableButton(GameObject uiGO, bool enable)
     {
-        if ((bool) uiGO)
+        if (uiGO)
         {
             UnityEngine.UI.Button[] buttons = uiGO.GetComponentsInChildren<UnityEngine.UI.Button>();
             if (buttons != null)
@@ -1615,8 +1615,8 @@ public class GameManager : MonoBehaviour
 
     private void onActionGameTrigger(object sender, GameEvent e)
     {
-        OnActionGameTrigger flag = e as OnActionGameTrigger;
-        switch (flag.triggerType)
+        OnActionGameTrigger trigger = e as OnActionGameTrigger;
+        switch (trigger.triggerType)
         {
             case TriggerType.TutorialDrag:
                 Time.timeScale = 0f;
