@@ -101,8 +101,8 @@ public class AchievementsManager : MonoBehaviorSingleton<AchievementsManager> {
         }
     }
 
-    private void OnReportAchievement(bool obj) {
-        Debug.Log("Achievement Report: " + obj);
+    private void OnReportAchievement(bool success) {
+        Debug.Log("Achievement Report: " + success);
     }
 
 
@@ -155,11 +155,11 @@ public class AchievementsManager : MonoBehaviorSingleton<AchievementsManager> {
         }
     }
 
-    private void OnLoad(IAchievement[] obj) {
+    private void OnLoad(IAchievement[] loaded) {
         // Clearing first keeps IDs queued by an earlier Sync from being reported twice.
         reportAchievement.Clear();
 
-        foreach (IAchievement achievement in obj) {
+        foreach (IAchievement achievement in loaded) {
             if (achievement.completed) {
                 achievements[achievement.id] = true;
             }
@@ -170,7 +170,7 @@ public class AchievementsManager : MonoBehaviorSingleton<AchievementsManager> {
         foreach (string item in achievements.Keys) {
             bool isFound = false;
             if (achievements[item] == true) {
-                foreach (IAchievement achievement in obj) {
+                foreach (IAchievement achievement in loaded) {
                     if (achievement.completed && achievement.id == item) {
                         isFound = true;
                         break;
@@ -191,12 +191,12 @@ public class AchievementsManager : MonoBehaviorSingleton<AchievementsManager> {
         }
     }
 
-    private void OnReport(bool obj) {
-        Debug.Log("On Report: " + obj);
+    private void OnReport(bool success) {
+        Debug.Log("On Report: " + success);
 
         // A failed report or lost connection stops the chain, leaving the rest queued until the
         // next Sync clears and rebuilds the queue.
-        if (obj && reportAchievement.Count > 0 && Application.internetReachability != NetworkReachability.NotReachable) {
+        if (success && reportAchievement.Count > 0 && Application.internetReachability != NetworkReachability.NotReachable) {
             string item = reportAchievement.Dequeue();
             Debug.Log("Reporting: " + item);
             Social.ReportProgress(item, 100, OnReport);
