@@ -31,7 +31,7 @@ public class ActDive : IAction
         accumTimeJump = 0.0f;
         CharAnimManager.Dive();
 
-        SoundManager.PlaySound(10);
+        SoundManager.PlaySound((int)SndId.SND_ACCELERATOR);
         sm.IsGoingUp = true;
         
         MovementHelper.ResetMoveVars();

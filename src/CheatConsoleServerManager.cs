@@ -152,6 +152,6 @@ public class CheatConsoleServerManager : PersistentSingleton<CheatConsoleServerM
         PlayerAccount.Instance.Save();
         GameManager.Instance.ForceRefresh();
 
-        SoundManager.PlaySound(32);
+        SoundManager.PlaySound((int)SndId.SND_PURCHASE);
     }
 }
