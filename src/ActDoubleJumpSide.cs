@@ -71,16 +71,16 @@ public class ActDoubleJumpSide : IAction
         bool noFloorBottom;
 
         accumTimeJump += dt;
-        if (accumTimeJump < 0.5f)
+        if (accumTimeJump < CharacterProperties.JUMP_SIDE_TIME)
         {
             noFloorBottom = false;
             if (!spinLeft)
             {
-                MovementHelper.MoveCharacter(dt, true, noFloorBottom, 0.0f, 1.6f, 1.0f, 0.4f);
+                MovementHelper.MoveCharacter(dt, true, noFloorBottom, 0.0f, CharacterProperties.JUMP_SIDE_FORCE, 1.0f, 0.4f);
             }
             else
             {
-                MovementHelper.MoveCharacter(dt, true, noFloorBottom, 0.0f, 1.6f, 1.0f, 0.4f);
+                MovementHelper.MoveCharacter(dt, true, noFloorBottom, 0.0f, CharacterProperties.JUMP_SIDE_FORCE, 1.0f, 0.4f);
             }
         }
         else

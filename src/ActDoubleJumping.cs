@@ -16,7 +16,7 @@ public class ActDoubleJumping : IAction
 
     public override bool CanGetIn()
     {
-        return sm.ConsecutiveJumpCounter < 2;
+        return sm.ConsecutiveJumpCounter < CharacterProperties.SUCCESIVE_JUMP_COUNT;
     }
 
     public override void GetIn(params object[] list)
@@ -43,9 +43,9 @@ public class ActDoubleJumping : IAction
         accumTimeJump += dt;
         // Rising passes 2.65 where the fall passes 0.0. IsGoingUp is cleared on the first falling
         // frame and again by GetOut.
-        if (accumTimeJump < 0.2f)
+        if (accumTimeJump < CharacterProperties.DOUBLE_JUMP_TIME)
         {
-            MovementHelper.MoveCharacter(dt, true, true, 0.0f, 2.65f, 1.0f, 0.4f);
+            MovementHelper.MoveCharacter(dt, true, true, 0.0f, CharacterProperties.DOUBLE_JUMP_FORCE, 1.0f, 0.4f);
         }
         else
         {

@@ -41,12 +41,12 @@ public class ActJumping : IAction
         if (prevState == ActionCode.SUPER_SPRINT)
         {
             jumpTime = 0.3f;
-            moveFowardForce = 1.4f;
+            moveFowardForce = CharacterProperties.SUPERSPRINT_MOV_FWD_FORCE;
         }
         else
         {
-            jumpTime = 0.25f;
-            moveFowardForce = 1.0f;
+            jumpTime = CharacterProperties.JUMP_TIME;
+            moveFowardForce = CharacterProperties.RUNNING_MOV_FWD_FORCE;
         }
     }
 
@@ -63,7 +63,7 @@ public class ActJumping : IAction
         accumTimeJump += dt;
         if (accumTimeJump < jumpTime)
         {
-            MovementHelper.MoveCharacter(dt, true, true, 0.0f, 2.5f, moveFowardForce, 0.4f);
+            MovementHelper.MoveCharacter(dt, true, true, 0.0f, CharacterProperties.JUMP_FORCE, moveFowardForce, 0.4f);
         }
         else
         {

@@ -53,7 +53,7 @@ public class ActExtraJump : IAction
     public override void Update(float dt)
     {
         accumTimeJump += dt;
-        if (accumTimeJump < 0.14f)
+        if (accumTimeJump < CharacterProperties.EXTRA_JUMP_TIME)
         {
             MovementHelper.MoveCharacter(dt, true, true, 0.0f, 2.65f, 1.0f, 0.4f);
         }
