@@ -20,8 +20,8 @@ public class CharacterPropsDynamic
 		get
 		{
 			// For example, a ChickenFlapsLevel of 2 with the matching skin gives 3 extra jumps.
-			int num = (PlayerAccount.Instance.CurrentCharacterSkin != "Diesel") ? 0 : 1;
-			return PlayerAccount.Instance.ChickenFlapsLevel + num;
+			int skinBonus = (PlayerAccount.Instance.CurrentCharacterSkin != "Diesel") ? 0 : 1;
+			return PlayerAccount.Instance.ChickenFlapsLevel + skinBonus;
 		}
 	}
 	
@@ -29,8 +29,8 @@ public class CharacterPropsDynamic
 	{
 		get
 		{
-			int num = (PlayerAccount.Instance.CurrentCharacterSkin != "Robot") ? 0 : 1;
-			return PlayerAccount.Instance.MagnetLevel + num;
+			int skinBonus = (PlayerAccount.Instance.CurrentCharacterSkin != "Robot") ? 0 : 1;
+			return PlayerAccount.Instance.MagnetLevel + skinBonus;
 		}
 	}
 	
@@ -38,8 +38,8 @@ public class CharacterPropsDynamic
 	{
 		get
 		{
-			int num = (PlayerAccount.Instance.CurrentCharacterSkin != "Parkour") ? 0 : 1;
-			return PlayerAccount.Instance.WallGripLevel + num;
+			int skinBonus = (PlayerAccount.Instance.CurrentCharacterSkin != "Parkour") ? 0 : 1;
+			return PlayerAccount.Instance.WallGripLevel + skinBonus;
 		}
 	}
 	
@@ -55,8 +55,8 @@ public class CharacterPropsDynamic
 	{
 		get
 		{
-			int num = (PlayerAccount.Instance.CurrentCharacterSkin != "Baseballer") ? 0 : 1;
-			return PlayerAccount.Instance.DragLevel + num;
+			int skinBonus = (PlayerAccount.Instance.CurrentCharacterSkin != "Baseballer") ? 0 : 1;
+			return PlayerAccount.Instance.DragLevel + skinBonus;
 		}
 	}
 	
@@ -64,8 +64,8 @@ public class CharacterPropsDynamic
 	{
 		get
 		{
-			int num = (PlayerAccount.Instance.CurrentCharacterSkin != "Scientist") ? 0 : 1;
-			return PlayerAccount.Instance.FastRecoveryLevel + num;
+			int skinBonus = (PlayerAccount.Instance.CurrentCharacterSkin != "Scientist") ? 0 : 1;
+			return PlayerAccount.Instance.FastRecoveryLevel + skinBonus;
 		}
 	}
 	
@@ -104,8 +104,8 @@ public class CharacterPropsDynamic
 	{
 		get
 		{
-			int num = (PlayerAccount.Instance.CurrentCharacterSkin != "Rugbier") ? 0 : 1;
-			return PlayerAccount.Instance.DiveLevel + num;
+			int skinBonus = (PlayerAccount.Instance.CurrentCharacterSkin != "Rugbier") ? 0 : 1;
+			return PlayerAccount.Instance.DiveLevel + skinBonus;
 		}
 	}
 	
@@ -136,8 +136,8 @@ public class CharacterPropsDynamic
 	{
 		get
 		{
-			int num = (PlayerAccount.Instance.CurrentCharacterSkin != "Irish") ? 0 : 1;
-			return this.CalculateLuck(PlayerAccount.Instance.LuckLevel + num);
+			int skinBonus = (PlayerAccount.Instance.CurrentCharacterSkin != "Irish") ? 0 : 1;
+			return this.CalculateLuck(PlayerAccount.Instance.LuckLevel + skinBonus);
 		}
 	}
 	
@@ -145,8 +145,7 @@ public class CharacterPropsDynamic
 	{
 		get
 		{
-			int num = 0;
-			return this.CalculateEMP(PlayerAccount.Instance.EMPLevel + num);
+			return this.CalculateEMP(PlayerAccount.Instance.EMPLevel);
 		}
 	}
 	
@@ -156,29 +155,29 @@ public class CharacterPropsDynamic
 	/// </summary>
 	protected float CalculateLuck(int luck)
 	{
-		float num = 0.5f;
+		float luckFactor = 0.5f;
 		switch (luck)
 		{
 		case 0:
-			num = 0.5f;
+			luckFactor = 0.5f;
 			break;
 		case 1:
-			num = 0.58f;
+			luckFactor = 0.58f;
 			break;
 		case 2:
-			num = 0.66f;
+			luckFactor = 0.66f;
 			break;
 		case 3:
-			num = 0.74f;
+			luckFactor = 0.74f;
 			break;
 		case 4:
-			num = 0.82f;
+			luckFactor = 0.82f;
 			break;
 		case 5:
-			num = 0.9f;
+			luckFactor = 0.9f;
 			break;
 		}
-		return num;
+		return luckFactor;
 	}
 	
 	/// <summary>
@@ -230,26 +229,26 @@ public class CharacterPropsDynamic
 					{
 						if (dragLevel != 5)
 						{
-							return dragLevel == 6 && accumtime > 3f;
+							return dragLevel == 6 && accumtime > CharacterProperties.SWEEP_TIME_LVL_6;
 						}
-						return accumtime > 2.5f;
+						return accumtime > CharacterProperties.SWEEP_TIME_LVL_5;
 					}
 					else
 					{
-						return accumtime > 2f;
+						return accumtime > CharacterProperties.SWEEP_TIME_LVL_4;
 					}
 				}
 				else
 				{
-					return accumtime > 1.5f;
+					return accumtime > CharacterProperties.SWEEP_TIME_LVL_3;
 				}
 			}
 			else
 			{
-				return accumtime > 1f;
+				return accumtime > CharacterProperties.SWEEP_TIME_LVL_2;
 			}
 		}
 
-		return accumtime > 0.5f;
+		return accumtime > CharacterProperties.SWEEP_TIME_LVL_1;
 	}
 }
