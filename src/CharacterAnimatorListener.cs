@@ -26,10 +26,10 @@ public class CharacterAnimatorListener : MonoBehaviour
 	{
 		if (Camera.main != null)
 		{
-			FredCamera component = Camera.main.GetComponent<FredCamera>();
-			if (component)
+			FredCamera fredCam = Camera.main.GetComponent<FredCamera>();
+			if (fredCam)
 			{
-				component.SwitchMode(FredCamera.Mode.NORMAL);
+				fredCam.SwitchMode(FredCamera.Mode.NORMAL);
 			}
 		}
 

@@ -27,11 +27,11 @@ public class CharacterBlinker : MonoBehaviour
 	{
 		this.isBlinking = false;
 		// Only renderers present and active at Awake take part in blinking.
-		Renderer[] componentsInChildren = base.gameObject.GetComponentsInChildren<Renderer>();
-		this.blinkObjs = new List<Renderer>(componentsInChildren.Length);
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		Renderer[] renderers = base.gameObject.GetComponentsInChildren<Renderer>();
+		this.blinkObjs = new List<Renderer>(renderers.Length);
+		for (int i = 0; i < renderers.Length; i++)
 		{
-			this.blinkObjs.Add(componentsInChildren[i]);
+			this.blinkObjs.Add(renderers[i]);
 		}
 	}
 

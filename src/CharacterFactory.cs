@@ -12,12 +12,12 @@ public class CharacterFactory : MonoBehaviorSingleton<CharacterFactory>
 	
 	private GameObject GetPrefab(string characterName)
 	{
-		GameObject gameObject = Resources.Load<GameObject>("Character/Prefabs/" + characterName);
-		if (!gameObject)
+		GameObject prefab = Resources.Load<GameObject>("Character/Prefabs/" + characterName);
+		if (!prefab)
 		{
 			Debug.LogError("Character not found: " + characterName + ", " + "Character/Prefabs/" + characterName);
 		}
-		return gameObject;
+		return prefab;
 	}
 	
 	/// <summary>
@@ -29,9 +29,9 @@ public class CharacterFactory : MonoBehaviorSingleton<CharacterFactory>
 		GameObject prefab = this.GetPrefab(characterName);
 		if (prefab)
 		{
-			Character component = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<Character>();
-			component.gameObject.name = prefab.name;
-			return component;
+			Character character = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<Character>();
+			character.gameObject.name = prefab.name;
+			return character;
 		}
 		return null;
 	}
