@@ -38,7 +38,7 @@ public class CmdGetAd : MonoBehaviour {
 		
 		string uid = StringUtil.EncodeTo64(SystemInfo.deviceUniqueIdentifier);
 		// With platform "and", the payload reads sj.1.0.39.and. followed by the encoded device id.
-		string data = string.Format("sj.{0}.{1}.{2}", "1.0.39", platform, uid);
+		string data = string.Format("sj.{0}.{1}.{2}", GarvaRoInfo.APP_VERSION, platform, uid);
 		
 		WWWForm form = new WWWForm();
 		form.AddField("op", "ga");
@@ -65,9 +65,9 @@ public class CmdGetAd : MonoBehaviour {
 							string b64 = res.Substring(idx+RES_BEGIN.Length, (res.IndexOf(RES_END)-idx)-RES_END.Length+1);
 							beRes(true, StringUtil.DecodeFrom64(b64));
 						}else{
-							idx = res.IndexOf("[err]");
+							idx = res.IndexOf(GarvaRoInfo.RESERR_BEGIN);
 							if(idx != -1){
-								string err = res.Substring(idx + "[err]".Length, (res.IndexOf("[/err]") - idx)-"[/err]".Length+1);
+								string err = res.Substring(idx + GarvaRoInfo.RESERR_BEGIN.Length, (res.IndexOf(GarvaRoInfo.RESERR_END) - idx)-GarvaRoInfo.RESERR_END.Length+1);
 								beRes(false, err);
 							}else{
 								beRes(false, String.Format("Error parsing the response from server. Response: {0} Error: {1}", res, www.error));
@@ -85,7 +85,7 @@ public class CmdGetAd : MonoBehaviour {
 				// while time is slowed and stops advancing while the scale is zero.
 				accumTime += Time.deltaTime;
 				
-				if(accumTime > 10){
+				if(accumTime > GarvaRoInfo.TIMEOUT){
 					Debug.Log("Timeout");
 					waiting = false;
 					beRes(false, www.error);

@@ -51,8 +51,8 @@ public class CmdStartupQuery : MonoBehaviour {
 		WWWForm form = new WWWForm();
 		form.AddField("op", "sq1");
 		form.AddField("tk", token);
-		form.AddField("gv", "1.0.39");
-		form.AddField("sv", "0");
+		form.AddField("gv", GarvaRoInfo.APP_VERSION);
+		form.AddField("sv", GarvaRoInfo.SHOP_VERSION);
 		string platformStr = "unknown";
 		
 		// The platform field is always sent as android, whatever the device.
@@ -88,9 +88,9 @@ public class CmdStartupQuery : MonoBehaviour {
 							}
 							beRes(true, StringUtil.DecodeFrom64(b64));
 						}else{
-							idx = res.IndexOf("[err]");
+							idx = res.IndexOf(GarvaRoInfo.RESERR_BEGIN);
 							if(idx != -1){
-								string err = res.Substring(idx + "[err]".Length, (res.IndexOf("[/err]") - idx)-"[/err]".Length+1);
+								string err = res.Substring(idx + GarvaRoInfo.RESERR_BEGIN.Length, (res.IndexOf(GarvaRoInfo.RESERR_END) - idx)-GarvaRoInfo.RESERR_END.Length+1);
 								if(GarvaRoInfo.Instance.showDebugMessages){
 									Debug.Log(string.Format("CmdStartupQuery.GetStartupInfo. Received with error: {0}", err));
 								}
