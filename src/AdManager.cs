@@ -137,8 +137,8 @@ public class AdManager : MonoBehaviour {
 			return null;
 		}
 		List<AdInfo> ads = new List<AdInfo>();
-		foreach(object obj in list){
-			Hashtable ht = obj as Hashtable;
+		foreach(object entry in list){
+			Hashtable ht = entry as Hashtable;
 			if(ht == null){
 				return null;
 			}

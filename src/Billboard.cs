@@ -16,9 +16,9 @@ public class Billboard : MonoBehaviour {
 			{
 				// Only the vertical camera offset is kept, so the look target is the player's
 				// position lowered by how far the camera sits above this object.
-				Vector3 tep = Camera.main.transform.position - transform.position;
-				tep.x = tep.z = 0;
-				transform.LookAt(trans.position - tep);
+				Vector3 camOffset = Camera.main.transform.position - transform.position;
+				camOffset.x = camOffset.z = 0;
+				transform.LookAt(trans.position - camOffset);
 			}
 			else
 			{

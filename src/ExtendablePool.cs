@@ -44,33 +44,33 @@ public class ExtendablePool<T> where T : MonoBehaviour, PoolableObject<T> {
 
 	// RETREIVE
 	public T Retrieve() {
-		T var = null;
+		T item = null;
 		int tries = 0;
-		while( var == null && tries++ < 3 ) {
+		while( item == null && tries++ < 3 ) {
 			if( pool.Count > 0 ) {
-				var = pool[pool.Count-1];
+				item = pool[pool.Count-1];
 				pool.RemoveAt( pool.Count - 1 );
 			} else {
 				//--------------------- EXTEND SIZE:
 				Debug.LogWarning( "POOL EXTENSION: " + prefab.name );
-				var = GameObject.Instantiate(prefab) as T;
-				var.transform.SetParent( parent );
-				var.name = prefab.name + "-" + poolSize;
+				item = GameObject.Instantiate(prefab) as T;
+				item.transform.SetParent( parent );
+				item.name = prefab.name + "-" + poolSize;
 				
 				poolSize++;
 			}
 		}
-		if( var ) {
-			var.gameObject.SetActive(true);
+		if( item ) {
+			item.gameObject.SetActive(true);
 
-			var.OnRetrieve(this); //notify the objects that it's been taken
+			item.OnRetrieve(this); //notify the objects that it's been taken
 			
 			for(int i=0;i<listeners.Count;i++){
-				listeners[i].OnObjectRetrieved(var);
+				listeners[i].OnObjectRetrieved(item);
 			}
 		}
 
-		return var;
+		return item;
 	}
 
 	// RETURN

@@ -19,13 +19,13 @@ public class GameEventList
 
 	public static GameEvent[] GetAllEvents()
 	{
-		GameEvent[] array = new GameEvent[GameEventList.dic.Count];
+		GameEvent[] events = new GameEvent[GameEventList.dic.Count];
 		Dictionary<string, GameEvent>.Enumerator enumerator = GameEventList.dic.GetEnumerator();
-		int num = 0;
+		int count = 0;
 		while (enumerator.MoveNext())
 		{
-			array[num++] = enumerator.Current.Value;
+			events[count++] = enumerator.Current.Value;
 		}
-		return array;
+		return events;
 	}
 }
