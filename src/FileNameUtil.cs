@@ -42,7 +42,7 @@ public class FileNameUtil {
 				return strFilename.Substring (pos + 1, strFilename.Length - pos - 1);
 	}
 	
-	public static string ExtractFileExt( string strFilename )
+	public static string RemoveFileExt( string strFilename )
 	{
 		// Returns the text before the last dot, so 'a.png' gives 'a'.
 		int nPos = strFilename.LastIndexOf (".");
