@@ -37,9 +37,7 @@ public class CurrentBetText : MonoBehaviour
 
     private void SetMoney()
     {
-        float money = 0f;
-
-        money = GameManager.Instance.CurrentBet;
+        float money = GameManager.Instance.CurrentBet;
         text.text = "$" + money.ToString("0.00");
     }
 }

@@ -44,7 +44,6 @@ public class EarnedMoneyText : MonoBehaviour
         // Moves half the rect width right and half its height down from the transform position,
         // then projects that point through the canvas camera.
         Vector3 aux = new Vector3(t.position.x + t.rect.width / 2, t.position.y - t.rect.height / 2, t.position.z);
-        Vector3 scrPos = RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, aux);
-        return scrPos;
+        return RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, aux);
     }
 }
