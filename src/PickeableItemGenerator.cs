@@ -120,23 +120,23 @@ public class PickeableItemGenerator : MonoBehaviour
 		{
 			this.mysteryBoxProb = 0f;
 		}
-		float num = this.coinProb + this.gemProb + this.powerupProb + this.mysteryBoxProb;
-		float num2 = this.coinProb + this.gemProb;
-		float num3 = this.coinProb + this.gemProb + this.powerupProb;
-		// A draw in [0, num] falls into consecutive slices of the four weights. With weights
+		float totalWeight = this.coinProb + this.gemProb + this.powerupProb + this.mysteryBoxProb;
+		float coinAndGemWeight = this.coinProb + this.gemProb;
+		float coinGemAndPowerupWeight = this.coinProb + this.gemProb + this.powerupProb;
+		// A draw in [0, totalWeight] falls into consecutive slices of the four weights. With weights
 		// 1,1,1,1, a draw of 2.4 is past coin (1) and gem (2) but below 3, so a power-up is
 		// chosen. If all weights are zero the draw is 0, no slice matches and the mystery box
 		// branch runs.
-		float num4 = UnityEngine.Random.Range(0f, num);
-		if (num4 < this.coinProb)
+		float draw = UnityEngine.Random.Range(0f, totalWeight);
+		if (draw < this.coinProb)
 		{
 			this.generateCoin();
 		}
-		else if (num4 < num2)
+		else if (draw < coinAndGemWeight)
 		{
 			this.generateGem();
 		}
-		else if (num4 < num3)
+		else if (draw < coinGemAndPowerupWeight)
 		{
 			this.generatePowerup();
 		}
@@ -180,41 +180,41 @@ public class PickeableItemGenerator : MonoBehaviour
 		{
 			this.coinPack500Prob = 0f;
 		}
-		// This uses the same cumulative-slice selection over the eight coin packs. num2 to num7
-		// are running sums, and a draw at or past num7 takes the 500 pack.
-		float num = this.coinPack1Prob + this.coinPack5Prob + this.coinPack10Prob + this.coinPack20Prob + this.coinPack50Prob + this.coinPack100Prob + this.coinPack250Prob + this.coinPack500Prob;
-		float num2 = this.coinPack1Prob + this.coinPack5Prob;
-		float num3 = num2 + this.coinPack10Prob;
-		float num4 = num3 + this.coinPack20Prob;
-		float num5 = num4 + this.coinPack50Prob;
-		float num6 = num5 + this.coinPack100Prob;
-		float num7 = num6 + this.coinPack250Prob;
-		float value = UnityEngine.Random.Range(0f, num);
-		if (value < this.coinPack1Prob)
+		// This uses the same cumulative-slice selection over the eight coin packs. upTo5Weight to
+		// upTo250Weight are running sums, and a draw at or past upTo250Weight takes the 500 pack.
+		float totalWeight = this.coinPack1Prob + this.coinPack5Prob + this.coinPack10Prob + this.coinPack20Prob + this.coinPack50Prob + this.coinPack100Prob + this.coinPack250Prob + this.coinPack500Prob;
+		float upTo5Weight = this.coinPack1Prob + this.coinPack5Prob;
+		float upTo10Weight = upTo5Weight + this.coinPack10Prob;
+		float upTo20Weight = upTo10Weight + this.coinPack20Prob;
+		float upTo50Weight = upTo20Weight + this.coinPack50Prob;
+		float upTo100Weight = upTo50Weight + this.coinPack100Prob;
+		float upTo250Weight = upTo100Weight + this.coinPack250Prob;
+		float draw = UnityEngine.Random.Range(0f, totalWeight);
+		if (draw < this.coinPack1Prob)
 		{
 			this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("CoinsPool");
 		}
-		else if (value < num2)
+		else if (draw < upTo5Weight)
 		{
 			this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("CoinsPack5Pool");
 		}
-		else if (value < num3)
+		else if (draw < upTo10Weight)
 		{
 			this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("CoinsPack10Pool");
 		}
-		else if (value < num4)
+		else if (draw < upTo20Weight)
 		{
 			this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("CoinsPack20Pool");
 		}
-		else if (value < num5)
+		else if (draw < upTo50Weight)
 		{
 			this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("CoinsPack50Pool");
 		}
-		else if (value < num6)
+		else if (draw < upTo100Weight)
 		{
 			this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("CoinsPack100Pool");
 		}
-		else if (value < num7)
+		else if (draw < upTo250Weight)
 		{
 			this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("CoinsPack250Pool");
 		}
@@ -233,10 +233,10 @@ public class PickeableItemGenerator : MonoBehaviour
 	{
 		CharacterProperties props = CharHelper.GetProps();
 		float luck = props.CharacterPropsDynamic.Luck;
-		float value = UnityEngine.Random.Range(0f, 1f);
+		float draw = UnityEngine.Random.Range(0f, 1f);
 		// Luck acts as the chance of spawning any gem, so luck 0.3 passes about 30 percent of
 		// draws. On failure pgo is cleared and nothing is created.
-		if (value <= luck)
+		if (draw <= luck)
 		{
 			torvaDor.Data.Token token = null;
 			// A token is taken only in play-for-money mode with tokens available; otherwise the
@@ -252,10 +252,10 @@ public class PickeableItemGenerator : MonoBehaviour
 				this.pgo = this.pool.Create(base.transform);
 				if (this.pgo)
 				{
-					PickeableItem component = this.pgo.GetComponent<PickeableItem>();
-					if (component != null)
+					PickeableItem pickeableItem = this.pgo.GetComponent<PickeableItem>();
+					if (pickeableItem != null)
 					{
-						component.SetToken(token);
+						pickeableItem.SetToken(token);
 					}
 					else
 					{
@@ -275,24 +275,24 @@ public class PickeableItemGenerator : MonoBehaviour
 			{
 				// The thresholds give tier odds of 25, 25, 20, 15, 10 and 5 percent for gems 1 to
 				// 6.
-				float value2 = UnityEngine.Random.Range(0f, 1f);
-				if (value2 <= 0.25f)
+				float tierDraw = UnityEngine.Random.Range(0f, 1f);
+				if (tierDraw <= 0.25f)
 				{
 					this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("ContainersPickupsGem1Pool");
 				}
-				else if (value2 <= 0.5f)
+				else if (tierDraw <= 0.5f)
 				{
 					this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("ContainersPickupsGem2Pool");
 				}
-				else if (value2 <= 0.7f)
+				else if (tierDraw <= 0.7f)
 				{
 					this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("ContainersPickupsGem3Pool");
 				}
-				else if (value2 <= 0.85f)
+				else if (tierDraw <= 0.85f)
 				{
 					this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("ContainersPickupsGem4Pool");
 				}
-				else if (value2 <= 0.95f)
+				else if (tierDraw <= 0.95f)
 				{
 					this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("ContainersPickupsGem5Pool");
 				}
@@ -340,22 +340,22 @@ public class PickeableItemGenerator : MonoBehaviour
 		{
 			this.resurrectProb = 0f;
 		}
-		float num = this.powerupNoneProb + this.empProb + this.resurrectProb;
-		float num2 = this.powerupNoneProb + this.empProb;
-		float num3 = num2 + this.resurrectProb;
-		float value = UnityEngine.Random.Range(0f, num);
+		float totalWeight = this.powerupNoneProb + this.empProb + this.resurrectProb;
+		float noneAndEmpWeight = this.powerupNoneProb + this.empProb;
+		float noneEmpAndResurrectWeight = noneAndEmpWeight + this.resurrectProb;
+		float draw = UnityEngine.Random.Range(0f, totalWeight);
 		this.pool = null;
 		this.pgo = null;
 		// A draw in the powerupNone slice, or in no slice, leaves pool and pgo null, so the check below creates nothing.
-		if (value < this.powerupNoneProb)
+		if (draw < this.powerupNoneProb)
 		{
 			this.pool = null;
 		}
-		else if (value < num2)
+		else if (draw < noneAndEmpWeight)
 		{
 			this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("PickupEMP");
 		}
-		else if (value < num3)
+		else if (draw < noneEmpAndResurrectWeight)
 		{
 			this.pool = MonoBehaviorSingleton<PoolManager>.Instance.GetPool("PickupResurrect");
 		}
