@@ -32,12 +32,12 @@ public class PickupShineEffect : MonoBehaviour
 		if (this.shining)
 		{
 			this.timer += Time.deltaTime;
-			float num = this.OffsetCurve.Evaluate(this.timer / this.ShineFXTimer);
-			float num2 = this.ShineCurve.Evaluate(this.timer / this.ShineFXTimer);
+			float shineOffset = this.OffsetCurve.Evaluate(this.timer / this.ShineFXTimer);
+			float shineValue = this.ShineCurve.Evaluate(this.timer / this.ShineFXTimer);
 			if (this.material)
 			{
-				this.material.SetTextureOffset("_ShineTex", new Vector2(num, 0f));
-				this.material.SetFloat("_ShineValue", num2);
+				this.material.SetTextureOffset("_ShineTex", new Vector2(shineOffset, 0f));
+				this.material.SetFloat("_ShineValue", shineValue);
 			}
 			if (this.timer >= this.ShineFXTimer)
 			{
