@@ -260,23 +260,23 @@ public class Shop : MonoBehaviorSingleton<Shop>
 
     public void SaveToPlayerPrefs()
     {
-        foreach (KeyValuePair<ShopItemType, Dictionary<string, ShopItem>> item in itemDefinitions)
+        foreach (KeyValuePair<ShopItemType, Dictionary<string, ShopItem>> typeEntry in itemDefinitions)
         {
-            foreach (KeyValuePair<string, ShopItem> item2 in item.Value)
+            foreach (KeyValuePair<string, ShopItem> itemEntry in typeEntry.Value)
             {
-                PlayerPrefs.SetInt(item2.Value.Type.ToString() + item2.Value.Id, item2.Value.CurrentPurchases);
+                PlayerPrefs.SetInt(itemEntry.Value.Type.ToString() + itemEntry.Value.Id, itemEntry.Value.CurrentPurchases);
             }
         }
     }
 
     public void LoadFromPlayerPrefs()
     {
-        foreach (KeyValuePair<ShopItemType, Dictionary<string, ShopItem>> item in itemDefinitions)
+        foreach (KeyValuePair<ShopItemType, Dictionary<string, ShopItem>> typeEntry in itemDefinitions)
         {
-            foreach (KeyValuePair<string, ShopItem> item2 in item.Value)
+            foreach (KeyValuePair<string, ShopItem> itemEntry in typeEntry.Value)
             {
-                string purchasesKey = item2.Value.Type.ToString() + item2.Value.Id;
-                item2.Value.CurrentPurchases = PlayerPrefs.GetInt(purchasesKey, 0);
+                string purchasesKey = itemEntry.Value.Type.ToString() + itemEntry.Value.Id;
+                itemEntry.Value.CurrentPurchases = PlayerPrefs.GetInt(purchasesKey, 0);
             }
         }
     }
@@ -501,7 +501,7 @@ public class Shop : MonoBehaviorSingleton<Shop>
 
             GameManager.Instance.ForceRefresh();
 
-            SoundManager.PlaySound(32);
+            SoundManager.PlaySound((int)SndId.SND_PURCHASE);
         }
 
         return res;
@@ -513,10 +513,10 @@ public class Shop : MonoBehaviorSingleton<Shop>
         {
             if (key != ShopItemType.COIN && key != ShopItemType.RESURRECT)
             {
-                Dictionary<string, ShopItem> list = itemDefinitions[key];
-                foreach (string key2 in list.Keys)
+                Dictionary<string, ShopItem> itemsOfType = itemDefinitions[key];
+                foreach (string id in itemsOfType.Keys)
                 {
-                    ShopItem item = list[key2];
+                    ShopItem item = itemsOfType[id];
                     if(item.CurrencyCost > 0 && item.CurrencyType == ShopCurrencyType.SOFT && CanBuyItem(item))
                     {
                         return true;
