@@ -37,22 +37,22 @@ public class ScoreManager : MonoBehaviorSingleton<ScoreManager> {
 	/// <summary>
 	/// The required scores to unlock the next level
 	/// </summary>
-	private float[] scoreLevelsForUnlockNextLevel = new float[]{ 4000, 5000, 6500};
+	private float[] scoreLevelsForUnlockNextLevel = new float[]{ UNLOCK_LVL_NORMAL, UNLOCK_LVL_HARD, UNLOCK_LVL_NIGHTMARE};
 
 	/// <summary>
 	/// The initial scores to start to count for each level
 	/// </summary>
 	private float[] scoreLevelsToStartLevel = new float[]{
-		0,
-		3000,
-		7500,
-		13500
+		START_METERS_LEVEL_1,
+		START_METERS_LEVEL_2,
+		START_METERS_LEVEL_3,
+		START_METERS_LEVEL_4
 	};
 
     /// <summary>
     /// Payout corresponds to Level 1,2,3 and 4
     /// </summary>
-    private float[] lvlPayout = new float[] { 10, 5, 3.5f, 2 };
+    private float[] lvlPayout = new float[] { PAYOUT_LVL_WALKINTHEPARK, PAYOUT_LVL_NORMAL, PAYOUT_LVL_HARD, PAYOUT_LVL_NIGHTMARE };
     private float accumTime = 0;
     private bool highScoreBeaten = false;
 
