@@ -171,7 +171,7 @@ public class PickeableItem : MonoBehaviour
         switch (itemType)
         {
             case PickeableItemType.COIN:
-                SoundManager.PlaySound(transform.position, 28);
+                SoundManager.PlaySound(transform.position, (int)SndId.SND_PICKUP_COIN);
 
                 GameEventDispatcher.Dispatch(this, SoftCurrencyPickup.Instance);
                 break;
@@ -184,11 +184,11 @@ public class PickeableItem : MonoBehaviour
                 if (token != null
                     && token.value > 0)
                 {
-                    SoundManager.PlaySound(transform.position, 27);
+                    SoundManager.PlaySound(transform.position, (int)SndId.SND_PICKUP_GEM_MONEY);
                 }
                 else
                 {
-                    SoundManager.PlaySound(transform.position, 26);   
+                    SoundManager.PlaySound(transform.position, (int)SndId.SND_PICKUP_GEM);   
                 }                
 
                 bool pickMetal = true;
@@ -198,7 +198,7 @@ public class PickeableItem : MonoBehaviour
                     if (refund)
                     {
                         pickMetal = token.value <= 0;
-                        tokenValue = (float)token.value;
+                        tokenValue = token.value;
                         token = null;
                     }
                     else
