@@ -25,7 +25,7 @@ public class PickupRotatorManager : MonoBehaviour
 
 	private void Update()
 	{
-		this.transf.Rotate(this.rotationDirectionVector3, Time.deltaTime * (float)this.speedRotation);
+		this.transf.Rotate(this.rotationDirectionVector3, Time.deltaTime * this.speedRotation);
 		PickupRotatorManager.angle = this.transf.rotation;
 	}
 }

@@ -38,7 +38,7 @@ public class RotatorManager : MonoBehaviour
 		}
 		else
 		{
-			this.transf.Rotate(this.rotationDirectionVector3, Time.deltaTime * (float)this.speedRotation);
+			this.transf.Rotate(this.rotationDirectionVector3, Time.deltaTime * this.speedRotation);
 			RotatorManager.angle = this.transf.rotation;
 		}
 	}
