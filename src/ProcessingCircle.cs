@@ -20,8 +20,7 @@ public class ProcessingCircle : MonoBehaviour {
 
     void OnEnable()
     {
-        float at = Time.realtimeSinceStartup;
-        lastTimer = at;
+        lastTimer = Time.realtimeSinceStartup;
         timer = 0f;
     }
 
