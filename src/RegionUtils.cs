@@ -32,10 +32,9 @@ public class RegionUtils {
         try {
             var jo = new AndroidJavaClass("java.util.Locale");
             var defaultLocale = jo.CallStatic<AndroidJavaObject>("getDefault");
-            // Returns the three-letter country code from the same default locale, though the local
-            // variable keeps the name language.
-            var language = defaultLocale.Call<string>("getISO3Country");
-            return language;
+            // Returns the three-letter country code from the same default locale.
+            var country = defaultLocale.Call<string>("getISO3Country");
+            return country;
         } catch (Exception e) {
             return "Error";
         }
