@@ -99,12 +99,12 @@ public class PopUpRevivePlay : MonoBehaviour
 
     private void onInGameMusicFinish()
     {
-        SoundManager.PlayMusic(1002);
+        SoundManager.PlayMusic((int)SndIdJack.SND_MUSIC_CONTINUE);
     }
 
     private void onReviveMusicFinish()
     {
-        SoundManager.FadeInMusic(1001, 1f, null);
+        SoundManager.FadeInMusic((int)SndIdJack.SND_MUSIC_IN_GAME, 1f, null);
     }
 
     void Update() 

@@ -22,7 +22,7 @@ public class PopupTorvaDorLoggedIn : MonoBehaviour
 
     private void onInGameIntroFinish()
     {
-        SoundManager.PlayMusic(1005);
+        SoundManager.PlayMusic((int)SndIdJack.SND_MUSIC_DEBRIEF);
     }
 
 	void Update()
