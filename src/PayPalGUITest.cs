@@ -34,8 +34,8 @@ public class PayPalGUITest : MonoBehaviour
 		if (GUI.Button(new Rect(100f, 300f, 200f, 50f), "GET DETAILS"))
 		{
 			this.PayPalAPI.ReturnMessage = string.Empty;
-			PayPalAPICaller.OnComplete outer = new PayPalAPICaller.OnComplete(this.OnGetShippingDetails);
-			this.PayPalAPI.GetShippingDetails(outer);
+			PayPalAPICaller.OnComplete callback = new PayPalAPICaller.OnComplete(this.OnGetShippingDetails);
+			this.PayPalAPI.GetShippingDetails(callback);
 		}
 		if (GUI.Button(new Rect(100f, 400f, 200f, 50f), "CONFIRM PAYMENT"))
 		{
