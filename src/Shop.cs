@@ -35,46 +35,46 @@ public class Shop : MonoBehaviorSingleton<Shop>
 
         AddItemDefinition(new ShopItem("Baseballer", ShopItemType.CHARACTER,
                                                "Baseballer", ShopCurrencyType.SOFT,
-                                               16000, "'Home Run' John", null, 1, 1, false, false, null, null, string.Empty))
+                                               ShopProperties.CHAR_BASEBALLER_PRICE, "'Home Run' John", null, 1, 1, false, false, null, null, string.Empty))
             .SetDescription("Johnny Dash has the most amazing sweep moves.")
             .SetDescriptionModifier("Slide Duration").SetCheatConsoleCode(CheatConsoleCode.CHAR_BASEBALLER);
 
         AddItemDefinition(new ShopItem("Scientist", ShopItemType.CHARACTER,
                                                "Scientist", ShopCurrencyType.SOFT,
-                                               6000, "Dr. Jekyll", null, 1, 1, false, false, null, null, string.Empty))
+                                               ShopProperties.CHAR_SCIENTIST_PRICE, "Dr. Jekyll", null, 1, 1, false, false, null, null, string.Empty))
             .SetDescription("Dr. Jekyll’s scientific has the formula to improve the stand up recovery time!").SetDescriptionModifier("Fast Recovery").SetCheatConsoleCode(CheatConsoleCode.CHAR_SCIENTIST);
 
         AddItemDefinition(new ShopItem("Robot", ShopItemType.CHARACTER,
                                                "Robot", ShopCurrencyType.SOFT,
-                                               25000, "Jax-3000", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("The JAX-3000 model has an integrated magnet booster upgrade.").SetDescriptionModifier("Magnet").SetCheatConsoleCode(CheatConsoleCode.CHAR_ROBOT);
+                                               ShopProperties.CHAR_ROBOT_PRICE, "Jax-3000", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("The JAX-3000 model has an integrated magnet booster upgrade.").SetDescriptionModifier("Magnet").SetCheatConsoleCode(CheatConsoleCode.CHAR_ROBOT);
 
         AddItemDefinition(new ShopItem("Rugbier", ShopItemType.CHARACTER,
                                                "Rugbier", ShopCurrencyType.SOFT,
-                                               28000, "'Stiff-Arm' Josh", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("Josh’s agility grants him an astonishing flying dash!").SetDescriptionModifier("Flying Dash").SetCheatConsoleCode(CheatConsoleCode.CHAR_RUGBIER);
+                                               ShopProperties.CHAR_RUGBIER_PRICE, "'Stiff-Arm' Josh", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("Josh’s agility grants him an astonishing flying dash!").SetDescriptionModifier("Flying Dash").SetCheatConsoleCode(CheatConsoleCode.CHAR_RUGBIER);
 
         AddItemDefinition(new ShopItem("Parkour", ShopItemType.CHARACTER,
                                                "Parkour", ShopCurrencyType.SOFT,
-                                               12000, "'Wall Runner' Jagger", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("Jagger's special skills enable him to run on walls like no one else!").SetDescriptionModifier("Wall Run").SetCheatConsoleCode(CheatConsoleCode.CHAR_PARKOUR);
+                                               ShopProperties.CHAR_PARKOUR_PRICE, "'Wall Runner' Jagger", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("Jagger's special skills enable him to run on walls like no one else!").SetDescriptionModifier("Wall Run").SetCheatConsoleCode(CheatConsoleCode.CHAR_PARKOUR);
 
         AddItemDefinition(new ShopItem("Diesel", ShopItemType.CHARACTER,
                                                "Diesel", ShopCurrencyType.SOFT,
-                                               24000, "Jake Diesel", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("Jake’s acrobatic abilities allow him to perform an extra mid air jump.").SetDescriptionModifier("Extra Jump").SetCheatConsoleCode(CheatConsoleCode.CHAR_DIESEL);
+                                               ShopProperties.CHAR_DIESEL_PRICE, "Jake Diesel", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("Jake’s acrobatic abilities allow him to perform an extra mid air jump.").SetDescriptionModifier("Extra Jump").SetCheatConsoleCode(CheatConsoleCode.CHAR_DIESEL);
 
         AddItemDefinition(new ShopItem("Irish", ShopItemType.CHARACTER,
                                                "Irish", ShopCurrencyType.SOFT,
-                                               32000, "Lucky Jarlath", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("Jarlath has a keen eye for treasure. It just keeps popping in his way!").SetDescriptionModifier("Luck").SetCheatConsoleCode(CheatConsoleCode.CHAR_IRISH);
+                                               ShopProperties.CHAR_IRISH_PRICE, "Lucky Jarlath", null, 1, 1, false, false, null, null, string.Empty)).SetDescription("Jarlath has a keen eye for treasure. It just keeps popping in his way!").SetDescriptionModifier("Luck").SetCheatConsoleCode(CheatConsoleCode.CHAR_IRISH);
 
 
         /* Put all resurrect definitions here */
         AddItemDefinition(new ShopItem("Pack1", ShopItemType.RESURRECT,
                                                "Pack1", ShopCurrencyType.SOFT,
-                                               0, "1 RESURRECT", null, 1, 1, true, true, null, null, string.Empty));
+                                               ShopProperties.CHAR_RESURRECT_P1, "1 RESURRECT", null, 1, 1, true, true, null, null, string.Empty));
         AddItemDefinition(new ShopItem("Pack3", ShopItemType.RESURRECT,
                                                "Pack2", ShopCurrencyType.SOFT,
-                                               600, "PACK x 3", null, 3, int.MaxValue, true, false, null, null, string.Empty));
+                                               ShopProperties.CHAR_RESURRECT_P2, "PACK x 3", null, 3, int.MaxValue, true, false, null, null, string.Empty));
         AddItemDefinition(new ShopItem("Pack12", ShopItemType.RESURRECT,
                                                "Pack3", ShopCurrencyType.SOFT,
-                                               2000, "PACK x 12", null, 12, int.MaxValue, true, false, null, null, string.Empty));
+                                               ShopProperties.CHAR_RESURRECT_P3, "PACK x 12", null, 12, int.MaxValue, true, false, null, null, string.Empty));
 
         string sweepDurationDescription = "Left tap and hold to perform a slide to dodge high obstacles.";
         string wallRunDescription = "Jump and hold against a wall to perform a neat wall run.";
@@ -91,7 +91,7 @@ public class Shop : MonoBehaviorSingleton<Shop>
         item.Type = ShopItemType.SKILL;
         item.ImageName = "SkillDoubleJump";
         item.CurrencyType = ShopCurrencyType.SOFT;
-        item.AddNewSoftCost(50);
+        item.AddNewSoftCost(ShopProperties.SKILL_DOUBLEJUMP_LVL1);
         item.TitleText = "DOUBLE JUMP";
         item.PlayerPrefsKey = "dj";
         item.Description = doubleJump;
@@ -103,11 +103,11 @@ public class Shop : MonoBehaviorSingleton<Shop>
         item.Type = ShopItemType.SKILL;
         item.ImageName = "SkillSweepDuration";
         item.CurrencyType = ShopCurrencyType.SOFT;
-        item.AddNewSoftCost(500);
-        item.AddNewSoftCost(2500);
-        item.AddNewSoftCost(10000);
-        item.AddNewSoftCost(30000);
-        item.AddNewSoftCost(60000);
+        item.AddNewSoftCost(ShopProperties.SKILL_SWEEP_LVL1);
+        item.AddNewSoftCost(ShopProperties.SKILL_SWEEP_LVL2);
+        item.AddNewSoftCost(ShopProperties.SKILL_SWEEP_LVL3);
+        item.AddNewSoftCost(ShopProperties.SKILL_SWEEP_LVL4);
+        item.AddNewSoftCost(ShopProperties.SKILL_SWEEP_LVL5);
         item.TitleText = "SLIDE DURATION";
         item.PlayerPrefsKey = "dl";
         item.Description = sweepDurationDescription;
@@ -120,11 +120,11 @@ public class Shop : MonoBehaviorSingleton<Shop>
         item.Type = ShopItemType.SKILL;
         item.ImageName = "SkillWallRun";
         item.CurrencyType = ShopCurrencyType.SOFT;
-        item.AddNewSoftCost(500);
-        item.AddNewSoftCost(2500);
-        item.AddNewSoftCost(10000);
-        item.AddNewSoftCost(30000);
-        item.AddNewSoftCost(60000);
+        item.AddNewSoftCost(ShopProperties.SKILL_WALLRUN_LVL1);
+        item.AddNewSoftCost(ShopProperties.SKILL_WALLRUN_LVL2);
+        item.AddNewSoftCost(ShopProperties.SKILL_WALLRUN_LVL3);
+        item.AddNewSoftCost(ShopProperties.SKILL_WALLRUN_LVL4);
+        item.AddNewSoftCost(ShopProperties.SKILL_WALLRUN_LVL5);
         item.TitleText = "WALL RUN";
         item.PlayerPrefsKey = "wg";
         item.Description = wallRunDescription;
@@ -136,11 +136,11 @@ public class Shop : MonoBehaviorSingleton<Shop>
         item.Type = ShopItemType.SKILL;
         item.ImageName = "SkillDive";
         item.CurrencyType = ShopCurrencyType.SOFT;
-        item.AddNewSoftCost(750);
-        item.AddNewSoftCost(3750);
-        item.AddNewSoftCost(15000);
-        item.AddNewSoftCost(45000);
-        item.AddNewSoftCost(90000);
+        item.AddNewSoftCost(ShopProperties.SKILL_DIVE_LVL1);
+        item.AddNewSoftCost(ShopProperties.SKILL_DIVE_LVL2);
+        item.AddNewSoftCost(ShopProperties.SKILL_DIVE_LVL3);
+        item.AddNewSoftCost(ShopProperties.SKILL_DIVE_LVL4);
+        item.AddNewSoftCost(ShopProperties.SKILL_DIVE_LVL5);
         item.TitleText = "FLYING DASH";
         item.PlayerPrefsKey = "dk";
         item.Description = flyingDashDescription;
@@ -152,11 +152,11 @@ public class Shop : MonoBehaviorSingleton<Shop>
         item.Type = ShopItemType.SKILL;
         item.ImageName = "SkillExtraJump";
         item.CurrencyType = ShopCurrencyType.SOFT;
-        item.AddNewSoftCost(750);
-        item.AddNewSoftCost(3750);
-        item.AddNewSoftCost(15000);
-        item.AddNewSoftCost(45000);
-        item.AddNewSoftCost(90000);
+        item.AddNewSoftCost(ShopProperties.SKILL_EXTRAJUMP_LVL1);
+        item.AddNewSoftCost(ShopProperties.SKILL_EXTRAJUMP_LVL2);
+        item.AddNewSoftCost(ShopProperties.SKILL_EXTRAJUMP_LVL3);
+        item.AddNewSoftCost(ShopProperties.SKILL_EXTRAJUMP_LVL4);
+        item.AddNewSoftCost(ShopProperties.SKILL_EXTRAJUMP_LVL5);
         item.TitleText = "EXTRA JUMP";
         item.PlayerPrefsKey = "cf";
         item.Description = extraJumpDescription;
@@ -168,11 +168,11 @@ public class Shop : MonoBehaviorSingleton<Shop>
         item.Type = ShopItemType.SKILL;
         item.ImageName = "SkillClimbSpeed";
         item.CurrencyType = ShopCurrencyType.SOFT;
-        item.AddNewSoftCost(250);
-        item.AddNewSoftCost(1250);
-        item.AddNewSoftCost(5000);
-        item.AddNewSoftCost(15000);
-        item.AddNewSoftCost(30000);
+        item.AddNewSoftCost(ShopProperties.SKILL_CLIMBSPEED_LVL1);
+        item.AddNewSoftCost(ShopProperties.SKILL_CLIMBSPEED_LVL2);
+        item.AddNewSoftCost(ShopProperties.SKILL_CLIMBSPEED_LVL3);
+        item.AddNewSoftCost(ShopProperties.SKILL_CLIMBSPEED_LVL4);
+        item.AddNewSoftCost(ShopProperties.SKILL_CLIMBSPEED_LVL5);
         item.TitleText = "CLIMB SPEED";
         item.PlayerPrefsKey = "cs";
         item.Description = climbSpeedDescription;
@@ -184,11 +184,11 @@ public class Shop : MonoBehaviorSingleton<Shop>
         item.Type = ShopItemType.SKILL;
         item.ImageName = "SkillFastRecovery";
         item.CurrencyType = ShopCurrencyType.SOFT;
-        item.AddNewSoftCost(250);
-        item.AddNewSoftCost(1250);
-        item.AddNewSoftCost(5000);
-        item.AddNewSoftCost(15000);
-        item.AddNewSoftCost(30000);
+        item.AddNewSoftCost(ShopProperties.SKILL_FASTRECOVERY_LVL1);
+        item.AddNewSoftCost(ShopProperties.SKILL_FASTRECOVERY_LVL2);
+        item.AddNewSoftCost(ShopProperties.SKILL_FASTRECOVERY_LVL3);
+        item.AddNewSoftCost(ShopProperties.SKILL_FASTRECOVERY_LVL4);
+        item.AddNewSoftCost(ShopProperties.SKILL_FASTRECOVERY_LVL5);
         item.TitleText = "FAST RECOVERY";
         item.PlayerPrefsKey = "fr";
         item.Description = fastRecovery;
@@ -200,11 +200,11 @@ public class Shop : MonoBehaviorSingleton<Shop>
         item.Type = ShopItemType.SKILL;
         item.ImageName = "SkillMagnet";
         item.CurrencyType = ShopCurrencyType.SOFT;
-        item.AddNewSoftCost(750);
-        item.AddNewSoftCost(3750);
-        item.AddNewSoftCost(15000);
-        item.AddNewSoftCost(45000);
-        item.AddNewSoftCost(90000);
+        item.AddNewSoftCost(ShopProperties.SKILL_MAGNET_LVL1);
+        item.AddNewSoftCost(ShopProperties.SKILL_MAGNET_LVL2);
+        item.AddNewSoftCost(ShopProperties.SKILL_MAGNET_LVL3);
+        item.AddNewSoftCost(ShopProperties.SKILL_MAGNET_LVL4);
+        item.AddNewSoftCost(ShopProperties.SKILL_MAGNET_LVL5);
         item.TitleText = "MAGNET";
         item.PlayerPrefsKey = "ml";
         item.Description = magnetDescription;
@@ -216,11 +216,11 @@ public class Shop : MonoBehaviorSingleton<Shop>
         item.Type = ShopItemType.SKILL;
         item.ImageName = "SkillLuck";
         item.CurrencyType = ShopCurrencyType.SOFT;
-        item.AddNewSoftCost(1000);
-        item.AddNewSoftCost(5000);
-        item.AddNewSoftCost(20000);
-        item.AddNewSoftCost(60000);
-        item.AddNewSoftCost(120000);
+        item.AddNewSoftCost(ShopProperties.SKILL_LUCK_LVL1);
+        item.AddNewSoftCost(ShopProperties.SKILL_LUCK_LVL2);
+        item.AddNewSoftCost(ShopProperties.SKILL_LUCK_LVL3);
+        item.AddNewSoftCost(ShopProperties.SKILL_LUCK_LVL4);
+        item.AddNewSoftCost(ShopProperties.SKILL_LUCK_LVL5);
         item.TitleText = "LUCK";
         item.PlayerPrefsKey = "lk";
         item.Description = luckDescription;
