@@ -24,20 +24,20 @@ public class CharEffects : MonoBehaviour
 	private void Start ()
 	{
 		var impactPrefab = Resources.Load("Prefabs/JumpHardLand", typeof(GameObject)) as GameObject;
-		this.groundImpact = UnityEngine.Object.Instantiate(impactPrefab) as GameObject;
+		this.groundImpact = UnityEngine.Object.Instantiate(impactPrefab);
 		this.groundImpact.name = "JumpHardLand";
 		this.groundImpact.transform.parent = base.transform;
 		this.groundImpact.transform.localPosition = Vector3.zero;
 		this.groundImpactPS = this.groundImpact.GetComponent<ParticleSystem>();
 		this.groundImpact.SetActive(false);
 		var smokePrefab = Resources.Load("Prefabs/SmokeSweepPS", typeof(GameObject)) as GameObject;
-		this.smokePS = (UnityEngine.Object.Instantiate(smokePrefab) as GameObject);
+		this.smokePS = UnityEngine.Object.Instantiate(smokePrefab);
 		this.smokePS.name = "SmokePS";
 		this.smokePS.transform.parent = base.transform;
 		this.smokePS.transform.localPosition = Vector3.zero;
 		this.smokePS.SetActive(false);
 		var respawnPrefab = Resources.Load("Prefabs/RespawnPS", typeof(GameObject)) as GameObject;
-		this.respawnPS = (UnityEngine.Object.Instantiate(respawnPrefab) as GameObject);
+		this.respawnPS = UnityEngine.Object.Instantiate(respawnPrefab);
 		this.respawnPS.name = "RespawnPS";
 		this.respawnPS.transform.parent = base.transform;
 		this.respawnPS.transform.localPosition = Vector3.zero;

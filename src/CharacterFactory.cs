@@ -29,7 +29,7 @@ public class CharacterFactory : MonoBehaviorSingleton<CharacterFactory>
 		GameObject prefab = this.GetPrefab(characterName);
 		if (prefab)
 		{
-			Character character = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<Character>();
+			Character character = UnityEngine.Object.Instantiate(prefab).GetComponent<Character>();
 			character.gameObject.name = prefab.name;
 			return character;
 		}

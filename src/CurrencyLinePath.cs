@@ -38,7 +38,7 @@ public class CurrencyLinePath : MonoBehaviour
     {
         for (int i = 0; i < numberOfCoins; i++)
         {
-            GameObject go = Instantiate(coinPrefab) as GameObject;
+            GameObject go = Instantiate(coinPrefab);
             go.transform.parent = transform;
 
             if (i == 0)

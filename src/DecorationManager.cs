@@ -28,7 +28,7 @@ public class DecorationManager : MonoBehaviorSingleton<DecorationManager> {
         for (int i = 0; i < chunkCount; i++) {
             int prefabIndex = Random.Range(0, prefabs.Length);
             if (prefabs[prefabIndex]) {
-                GameObject chunk = Instantiate(prefabs[prefabIndex]) as GameObject;
+                GameObject chunk = Instantiate(prefabs[prefabIndex]);
                 chunks[i] = chunk.GetComponent<DecorationChunk>();
                 chunks[i].gameObject.SetActive(false);
             }

@@ -32,7 +32,7 @@ public class ExtendablePool<T> where T : MonoBehaviour, PoolableObject<T> {
 		pool.Clear();
 
 		for( int i=0;i<poolSize;i++ ) {
-			T t = GameObject.Instantiate(prefab) as T;
+			T t = GameObject.Instantiate(prefab);
 			t.name = prefab.name + "-" + pool.Count;
 			t.gameObject.SetActive(false);
 			t.transform.SetParent( parent );
@@ -53,7 +53,7 @@ public class ExtendablePool<T> where T : MonoBehaviour, PoolableObject<T> {
 			} else {
 				//--------------------- EXTEND SIZE:
 				Debug.LogWarning( "POOL EXTENSION: " + prefab.name );
-				item = GameObject.Instantiate(prefab) as T;
+				item = GameObject.Instantiate(prefab);
 				item.transform.SetParent( parent );
 				item.name = prefab.name + "-" + poolSize;
 				

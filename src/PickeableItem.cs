@@ -345,7 +345,7 @@ public class PickeableItem : MonoBehaviour
             if (shadow == null)
             {
                 GameObject pickupBlob = Resources.Load("Prefabs/PickupBlob", typeof(GameObject)) as GameObject;
-                shadow = GameObject.Instantiate(pickupBlob) as GameObject;
+                shadow = GameObject.Instantiate(pickupBlob);
                 shadow.name = "shadow";
                 shadow.transform.parent = transform;
                 shadow.transform.localPosition = Vector3.zero;

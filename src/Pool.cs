@@ -84,7 +84,7 @@ public class Pool
 
 	private PoolGameObject NewObject()
 	{
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		GameObject go = UnityEngine.Object.Instantiate(prefab);
 		go.name = prefab.name;
 		PoolGameObject pgo = go.GetComponent<PoolGameObject>();
 		if (pgo == null)

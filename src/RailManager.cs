@@ -29,7 +29,7 @@ public class RailManager : MonoBehaviour {
 
 		for(int i = 0; i<Count; i++)
 		{
-			chunks[i] = Instantiate(Prefab) as GameObject;
+			chunks[i] = Instantiate(Prefab);
 
             chunks[i].SetActive(false);
 		}

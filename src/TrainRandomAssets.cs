@@ -33,21 +33,21 @@ public class TrainRandomAssets : MonoBehaviour {
 	public GameObject GetConnector(int connNum)
 	{
         int i = Random.Range(0, connectors.Length);
-		GameObject asset = Instantiate(connectors[i]) as GameObject;
+		GameObject asset = Instantiate(connectors[i]);
         asset.name = connectors[i].name;
 		return asset;
 	}
 	
 	public GameObject GetGroupBonus()
 	{
-		GameObject asset = Instantiate(bonus) as GameObject;
+		GameObject asset = Instantiate(bonus);
         asset.name = bonus.name;
 		return asset;
 	}
 	
 	public GameObject GetGroupTutorial()
 	{
-		GameObject asset = Instantiate(tutorial) as GameObject;
+		GameObject asset = Instantiate(tutorial);
         asset.name = tutorial.name;
 		return asset;
 	}
@@ -65,67 +65,67 @@ public class TrainRandomAssets : MonoBehaviour {
 		{
 			case 0:
 				i = Random.Range(0, group0.Length);
-				asset = Instantiate(group0[i]) as GameObject;
+				asset = Instantiate(group0[i]);
                 asset.name = group0[i].name;
 				break;
 			
 			case 1:
 				i = Random.Range(0, group1.Length);
-				asset = Instantiate(group1[i]) as GameObject;
+				asset = Instantiate(group1[i]);
                 asset.name = group1[i].name;
 				break;
 			
 			case 2:
 				i = Random.Range(0, group2.Length);
-				asset = Instantiate(group2[i]) as GameObject;
+				asset = Instantiate(group2[i]);
                 asset.name = group2[i].name;
 				break;
 			
 			case 3:
 				i = Random.Range(0, group3.Length);
-				asset = Instantiate(group3[i]) as GameObject;
+				asset = Instantiate(group3[i]);
                 asset.name = group3[i].name;
 				break;
 			
 			case 4:
 				i = Random.Range(0, group4.Length);
-				asset = Instantiate(group4[i]) as GameObject;
+				asset = Instantiate(group4[i]);
                 asset.name = group4[i].name;
 				break;
 			
 			case 5:
 				i = Random.Range(0, group5.Length);
-				asset = Instantiate(group5[i]) as GameObject;
+				asset = Instantiate(group5[i]);
                 asset.name = group5[i].name;
 				break;
 			
 			case 6:
 				i = Random.Range(0, group6.Length);
-				asset = Instantiate(group6[i]) as GameObject;
+				asset = Instantiate(group6[i]);
                 asset.name = group6[i].name;
 				break;
 			
 			case 7:
 				i = Random.Range(0, group7.Length);
-				asset = Instantiate(group7[i]) as GameObject;
+				asset = Instantiate(group7[i]);
                 asset.name = group7[i].name;
 				break;
 			
 			case 8:
 				i = Random.Range(0, group8.Length);
-				asset = Instantiate(group8[i]) as GameObject;
+				asset = Instantiate(group8[i]);
                 asset.name = group8[i].name;
 				break;
 			
 			case 9:
 				i = Random.Range(0, group9.Length);
-				asset = Instantiate(group9[i]) as GameObject;
+				asset = Instantiate(group9[i]);
                 asset.name = group9[i].name;
 				break;
 			
 			case 10:
 				i = Random.Range(0, groupP.Length);
-				asset = Instantiate(groupP[i]) as GameObject;
+				asset = Instantiate(groupP[i]);
                 asset.name = groupP[i].name;
 				break;
 		}
@@ -143,7 +143,7 @@ public class TrainRandomAssets : MonoBehaviour {
 	/// </summary>
 	public GameObject GetConnectorTest()
 	{
-		GameObject asset = Instantiate(group0[9]) as GameObject;
+		GameObject asset = Instantiate(group0[9]);
 		return asset;
 	}
 }

@@ -113,7 +113,7 @@ public class TrapExplosive : ItemTrap
 		// Show fire
 		if (this.explosionPrefab != null)
 		{
-			GameObject go = Instantiate(this.explosionPrefab, this.transform.position, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(this.explosionPrefab, this.transform.position, Quaternion.identity);
 			go.transform.parent = this.transform;
 
             ParticleSystem ps = go.GetComponentInChildren<ParticleSystem>();
@@ -195,7 +195,7 @@ public class TrapExplosive : ItemTrap
             Layer.Floor | Layer.Platform))
         {
             GameObject prefab = Resources.Load("Decals/explosion_decal", typeof(GameObject)) as GameObject;
-            GameObject decal = Instantiate(prefab) as GameObject;
+            GameObject decal = Instantiate(prefab);
             decal.name = prefab.name;
 
             // Place decal properly
