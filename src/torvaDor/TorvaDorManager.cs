@@ -547,9 +547,9 @@ namespace torvaDor {
 			TorvaDorRequestHandler<string[]> requestHandler = tokensAdjustCorrelationCache.UncacheRequestHandler(correlationCode);
 
 			if (error == null) {
-				string[] unknownTokenIds = tokenCache.RemoveTokens(tokenIds);
+				string[] removedTokenIds = tokenCache.RemoveTokens(tokenIds);
 				if (requestHandler != null) {
-					requestHandler(unknownTokenIds, null);
+					requestHandler(removedTokenIds, null);
 					if (autoUpdateAccountConfiguration.OnRevealToken) {
 						UpdateAccount(null);
 					}
@@ -566,9 +566,9 @@ namespace torvaDor {
 			TorvaDorRequestHandler<string[]> requestHandler = tokensAdjustCorrelationCache.UncacheRequestHandler(correlationCode);
 			
 			if (error == null) {
-				string[] unknownTokenIds = tokenCache.RemoveTokens(tokenId);
+				string[] removedTokenIds = tokenCache.RemoveTokens(tokenId);
 				if (requestHandler != null) {
-					requestHandler(unknownTokenIds, null);
+					requestHandler(removedTokenIds, null);
 					if (autoUpdateAccountConfiguration.OnRevealToken) {
 						UpdateAccount(null);
 					}
@@ -585,9 +585,9 @@ namespace torvaDor {
 			TorvaDorRequestHandler<string[]> requestHandler = tokensAdjustCorrelationCache.UncacheRequestHandler(correlationCode);
 			
 			if (error == null) {
-				string[] unknownTokenIds = tokenCache.RemoveTokens(tokenIds);
+				string[] removedTokenIds = tokenCache.RemoveTokens(tokenIds);
 				if (requestHandler != null) {
-					requestHandler(unknownTokenIds, null);
+					requestHandler(removedTokenIds, null);
 					if (autoUpdateAccountConfiguration.OnCancelToken) {
 						UpdateAccount(null);
 					}
