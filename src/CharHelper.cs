@@ -64,7 +64,7 @@ public static class CharHelper
 		return GetPlayerCharacter().Ragdoll;
 	}
 
-	public static CharacterBlinker GetCharSkin()
+	public static CharacterBlinker GetBlinker()
 	{
 		return GetPlayerCharacter().Blinker;
 	}
