@@ -41,7 +41,7 @@ public class NotificationManager : MonoBehaviorSingleton<NotificationManager>
         // is -450 (bottom edge on the screen edge).
         hiddenPos = new Vector3( 0, ( Screen.height / 2f + notifTransf.rect.height / 2 ) * -1, 0 );
         showPos = new Vector3( 0, ( Screen.height / 2f - notifTransf.rect.height / 2 ) * -1, 0 );
-        Hidden();
+        Hide();
 
     }
 
@@ -116,14 +116,14 @@ public class NotificationManager : MonoBehaviorSingleton<NotificationManager>
 
                 if ( t >= 1 )
                 {
-                    Hidden();
+                    Hide();
                 }
 
                 break;
         }
     }
 
-    public void Hidden()
+    public void Hide()
     {
         notifGO.SetActive( false );
         state = State.HIDDEN;
