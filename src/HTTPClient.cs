@@ -32,7 +32,7 @@ public class HTTPClient : MonoBehaviorSingleton<HTTPClient> {
 
 	
 	Dictionary<WWW, Request> requests;
-	List<WWW> auxRequests;
+	List<WWW> requestsToCheck;
 	List<WWW> done;
 
 	/// <summary>
@@ -54,7 +54,7 @@ public class HTTPClient : MonoBehaviorSingleton<HTTPClient> {
 		base.Initialize ();
 		
 		requests = new Dictionary<WWW, Request> ();
-		auxRequests = new List<WWW> ();
+		requestsToCheck = new List<WWW> ();
 		done = new List<WWW> ();
 		
 		enabled = false;
@@ -66,10 +66,10 @@ public class HTTPClient : MonoBehaviorSingleton<HTTPClient> {
 		// being enumerated; requests added that way are checked on the next frame.
 		foreach( WWW w in requests.Keys)
 		{
-			auxRequests.Add(w);
+			requestsToCheck.Add(w);
 		}
 
-		foreach(WWW w in auxRequests)
+		foreach(WWW w in requestsToCheck)
 		{
 			Request request = requests[w];		
 			request.Time += UnityEngine.Time.deltaTime;
@@ -126,7 +126,7 @@ public class HTTPClient : MonoBehaviorSingleton<HTTPClient> {
 			requests.Remove(w);
 		}
 		
-		auxRequests.Clear();
+		requestsToCheck.Clear();
 		done.Clear();
 		
 		if(requests.Count == 0)
@@ -146,7 +146,7 @@ public class HTTPClient : MonoBehaviorSingleton<HTTPClient> {
 		}
 		
 		requests.Clear ();
-		auxRequests.Clear ();
+		requestsToCheck.Clear ();
 		done.Clear ();
 	}
 }
