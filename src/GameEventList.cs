@@ -2,25 +2,25 @@ using System.Collections.Generic;
 
 public class GameEventList
 {
-	private static Dictionary<string, GameEvent> dic = new Dictionary<string, GameEvent>();
+	private static Dictionary<string, GameEvent> eventsByName = new Dictionary<string, GameEvent>();
 
 	public static void RegisterEvent(GameEvent evn)
 	{
-		GameEventList.dic.Add(evn.Name, evn);
+		GameEventList.eventsByName.Add(evn.Name, evn);
 	}
 
 	public static void UnregisterEvent(GameEvent evn)
 	{
-		if (GameEventList.dic.ContainsKey(evn.Name))
+		if (GameEventList.eventsByName.ContainsKey(evn.Name))
 		{
-			GameEventList.dic.Remove(evn.Name);
+			GameEventList.eventsByName.Remove(evn.Name);
 		}
 	}
 
 	public static GameEvent[] GetAllEvents()
 	{
-		GameEvent[] events = new GameEvent[GameEventList.dic.Count];
-		Dictionary<string, GameEvent>.Enumerator enumerator = GameEventList.dic.GetEnumerator();
+		GameEvent[] events = new GameEvent[GameEventList.eventsByName.Count];
+		Dictionary<string, GameEvent>.Enumerator enumerator = GameEventList.eventsByName.GetEnumerator();
 		int count = 0;
 		while (enumerator.MoveNext())
 		{
