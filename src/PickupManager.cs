@@ -62,7 +62,7 @@ class PickupManager : MonoBehaviorSingleton<PickupManager>
         return go;
     }
 
-    public PoolGameObject GetRandomItem(Transform tran)
+    public PoolGameObject GetFirstGemItem(Transform tran)
     {
         // Always uses the first gem pool.
         PoolGameObject go = containersPickupsGemPools[0].Create(tran);
