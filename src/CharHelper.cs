@@ -64,7 +64,7 @@ public static class CharHelper
 		return GetPlayerCharacter().Ragdoll;
 	}
 
-	public static CharacterBlinker GetBlinker()
+	public static CharacterBlinker GetCharSkin()
 	{
 		return GetPlayerCharacter().Blinker;
 	}

@@ -792,7 +792,7 @@ public class GameManager : MonoBehaviour
         if (CurrentGameState == GameState.RESULTS_PLAY_FOR_FREE || CurrentGameState == GameState.RESULTS_PLAY_FOR_MONEY)
         {
             CheckPointManager.RespawnOnLastCheckPoint(isRevive);
-            CharHelper.GetBlinker().ResetBlink();
+            CharHelper.GetCharSkin().ResetBlink();
         }
         else
         {
@@ -906,7 +906,7 @@ public class GameManager : MonoBehaviour
         CheckPointManager.RespawnOnLastCheckPoint();
         MovementHelper.ResetHelper();
         CharHelper.GetCharStateMachine().cleanKillingState();
-        CharHelper.GetBlinker().ResetBlink();
+        CharHelper.GetCharSkin().ResetBlink();
         GameEventDispatcher.Dispatch(this, new OnActionGameReset(false, false));
 
         IntroManager.Instance.RestartIntro();
@@ -1016,7 +1016,7 @@ public class GameManager : MonoBehaviour
 
     public void ForceShowResults()
     {
-        CharHelper.GetBlinker().ResetBlink();
+        CharHelper.GetCharSkin().ResetBlink();
         if (CurrentGameSubState == GameSubState.PLAY_FOR_FREE)
         {
             Time.timeScale = 0;
