@@ -62,7 +62,7 @@ class PickupManager : MonoBehaviorSingleton<PickupManager>
         return go;
     }
 
-    public PoolGameObject GetFirstGemItem(Transform tran)
+    public PoolGameObject GetRandomItem(Transform tran)
     {
         // Always uses the first gem pool.
         PoolGameObject go = containersPickupsGemPools[0].Create(tran);
